@@ -1,0 +1,131 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TitanHeadAE : MonoBehaviour
+{
+	private GameObject thisTitan;
+	public AudioSource se_eat;
+	private ConChara2 cc2Chash;
+	private int addDamageMode;
+	private int gameLv = 1;
+
+	public virtual void Start() {
+		cc2Chash = GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(ConChara2)) as ConChara2;
+		serachThisTitan();
+		gameObject.AddComponent(typeof(AudioSource));
+		audio.playOnAwake = false;
+		damageModeFix();
+		gameLv = PlayerPrefs.GetInt("gameLV", 2);
+	}
+	
+	public virtual void Update() {
+	}
+	
+	public virtual void OnTriggerEnter(Collider c) {
+		if (c.gameObject.tag == "Player") {
+			if (thisTitan.name == "titan_armor" || thisTitan.name == "titan_armor(Clone)") {
+				if (!thisTitan.animation.IsPlaying("migipaku") && !thisTitan.animation.IsPlaying("hidaripaku") && !thisTitan.animation.IsPlaying("maepaku")) {
+					playerDamege(50);
+					if (!audio.isPlaying) {
+						playSe(se_eat);
+					}
+				}
+			}
+			else if (thisTitan.animation.IsPlaying("maepaku") || thisTitan.animation.IsPlaying("uepaku2") || thisTitan.animation.IsPlaying("migipaku") || thisTitan.animation.IsPlaying("hidaripaku")) {
+				if (isSpTitan()) {
+					playerDamege(70);
+				}
+				else {
+					playerDamege(50);
+				}
+				if (!audio.isPlaying) {
+					playSe(se_eat);
+				}
+			}
+		}
+	}
+	
+	public virtual void serachThisTitan() {
+		thisTitan = gameObject;
+		while (thisTitan.GetComponent(typeof(ConTitan2)) as ConTitan2 == null) {
+			thisTitan = thisTitan.transform.parent.gameObject;
+		}
+	}
+	
+	public virtual void playerDamege(int m_dam) {
+		if (cc2Chash.titanFlg) {
+			if (isSpTitan()) {
+				cc2Chash.life = cc2Chash.life - Random.Range(10, 21);
+				addDamage(10, 21);
+			}
+			else {
+				cc2Chash.life = cc2Chash.life - Random.Range(1, 11);
+				addDamage(5, 16);
+			}
+		}
+		else {
+			cc2Chash.life = cc2Chash.life - m_dam;
+			addDamage(30, 31);
+		}
+		if (cc2Chash.life <= 0) {
+			cc2Chash.life = 0;
+		}
+	}
+	
+	public virtual bool isSpTitan() {
+		return gameObject.name == "titan_super" || gameObject.name == "titan_super(Clone)" || gameObject.name == "titan_armor" || gameObject.name == "titan_armor(Clone)" || gameObject.name == "titan_woman" || gameObject.name == "titan_woman(Clone)" ? true : false;
+	}
+	
+	public virtual void addDamage(int m_min, int m_max) {
+		if (addDamageMode == 1) {
+			cc2Chash.life = cc2Chash.life - Random.Range(m_min, m_max);
+		}
+		else if (addDamageMode == 2) {
+			cc2Chash.life = cc2Chash.life - Random.Range(m_min + 20, m_max + 20);
+		}
+		else if (addDamageMode == 3) {
+			cc2Chash.life = cc2Chash.life - Random.Range(m_min + 30, m_max + 30);
+		}
+		gameLvDamage();
+	}
+	
+	public virtual void damageModeFix() {
+		var CurrentStage = PlayerPrefs.GetInt("currentStage", 1);
+		if (CurrentStage > 80) {
+			addDamageMode = 3;
+		}
+		else if (CurrentStage > 60) {
+			addDamageMode = 2;
+		}
+		else if (CurrentStage > 40) {
+			addDamageMode = 1;
+		}
+	}
+	
+	public virtual void gameLvDamage() {
+		if (gameLv == 3) {
+			if (cc2Chash.titanFlg) {
+				cc2Chash.life = cc2Chash.life - 10;
+			}
+			else {
+				cc2Chash.life = cc2Chash.life - 20;
+			}
+		}
+		else if (gameLv == 2) {
+			if (cc2Chash.titanFlg) {
+				cc2Chash.life = cc2Chash.life - 5;
+			}
+			else {
+				cc2Chash.life = cc2Chash.life - 10;
+			}
+		}
+	}
+	
+	public virtual void playSe(AudioSource m_audio) {
+		audio.clip = m_audio.clip;
+		audio.Play();
+	}
+	
+	public virtual void Main() {
+	}
+}
