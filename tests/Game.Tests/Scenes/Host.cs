@@ -43,7 +43,11 @@ public static class Host
         Input.mousePosition = at;
     }
 
-    public static void Touch(GameObject button, TouchPhase phase = TouchPhase.Began) { Touch(button.transform.position, phase); }
+    // A touch on a button in front of the main camera.
+    public static void Touch(GameObject button, TouchPhase phase = TouchPhase.Began)
+    {
+        Touch(button.transform.position - Camera.main.transform.position, phase);
+    }
 
     // The finger lifted long enough for the scripts' touch loops to see it.
     public static void Release()

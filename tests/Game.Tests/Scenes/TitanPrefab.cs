@@ -1,0 +1,107 @@
+// A titan prefab as the project holds it, with ConTitan2 and its part scripts. Its nape (and back area) sit at
+// the root, its attack zones in front, its limbs at the side; one unit of the prefab is one unit of the scene.
+using System.Linq;
+using UnityEngine;
+
+public static class TitanPrefab
+{
+    public static readonly string[] Meshes = { "short1b", "short2", "short3", "short4", "long", "hage", "short5", "short6", "long2", "long3" };
+
+    public static GameObject Register(string name, params string[] paths)
+    {
+        GameObject titan = Build(name);
+        foreach (string path in paths) Resources.Add(path, titan);
+        foreach (string mesh in Meshes)
+        {
+            GameObject m = new GameObject("Mesh_N_" + mesh);
+            m.Add<MeshFilter>().sharedMesh = new Mesh { name = mesh };
+            Resources.Add("mesh/Mesh_N_" + mesh, m);
+        }
+        foreach (string part in new[] { "titan_foot3", "titan_arm" })
+        {
+            GameObject p = new GameObject(part);
+            p.Add<Rigidbody>().isKinematic = true;
+            Resources.Add("titan_part/" + part, p);
+        }
+        return titan;
+    }
+
+    public static GameObject Build(string name)
+    {
+        GameObject titan = new GameObject(name);
+        titan.Add<ConTitan2>();
+        titan.Add<Rigidbody>().isKinematic = true;
+        titan.Add<Animation>();
+        Trigger(titan, new Vector3(30, 30, 60));
+
+        GameObject body = Host.Make("BodyAE", new Vector3(0, 0, 12), Host.Make("Body_upr1", Vector3.zero, Host.Make("Root", Vector3.zero, Host.Make("Armature", Vector3.zero, titan))));
+        body.tag = "TitanBody";
+        Trigger(body, new Vector3(4, 4, 4));
+        body.Add<TitanBodyAE>().se_damage = Host.Sound(body);
+
+        GameObject neck = Host.Make("Neck", Vector3.zero, titan);
+        GameObject nape = Host.Make("Week", Vector3.zero, neck);
+        Trigger(nape, new Vector3(20, 20, 20));
+        ConTitanWeek week = nape.Add<ConTitanWeek>();
+        week.se_zangeki2 = Host.Sound(nape);
+        week.se_tDown = Host.Sound(nape);
+        Trigger(Host.Make("Haigo", Vector3.zero, neck), new Vector3(20, 20, 20)).gameObject.Add<ConTitanHaigo>();
+        GameObject head = Host.Make("Head", new Vector3(0, 20, 12), neck);
+        head.Add<ConTitanHead>();
+        Trigger(head, new Vector3(4, 4, 4));
+        head.Add<TitanHeadAE>().se_eat = Host.Sound(head);
+        Trigger(Host.Make("HeadTaceEria", new Vector3(0, 20, 20), neck), new Vector3(10, 10, 10)).gameObject.Add<HeadTaceEria>();
+
+        Zone<ConTitanAE>(titan, "TitanAE", new Vector3(-8, 0, 20));
+        Zone<ConTitanAEmid>(titan, "TitanAEmid", new Vector3(-4, 0, 20));
+        Zone<ConTitanAEund>(titan, "TitanAEund", new Vector3(0, 0, 20));
+        Zone<ConTitanAElong>(titan, "TitanAElong", new Vector3(4, 0, 20));
+        Zone<ConTitanAEupr>(titan, "TitanAEupr", new Vector3(8, 0, 20));
+        Zone<ConTitanAEface>(titan, "TitanAEfaceF", new Vector3(0, 8, 20));
+        Zone<ConTitanAEface>(titan, "TitanAEfaceL", new Vector3(-8, 8, 20));
+        Zone<ConTitanAEface>(titan, "TitanAEfaceR", new Vector3(8, 8, 20));
+
+        foreach (string side in new[] { "L", "R" })
+        {
+            float x = side == "L" ? -12 : 12;
+            GameObject hand = Host.Make("Hand" + side, new Vector3(x, 10, 12), titan);
+            hand.Add<ConTitanHand>();
+            Trigger(hand, new Vector3(3, 3, 3));
+            ConTitanHold hold = hand.Add<ConTitanHold>();
+            hold.se_hold = Host.Sound(hand);
+            hold.se_damage = Host.Sound(hand);
+            GameObject foot = Host.Make("Foot" + side, new Vector3(x, -1, 24), titan);
+            Trigger(foot, new Vector3(3, 2, 3));
+            foot.Add<TitanfootAE>().se_damage = Host.Sound(foot);
+            foot.Add<TitanAsimoto>();
+            foot.Add<TitanAsimoto2>();
+            Limb("Foot" + side + "2", new Vector3(x, 0, -15), titan);
+            Limb("Arm" + side + "2", new Vector3(x, 10, -15), titan);
+        }
+        Host.Make("Skin", Vector3.zero, titan).Add<SkinnedMeshRenderer>();
+        Trigger(Host.Make("Wark", new Vector3(0, 0, 40), titan), new Vector3(5, 5, 5)).gameObject.Add<ConTitanWark>();
+        return titan;
+    }
+
+    static BoxCollider Trigger(GameObject g, Vector3 size)
+    {
+        BoxCollider box = g.Add<BoxCollider>();
+        box.size = size;
+        box.isTrigger = true;
+        return box;
+    }
+
+    static void Zone<T>(GameObject titan, string name, Vector3 at) where T : Component
+    {
+        Trigger(Host.Make(name, at, titan), new Vector3(4, 4, 4)).gameObject.Add<T>();
+    }
+
+    static void Limb(string name, Vector3 at, GameObject titan)
+    {
+        GameObject limb = Host.Make(name, at, titan);
+        limb.layer = 1;
+        limb.Add<BoxCollider>().size = new Vector3(2, 2, 2);
+    }
+
+    public static ConTitan2[] InScene { get { return GameObject.FindGameObjectsWithTag("Untagged").Select(g => g.GetComponent<ConTitan2>()).Where(t => t != null).ToArray(); } }
+}
