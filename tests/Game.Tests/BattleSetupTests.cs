@@ -47,3 +47,74 @@ public class BattleSetupTests
         Assert.Equal(150, PlayerPrefs.GetInt("point"));
     }
 }
+
+public class BattleRulesTests
+{
+    static readonly string[] EnemyPaths = { "enemy/lv1/3", "enemy/lv1/4", "enemy/lv1/6", "enemy/lv1/9", "enemy/lv2/3", "enemy/lv2/4", "enemy/lv2/6", "enemy/lv2/9", "enemy/lv2/15", "enemy/lv1b/3", "enemy/lv1b/4", "enemy/lv1b/9", "enemy/lv1b/15", "enemy/lv1c/15", "enemy/kikou/kikou9", "enemy/kikou/kikoub", "enemy/kikou/kikoub2", "enemy/kikou/titan_big_face1", "enemy/kikou/titan_big_face2", "enemy/boss/titan_armor", "enemy/boss/titan_super", "enemy/boss/titan_biest", "enemy/boss/titan_woman" };
+
+    static ConChara2 Stage(int stage, int enemySet)
+    {
+        ConChara2 game = BattleScene.Build();
+        foreach (string path in EnemyPaths) Resources.Add(path, new GameObject(path.Substring(path.LastIndexOf('/') + 1)) { tag = "Enemy" });
+        PlayerPrefs.SetInt("currentStage", stage);
+        PlayerPrefs.SetInt("enemySet", enemySet);
+        PlayerLoop.Frame();
+        return game;
+    }
+
+    [Theory]
+    [InlineData(1, 3, 1, 1, "Stage1st", null)]
+    [InlineData(4, 3, 3, 3, "Stage1st", "4(Clone)")]
+    [InlineData(7, 2, 3, 2, "Stage1st", "6(Clone)")]
+    [InlineData(14, 5, 5, 5, "Stage2nd", "9(Clone)")]
+    [InlineData(20, 3, 6, 3, "Stage3rd", "KeyWordOBJ(Clone)")]
+    [InlineData(55, 4, 8, 4, "Stage8thB", null)]
+    [InlineData(100, 3, 10, 3, "Stage12th", "titan_super(Clone)")]
+    [InlineData(999, 3, 20, 4, "Stage0", "titan_biest(Clone)")]
+    public void TitansToDefeatAndSpawnedByStage(int stage, int enemySet, int enemy, int spawned, string stagePrefab, string present)
+    {
+        ConChara2 game = Stage(stage, enemySet);
+        Assert.Equal(enemy, game.titanList);
+        Assert.Equal(spawned, GameObject.FindGameObjectsWithTag("Enemy").Length);
+        Assert.NotNull(GameObject.Find(stagePrefab + "(Clone)"));
+        if (present != null) Assert.NotNull(GameObject.Find(present));
+        if (stage == 55) Assert.Equal("Grass (Hill)", GameObject.Find("Ground").renderer.material.name);
+    }
+
+    [Fact]
+    public void MutedMusicAndTheChosenCharacter()
+    {
+        ConChara2 game = BattleScene.Build();
+        PlayerPrefs.SetInt("bgmVolume", 0);
+        PlayerPrefs.SetInt("charaSelect", 6);
+        PlayerPrefs.SetInt("conMode", 3);
+        Vector3 we = GameObject.Find("WE_bt").transform.position;
+        PlayerLoop.Run(0.1f);
+        Assert.Equal(0, GameObject.FindGameObjectsWithTag("Untagged").Single(g => g.name.StartsWith("BGM")).audio.volume);
+        Assert.Equal("rivai(Clone)", BattleScene.Chara.name);
+        Assert.Same(BattleScene.Player.transform, BattleScene.Chara.transform.parent);
+        Assert.Null(GameObject.Find("eren"));
+        Assert.NotNull(GameObject.Find("Con_32(Clone)"));
+        Assert.Equal(we.x - 1, GameObject.Find("WE_bt").transform.position.x);
+    }
+
+    [Theory]
+    [InlineData(1, 90)]
+    [InlineData(2, 80)]
+    [InlineData(3, 60)]
+    public void ALossCutsTheSavedPointsByDifficulty(int gameLV, int left)
+    {
+        ConChara2 game = BattleScene.Build();
+        PlayerPrefs.SetInt("gameLV", gameLV);
+        PlayerPrefs.SetInt("point", 120);
+        PlayerPrefs.SetInt("currentStage", 45);
+        PlayerLoop.Run(0.1f);
+        game.life = 0;
+        PlayerLoop.Run(2.2f);
+        Assert.True(BattleScene.Chara.animation.IsPlaying("down"));
+        Assert.NotNull(GameObject.Find("BGM_lose(Clone)"));
+        Assert.Equal("selectLv3", Host.RunUntilLevel(6));
+        Assert.Equal(left, PlayerPrefs.GetInt("point"));
+        Assert.Equal(0, PlayerPrefs.GetInt("clearStage"));
+    }
+}

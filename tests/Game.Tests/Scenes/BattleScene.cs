@@ -68,7 +68,7 @@ public static class BattleScene
 
         for (int i = 0; i < Items.Length; i++) Item(Items[i], new Vector3(150 + 10 * i, 1, 150));
 
-        foreach (string path in Characters) Resources.Add(path, Human(path.Substring(5).ToLower(), null));
+        foreach (string path in Characters) Resources.Add(path, Human(path.Substring(6).ToLower(), null));
         foreach (string path in TitanForms)
         {
             GameObject form = Human(path.Substring(path.IndexOf('/') + 1), null);
