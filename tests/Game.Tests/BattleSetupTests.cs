@@ -9,7 +9,7 @@ public class BattleSetupTests
     {
         BattleScene.Player.transform.position = titan.transform.position + new Vector3(0, 1, 0);
         PlayerLoop.Run(0.1f);
-        BattleScene.Press("GUI_Attack");
+        BattleScene.Tap("GUI_Attack", 0.34f);
         PlayerLoop.Run(0.6f);
     }
 

@@ -134,14 +134,14 @@ public static class BattleScene
     public static GameObject Chara { get { return GameObject.FindGameObjectWithTag("Chara"); } }
     public static string Status { get { return GameObject.Find("GUI_Life").GetComponent<TextMesh>().text; } }
 
-    // Presses a button for one loop of ConChara2 and lets go.
-    public static void Press(string button, float hold = 0.04f)
+    // A tap on a button: held, lifted (one frame of Ended), gone.
+    public static void Tap(string button, float hold = 0.04f)
     {
         Host.Touch(GameObject.Find(button));
         PlayerLoop.Run(hold);
         Host.Touch(GameObject.Find(button), TouchPhase.Ended);
-        PlayerLoop.Run(0.04f);
+        PlayerLoop.Frame();
         Input.touches = new Touch[0];
-        PlayerLoop.Run(0.04f);
+        PlayerLoop.Frame();
     }
 }
