@@ -1,0 +1,105 @@
+using UnityEngine;
+using Xunit;
+
+public class WireGearTests
+{
+    static readonly Vector3 Aim = new Vector3(440, 330, 0);
+
+    static RittaiKidou2 Gear { get { return GameObject.Find("Rittai").GetComponent<RittaiKidou2>(); } }
+
+    static void TouchScreen(Vector3 at)
+    {
+        Host.Touch(at);
+        PlayerLoop.Frame();
+        Input.touches = new Touch[0];
+        PlayerLoop.Run(0.04f);
+    }
+
+    // A building in line with the aim: the "Camera" sees screen (440, 330) at (-40, 11) in front of the player.
+    static ConChara2 BattleWithBuilding(int wireColor = 0)
+    {
+        ConChara2 game = BattleScene.Build();
+        PlayerPrefs.SetInt("wireColor", wireColor);
+        Host.Make("Building", new Vector3(-40, 10, 30)).Add<BoxCollider>().size = new Vector3(300, 30, 10);
+        PlayerLoop.Run(0.1f);
+        return game;
+    }
+
+    [Fact]
+    public void TheLeftWireStrikesABuildingAndPullsThePlayerToIt()
+    {
+        ConChara2 game = BattleWithBuilding();
+        RittaiKidou2 gear = Gear;
+        GameObject tip = GameObject.Find("Lb");
+        TouchScreen(Aim);
+        Assert.True(gear.wireLbShot);
+        Assert.Equal(99, game.guss);
+        Assert.Equal(new Vector3(-40, 11, 25), GameObject.Find("hyoujunL").transform.position);
+        Assert.Same(gear.se_hassya.clip, gear.audio.clip);
+        PlayerLoop.Run(1.5f);
+        Assert.True(gear.wireLbHit);
+        Assert.True(tip.rigidbody.isKinematic);
+        Assert.Equal("Building", tip.transform.parent.name);
+
+        GameObject player = BattleScene.Player;
+        float before = Vector3.Distance(player.transform.position, tip.transform.position);
+        TouchScreen(Aim);
+        Assert.True(gear.wireLaMove);
+        Assert.False(gear.wireLa.rigidbody.isKinematic);
+        Assert.NotNull(GameObject.Find("SmokeRittai"));
+        Assert.Same(gear.se_move.clip, gear.audio.clip);
+        PlayerLoop.Run(1);
+        Assert.Same(gear.wireLa.transform, GameObject.Find("CameraPivot").GetComponent<FollowTransform>().targetTransform);
+        Assert.Equal(1, GameObject.Find("La").GetComponent<SpringJoint>().maxDistance);
+        Assert.True(Vector3.Distance(player.transform.position, tip.transform.position) < before - 5);
+        Assert.Equal(99, game.guss);
+    }
+
+    [Fact]
+    public void NoGasFiresNothingAndAWireButtonCallsTheTipBack()
+    {
+        ConChara2 game = BattleWithBuilding();
+        RittaiKidou2 gear = Gear;
+        game.guss = 0;
+        TouchScreen(Aim);
+        Assert.False(gear.wireLbShot);
+        Assert.Same(gear.se_gasgire.clip, gear.audio.clip);
+
+        game.guss = 10;
+        PlayerLoop.Run(1);
+        TouchScreen(Aim);
+        PlayerLoop.Run(1.5f);
+        Assert.True(gear.wireLbHit);
+        BattleScene.Tap("GUI_WireL");
+        PlayerLoop.Run(1);
+        Assert.False(gear.wireLbShot);
+        Assert.False(gear.wireLbHit);
+        Assert.Null(GameObject.Find("Lb").transform.parent);
+        Assert.True(Vector3.Distance(GameObject.Find("Lb").transform.position, BattleScene.Player.transform.position) < 2);
+    }
+
+    [Fact]
+    public void FallingOutOfTheFieldLeavesForTheOuterStage()
+    {
+        BattleScene.Build();
+        PlayerLoop.Run(0.1f);
+        BattleScene.Player.transform.position = new Vector3(0, -150, 0);
+        Assert.Equal("outStage", Host.RunUntilLevel(0.1f));
+        Assert.Equal(999, PlayerPrefs.GetInt("currentStage"));
+    }
+
+    [Fact]
+    public void TouchScreenMovesTheSightOfTheTouchedHalfAndWireColourIsOrange()
+    {
+        ConChara2 game = BattleWithBuilding(wireColor: 1);
+        Assert.Equal("wireOrange", GameObject.Find("wireL").GetComponentInChildren(typeof(SkinnedMeshRenderer)) is SkinnedMeshRenderer r ? r.material.name : null);
+        GameObject.Find("Camera").Add<TouchScreen>();
+        Input.mousePosition = Aim;
+        PlayerLoop.Run(0.05f);
+        Assert.Equal(new Vector3(-40, 11, 25), GameObject.Find("hyoujunL").transform.position);
+        Input.mousePosition = Aim + new Vector3(100, 0, 0);
+        PlayerLoop.Run(0.05f);
+        Assert.Equal(new Vector3(-40, 11, 25), GameObject.Find("hyoujunL").transform.position);
+        Assert.Equal(new Vector3(60, 11, 25), GameObject.Find("hyoujunR").transform.position);
+    }
+}
