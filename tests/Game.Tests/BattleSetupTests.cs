@@ -50,12 +50,10 @@ public class BattleSetupTests
 
 public class BattleRulesTests
 {
-    static readonly string[] EnemyPaths = { "enemy/lv1/3", "enemy/lv1/4", "enemy/lv1/6", "enemy/lv1/9", "enemy/lv2/3", "enemy/lv2/4", "enemy/lv2/6", "enemy/lv2/9", "enemy/lv2/15", "enemy/lv1b/3", "enemy/lv1b/4", "enemy/lv1b/9", "enemy/lv1b/15", "enemy/lv1c/15", "enemy/kikou/kikou9", "enemy/kikou/kikoub", "enemy/kikou/kikoub2", "enemy/kikou/titan_big_face1", "enemy/kikou/titan_big_face2", "enemy/boss/titan_armor", "enemy/boss/titan_super", "enemy/boss/titan_biest", "enemy/boss/titan_woman" };
-
     static ConChara2 Stage(int stage, int enemySet)
     {
         ConChara2 game = BattleScene.Build();
-        foreach (string path in EnemyPaths) Resources.Add(path, new GameObject(path.Substring(path.LastIndexOf('/') + 1)) { tag = "Enemy" });
+        foreach (string path in TitanPrefab.EnemyPaths) Resources.Add(path, new GameObject(path.Substring(path.LastIndexOf('/') + 1)) { tag = "Enemy" });
         PlayerPrefs.SetInt("currentStage", stage);
         PlayerPrefs.SetInt("enemySet", enemySet);
         PlayerLoop.Frame();

@@ -7,10 +7,13 @@ public static class TitanPrefab
 {
     public static readonly string[] Meshes = { "short1b", "short2", "short3", "short4", "long", "hage", "short5", "short6", "long2", "long3" };
 
+    public static readonly string[] EnemyPaths = { "enemy/lv1/3", "enemy/lv1/4", "enemy/lv1/6", "enemy/lv1/9", "enemy/lv2/3", "enemy/lv2/4", "enemy/lv2/6", "enemy/lv2/9", "enemy/lv2/15", "enemy/lv1b/3", "enemy/lv1b/4", "enemy/lv1b/9", "enemy/lv1b/15", "enemy/lv1c/15", "enemy/kikou/kikou9", "enemy/kikou/kikoub", "enemy/kikou/kikoub2", "enemy/kikou/titan_big_face1", "enemy/kikou/titan_big_face2", "enemy/boss/titan_armor", "enemy/boss/titan_super", "enemy/boss/titan_biest", "enemy/boss/titan_woman" };
+
+    // The prefab under the paths given, or under every path the battle loads titans from.
     public static GameObject Register(string name, params string[] paths)
     {
         GameObject titan = Build(name);
-        foreach (string path in paths) Resources.Add(path, titan);
+        foreach (string path in paths.Length > 0 ? paths : EnemyPaths) Resources.Add(path, titan);
         foreach (string mesh in Meshes)
         {
             GameObject m = new GameObject("Mesh_N_" + mesh);
@@ -34,9 +37,9 @@ public static class TitanPrefab
         titan.Add<Animation>();
         Trigger(titan, new Vector3(30, 30, 60));
 
-        GameObject body = Host.Make("BodyAE", new Vector3(0, 0, 12), Host.Make("Body_upr1", Vector3.zero, Host.Make("Root", Vector3.zero, Host.Make("Armature", Vector3.zero, titan))));
+        GameObject body = Host.Make("BodyAE", new Vector3(0, 0, 20), Host.Make("Body_upr1", Vector3.zero, Host.Make("Root", Vector3.zero, Host.Make("Armature", Vector3.zero, titan))));
         body.tag = "TitanBody";
-        Trigger(body, new Vector3(4, 4, 4));
+        Trigger(body, new Vector3(4, 4, 30));
         body.Add<TitanBodyAE>().se_damage = Host.Sound(body);
 
         GameObject neck = Host.Make("Neck", Vector3.zero, titan);
@@ -52,14 +55,14 @@ public static class TitanPrefab
         head.Add<TitanHeadAE>().se_eat = Host.Sound(head);
         Trigger(Host.Make("HeadTaceEria", new Vector3(0, 20, 20), neck), new Vector3(10, 10, 10)).gameObject.Add<HeadTaceEria>();
 
-        Zone<ConTitanAE>(titan, "TitanAE", new Vector3(-8, 0, 20));
-        Zone<ConTitanAEmid>(titan, "TitanAEmid", new Vector3(-4, 0, 20));
-        Zone<ConTitanAEund>(titan, "TitanAEund", new Vector3(0, 0, 20));
-        Zone<ConTitanAElong>(titan, "TitanAElong", new Vector3(4, 0, 20));
-        Zone<ConTitanAEupr>(titan, "TitanAEupr", new Vector3(8, 0, 20));
-        Zone<ConTitanAEface>(titan, "TitanAEfaceF", new Vector3(0, 8, 20));
-        Zone<ConTitanAEface>(titan, "TitanAEfaceL", new Vector3(-8, 8, 20));
-        Zone<ConTitanAEface>(titan, "TitanAEfaceR", new Vector3(8, 8, 20));
+        Zone<ConTitanAElong>(titan, "TitanAElong", new Vector3(0, 0, 20)).size = new Vector3(4, 4, 30);
+        Zone<ConTitanAE>(titan, "TitanAE", new Vector3(-16, 0, 20));
+        Zone<ConTitanAEmid>(titan, "TitanAEmid", new Vector3(16, 0, 20));
+        Zone<ConTitanAEund>(titan, "TitanAEund", new Vector3(-16, 0, 40));
+        Zone<ConTitanAEupr>(titan, "TitanAEupr", new Vector3(16, 0, 40));
+        Zone<ConTitanAEface>(titan, "TitanAEfaceF", new Vector3(0, 12, 40));
+        Zone<ConTitanAEface>(titan, "TitanAEfaceL", new Vector3(-16, 12, 40));
+        Zone<ConTitanAEface>(titan, "TitanAEfaceR", new Vector3(16, 12, 40));
 
         foreach (string side in new[] { "L", "R" })
         {
@@ -91,9 +94,11 @@ public static class TitanPrefab
         return box;
     }
 
-    static void Zone<T>(GameObject titan, string name, Vector3 at) where T : Component
+    static BoxCollider Zone<T>(GameObject titan, string name, Vector3 at) where T : Component
     {
-        Trigger(Host.Make(name, at, titan), new Vector3(4, 4, 4)).gameObject.Add<T>();
+        BoxCollider zone = Trigger(Host.Make(name, at, titan), new Vector3(4, 4, 4));
+        zone.gameObject.Add<T>();
+        return zone;
     }
 
     static void Limb(string name, Vector3 at, GameObject titan)

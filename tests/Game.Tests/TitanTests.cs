@@ -1,0 +1,124 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TitanTests
+{
+    // A stage with one titan "3"; the player steps into its long attack zone, in front of it.
+    static ConChara2 FacingATitan(int stage, int gameLV)
+    {
+        ConChara2 game = BattleScene.Build();
+        TitanPrefab.Register("3");
+        PlayerPrefs.SetInt("currentStage", stage);
+        PlayerPrefs.SetInt("gameLV", gameLV);
+        PlayerPrefs.SetInt("enemySet", 1);
+        PlayerLoop.Run(0.1f);
+        return game;
+    }
+
+    // The player keeps in front of the titan, in its long attack zone, until the first blow.
+    static int FirstBlow(ConChara2 game)
+    {
+        Transform titan = TitanPrefab.InScene.Single().transform;
+        int life = game.life;
+        for (int i = 0; i < 500 && game.life == life; i++)
+        {
+            Vector3 front = titan.position + titan.forward * 12 * titan.localScale.z;
+            BattleScene.Player.transform.position = new Vector3(front.x, BattleScene.Player.transform.position.y, front.z);
+            PlayerLoop.Frame();
+        }
+        return life - game.life;
+    }
+
+    [Fact]
+    public void ATitanAttackingThePlayerLowersItsLife()
+    {
+        ConChara2 game = FacingATitan(1, 2);
+        ConTitan2 titan = TitanPrefab.InScene.Single();
+        Assert.Equal(60, FirstBlow(game));
+        Assert.True(titan.animation.IsPlaying("headSliding"));
+        Assert.True(titan.taracePlayerFlg);
+        Assert.Equal(40, game.life);
+    }
+
+    [Theory]
+    [InlineData(1, 1, 50)]
+    [InlineData(1, 3, 70)]
+    [InlineData(45, 2, 80)]
+    [InlineData(65, 1, 90)]
+    [InlineData(85, 2, 100)]
+    public void BodyBlowDamageByStageAndDifficulty(int stage, int gameLV, int damage)
+    {
+        ConChara2 game = FacingATitan(stage, gameLV);
+        Assert.Equal(damage, FirstBlow(game));
+    }
+
+    [Fact]
+    public void ATitanThatIsNotAttackingDoesNotHurt()
+    {
+        ConChara2 game = BattleScene.Build();
+        TitanPrefab.Register("3");
+        PlayerPrefs.SetInt("currentStage", 1);
+        PlayerLoop.Run(0.1f);
+        ConTitan2 titan = TitanPrefab.InScene.Single();
+        Vector3 foot = titan.transform.Find("FootL").position;
+        BattleScene.Player.transform.position = foot;
+        PlayerLoop.Run(0.05f);
+        Assert.Equal(100, game.life);
+    }
+
+    [Fact]
+    public void APlayerInTitanFormTakesLess()
+    {
+        ConChara2 game = FacingATitan(1, 2);
+        BattleScene.Tap("GUI_Jump");
+        BattleScene.Tap("GUI_Jump");
+        Assert.True(game.titanFlg);
+        Assert.InRange(FirstBlow(game), 6, 15);
+    }
+
+    [Theory]
+    [InlineData("3", 1, 60, 0.5f, 0.75f, 1, 3)]
+    [InlineData("9", 40, 225, 1.5f, 2f, 7, 25)]
+    [InlineData("titan_armor", 20, 500, 1, 1, 7, 20)]
+    public void ATitanStartsWithALookSizeSpeedAndLimbLifeByStage(string name, int stage, int limbLife, float minSize, float maxSize, int minSpeed, int maxSpeed)
+    {
+        BattleScene.Build();
+        TitanPrefab.Register(name);
+        PlayerPrefs.SetInt("currentStage", stage);
+        PlayerPrefs.SetInt("enemySet", 1);
+        PlayerLoop.Frame();
+        ConTitan2 titan = TitanPrefab.InScene.First();
+        Assert.Equal(limbLife, titan.footL2);
+        Assert.Equal(limbLife, titan.maxPartLife);
+        Assert.InRange(titan.transform.localScale.x, minSize, maxSize);
+        Assert.InRange(titan.speed, minSpeed, maxSpeed);
+        Mesh look = ((SkinnedMeshRenderer)titan.GetComponentInChildren(typeof(SkinnedMeshRenderer))).sharedMesh;
+        Assert.Equal(name == "titan_armor", look == null);
+        Assert.InRange(titan.transform.position.x, -195, 195);
+        Assert.InRange(titan.transform.position.z, -95, 295);
+    }
+
+    [Fact]
+    public void ATitanWalksOnWithinTheFieldAndTurnsItsHeadToThePlayer()
+    {
+        BattleScene.Build();
+        TitanPrefab.Register("3");
+        PlayerPrefs.SetInt("currentStage", 1);
+        PlayerLoop.Frame();
+        ConTitan2 titan = TitanPrefab.InScene.Single();
+        titan.transform.position = new Vector3(250, 0, 0);
+        PlayerLoop.Run(0.2f);
+        Assert.Equal(195, titan.transform.position.x);
+        Vector3 before = titan.transform.position;
+        PlayerLoop.Run(1);
+        Assert.True(Vector3.Distance(before, titan.transform.position) >= titan.speed * 0.9f);
+
+        Transform head = titan.transform.Find("Neck/Head");
+        BattleScene.Player.transform.position = titan.transform.Find("Neck/HeadTaceEria").position + titan.transform.rotation * new Vector3(2, 0, 0);
+        PlayerLoop.Run(0.1f);
+        Assert.True(head.GetComponent<ConTitanHead>().traceFlg);
+        Assert.NotEqual(0, head.localRotation.y);
+        Assert.InRange(head.localRotation.y, -0.2f, 0.3f);
+    }
+}
