@@ -33,7 +33,8 @@ namespace UnityEngine
             }
         }
 
-        internal bool Live { get { return !destroyed && enabled && gameObject.inScene && gameObject.active; } }
+        // In the physics from the frame after it is made, once the scripts beside it have started.
+        internal bool Live { get { return started && !destroyed && enabled && gameObject.inScene && gameObject.active; } }
     }
 
     public class BoxCollider : Collider

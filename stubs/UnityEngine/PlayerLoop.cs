@@ -52,6 +52,7 @@ namespace UnityEngine
                     c.awoken = true;
                     if (c.gameObject.active) (c as MonoBehaviour)?.Send("Awake");
                 }
+            foreach (Component c in GameObject.ActiveInScene().SelectMany(g => g.components).Where(c => !c.started && !(c is MonoBehaviour)).ToList()) c.started = true;
             foreach (MonoBehaviour b in Behaviours(b => b.enabled && !b.started))
             {
                 b.started = true;

@@ -1,5 +1,5 @@
 // A titan prefab as the project holds it, with ConTitan2 and its part scripts. Its nape (and back area) sit at
-// the root, its attack zones in front, its limbs at the side; one unit of the prefab is one unit of the scene.
+// the root, its attack zones in front, its limbs further ahead; one unit of the prefab is one unit of the scene.
 using System.Linq;
 using UnityEngine;
 
@@ -78,11 +78,11 @@ public static class TitanPrefab
             foot.Add<TitanfootAE>().se_damage = Host.Sound(foot);
             foot.Add<TitanAsimoto>();
             foot.Add<TitanAsimoto2>();
-            Limb("Foot" + side + "2", new Vector3(x, 0, -15), titan);
-            Limb("Arm" + side + "2", new Vector3(x, 10, -15), titan);
+            Limb("Foot" + side + "2", new Vector3(x / 6, 2, 45), titan);
+            Limb("Arm" + side + "2", new Vector3(x / 6, 6, 45), titan);
         }
         Host.Make("Skin", Vector3.zero, titan).Add<SkinnedMeshRenderer>();
-        Trigger(Host.Make("Wark", new Vector3(0, 0, 40), titan), new Vector3(5, 5, 5)).gameObject.Add<ConTitanWark>();
+        Trigger(Host.Make("Wark", new Vector3(0, 12, 50), titan), new Vector3(5, 5, 5)).gameObject.Add<ConTitanWark>();
         return titan;
     }
 

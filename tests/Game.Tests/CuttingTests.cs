@@ -1,0 +1,98 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CuttingTests
+{
+    // An attack; the player steps onto the target as the blade opens.
+    public static void Strike(Transform target)
+    {
+        GameObject blade = BattleScene.Chara.transform.Find("AttackEriaR").gameObject;
+        Host.Touch(GameObject.Find("GUI_Attack"));
+        for (int i = 0; i < 30 && !blade.active; i++) PlayerLoop.Frame();
+        BattleScene.Player.transform.position = new Vector3(target.position.x, BattleScene.Player.transform.position.y, target.position.z);
+        PlayerLoop.Run(0.1f);
+        Host.Touch(GameObject.Find("GUI_Attack"), TouchPhase.Ended);
+        PlayerLoop.Frame();
+        Input.touches = new Touch[0];
+        PlayerLoop.Run(0.5f);
+    }
+
+    static ConChara2 Stage(int stage, int enemySet, int gameLV = 3)
+    {
+        ConChara2 game = BattleScene.Build();
+        TitanPrefab.Register("3");
+        PlayerPrefs.SetInt("currentStage", stage);
+        PlayerPrefs.SetInt("enemySet", enemySet);
+        PlayerPrefs.SetInt("gameLV", gameLV);
+        PlayerPrefs.SetInt("lvAtk", 3);
+        PlayerLoop.Run(0.1f);
+        return game;
+    }
+
+    [Fact]
+    public void AnAttackFromBehindKillsTheTitanAndTheNextOneComes()
+    {
+        ConChara2 game = Stage(4, 2);
+        Assert.Equal(3, game.titanList);
+        ConTitan2 titan = TitanPrefab.InScene.First();
+        Strike(titan.transform);
+        Assert.True(titan.CTWcash.hitWeekFlg);
+        Assert.Same(titan.CTWcash.se_zangeki2.clip, titan.CTWcash.audio.clip);
+        Assert.NotNull(GameObject.Find("blood2(Clone)"));
+        Assert.True(titan.deadFlg);
+        Assert.True(titan.animation.IsPlaying("down"));
+        Assert.Equal(2, game.titanList);
+        Assert.Equal(1, PlayerPrefs.GetInt("erenToubatu"));
+        Assert.Equal(2, TitanPrefab.InScene.Count(t => !t.deadFlg));
+        PlayerLoop.Run(4);
+        Assert.True(titan == null);
+        Assert.True(game.loopFlg);
+    }
+
+    [Fact]
+    public void TheNapeHoldsFromTheFrontAndWhileBiting()
+    {
+        ConChara2 game = Stage(1, 1, 2);
+        ConTitan2 titan = TitanPrefab.InScene.Single();
+        Strike(titan.transform);
+        Assert.False(titan.CTWcash.isPlayerBack && titan.CTWcash.hitWeekFlg);
+
+        game = Stage(1, 1, 3);
+        titan = TitanPrefab.InScene.Single();
+        titan.animation.Play("maepaku");
+        titan.animation["maepaku"].wrapMode = WrapMode.Loop;
+        Strike(titan.transform);
+        Assert.False(titan.CTWcash.hitWeekFlg);
+        Assert.Equal(1, game.titanList);
+    }
+
+    [Fact]
+    public void ALimbLosesLifeBreaksOffAndGrowsBack()
+    {
+        ConChara2 game = Stage(1, 1);
+        ConTitan2 titan = TitanPrefab.InScene.Single();
+        Transform foot = titan.transform.Find("FootL2");
+        int speed = titan.speed;
+        Strike(foot);
+        Assert.Equal(60 - 33, titan.footL2);
+        Assert.True(titan.taracePlayerFlg);
+        Assert.InRange(game.blade, 98, 99);
+
+        int blade = game.blade;
+        Strike(foot);
+        Assert.Equal(0, titan.footL2);
+        Assert.NotNull(foot.GetComponent<ConPart>());
+        Assert.Equal(speed - speed / 2, titan.speed);
+        PlayerLoop.Run(0.1f);
+        Assert.NotNull(GameObject.Find("titan_foot3(Clone)"));
+        Assert.Equal(0.01f, foot.localScale.x);
+        PlayerLoop.Run(9);
+        Assert.Equal(0, titan.footL2);
+
+        PlayerLoop.Run(13);
+        Assert.Equal(60, titan.footL2);
+        Assert.Equal(1, foot.localScale.x);
+        Assert.Null(foot.GetComponent<ConPart>());
+    }
+}
