@@ -4,15 +4,6 @@ using Xunit;
 
 public class BattleSetupTests
 {
-    // The player steps into the titan's nape from behind and attacks.
-    public static void CutNape(ConTitan2 titan)
-    {
-        BattleScene.Player.transform.position = titan.transform.position + new Vector3(0, 1, 0);
-        PlayerLoop.Run(0.1f);
-        BattleScene.Tap("GUI_Attack", 0.34f);
-        PlayerLoop.Run(0.6f);
-    }
-
     [Fact]
     public void AStageSetUpFromSavedLevelsIsWonByTheLastTitanFalling()
     {
@@ -35,7 +26,7 @@ public class BattleSetupTests
         Assert.Equal(2, titans.Length);
 
         game.point = 50;
-        foreach (ConTitan2 titan in titans) CutNape(titan);
+        foreach (ConTitan2 titan in titans) CuttingTests.Strike(CuttingTests.Behind(titan));
         Assert.Equal(0, game.titanList);
         Assert.False(game.loopFlg);
         PlayerLoop.Run(2.2f);

@@ -5,17 +5,24 @@ using Xunit;
 public class CuttingTests
 {
     // An attack; the player steps onto the target as the blade opens.
-    public static void Strike(Transform target)
+    public static void Strike(System.Func<Vector3> target)
     {
         GameObject blade = BattleScene.Chara.transform.Find("AttackEriaR").gameObject;
         Host.Touch(GameObject.Find("GUI_Attack"));
         for (int i = 0; i < 30 && !blade.active; i++) PlayerLoop.Frame();
-        BattleScene.Player.transform.position = new Vector3(target.position.x, BattleScene.Player.transform.position.y, target.position.z);
+        Vector3 at = target();
+        BattleScene.Player.transform.position = new Vector3(at.x, BattleScene.Player.transform.position.y, at.z);
         PlayerLoop.Run(0.1f);
         Host.Touch(GameObject.Find("GUI_Attack"), TouchPhase.Ended);
         PlayerLoop.Frame();
         Input.touches = new Touch[0];
         PlayerLoop.Run(0.5f);
+    }
+
+    // Behind the titan's nape (in its back area) or in front of it (out of it).
+    public static System.Func<Vector3> Behind(ConTitan2 titan, float by = 4)
+    {
+        return () => titan.transform.position - titan.transform.forward * by * titan.transform.localScale.z;
     }
 
     static ConChara2 Stage(int stage, int enemySet, int gameLV = 3)
@@ -36,7 +43,7 @@ public class CuttingTests
         ConChara2 game = Stage(4, 2);
         Assert.Equal(3, game.titanList);
         ConTitan2 titan = TitanPrefab.InScene.First();
-        Strike(titan.transform);
+        Strike(Behind(titan));
         Assert.True(titan.CTWcash.hitWeekFlg);
         Assert.Same(titan.CTWcash.se_zangeki2.clip, titan.CTWcash.audio.clip);
         Assert.NotNull(GameObject.Find("blood2(Clone)"));
@@ -50,21 +57,24 @@ public class CuttingTests
         Assert.True(game.loopFlg);
     }
 
-    [Fact]
-    public void TheNapeHoldsFromTheFrontAndWhileBiting()
+    [Theory]
+    [InlineData(3, 4, false, true)]
+    [InlineData(3, -6, false, false)]
+    [InlineData(3, 4, true, false)]
+    [InlineData(1, 0, false, true)]
+    [InlineData(2, 0, false, false)]
+    public void TheNapeIsCutFromBehindOnlyAndNotWhileBiting(int gameLV, float behind, bool biting, bool cut)
     {
-        ConChara2 game = Stage(1, 1, 2);
+        ConChara2 game = Stage(1, 1, gameLV);
         ConTitan2 titan = TitanPrefab.InScene.Single();
-        Strike(titan.transform);
-        Assert.False(titan.CTWcash.isPlayerBack && titan.CTWcash.hitWeekFlg);
-
-        game = Stage(1, 1, 3);
-        titan = TitanPrefab.InScene.Single();
-        titan.animation.Play("maepaku");
-        titan.animation["maepaku"].wrapMode = WrapMode.Loop;
-        Strike(titan.transform);
-        Assert.False(titan.CTWcash.hitWeekFlg);
-        Assert.Equal(1, game.titanList);
+        if (biting)
+        {
+            titan.animation["maepaku"].wrapMode = WrapMode.Loop;
+            titan.animation.Play("maepaku");
+        }
+        Strike(Behind(titan, behind));
+        Assert.Equal(cut, titan.CTWcash.hitWeekFlg);
+        Assert.Equal(cut ? 0 : 1, game.titanList);
     }
 
     [Fact]
@@ -74,13 +84,13 @@ public class CuttingTests
         ConTitan2 titan = TitanPrefab.InScene.Single();
         Transform foot = titan.transform.Find("FootL2");
         int speed = titan.speed;
-        Strike(foot);
+        Strike(() => foot.position);
         Assert.Equal(60 - 33, titan.footL2);
         Assert.True(titan.taracePlayerFlg);
         Assert.InRange(game.blade, 98, 99);
 
         int blade = game.blade;
-        Strike(foot);
+        Strike(() => foot.position);
         Assert.Equal(0, titan.footL2);
         Assert.NotNull(foot.GetComponent<ConPart>());
         Assert.Equal(speed - speed / 2, titan.speed);

@@ -1,5 +1,5 @@
-// A titan prefab as the project holds it, with ConTitan2 and its part scripts. Its nape (and back area) sit at
-// the root, its attack zones in front, its limbs further ahead; one unit of the prefab is one unit of the scene.
+// A titan prefab as the project holds it, with ConTitan2 and its part scripts. Its nape sits at the root, the
+// back area behind it, its attack zones in front, its limbs further ahead; one unit of the prefab is one unit of the scene.
 using System.Linq;
 using UnityEngine;
 
@@ -43,12 +43,12 @@ public static class TitanPrefab
         body.Add<TitanBodyAE>().se_damage = Host.Sound(body);
 
         GameObject neck = Host.Make("Neck", Vector3.zero, titan);
-        GameObject nape = Host.Make("Week", Vector3.zero, neck);
+        GameObject nape = Host.Make("Week", new Vector3(0, 1.6f, 0), neck);
         Trigger(nape, new Vector3(20, 20, 20));
         ConTitanWeek week = nape.Add<ConTitanWeek>();
         week.se_zangeki2 = Host.Sound(nape);
         week.se_tDown = Host.Sound(nape);
-        Trigger(Host.Make("Haigo", Vector3.zero, neck), new Vector3(20, 20, 20)).gameObject.Add<ConTitanHaigo>();
+        Trigger(Host.Make("Haigo", new Vector3(0, 1.6f, -11), neck), new Vector3(20, 20, 20)).gameObject.Add<ConTitanHaigo>();
         GameObject head = Host.Make("Head", new Vector3(0, 20, 12), neck);
         head.Add<ConTitanHead>();
         Trigger(head, new Vector3(4, 4, 4));
