@@ -105,4 +105,24 @@ public class CuttingTests
         Assert.Equal(1, foot.localScale.x);
         Assert.Null(foot.GetComponent<ConPart>());
     }
+
+    [Theory]
+    [InlineData("3", 8, 1, 1, "kurisutaToubatu")]
+    [InlineData("kikou9", 1, 1, 1, "killKikou")]
+    [InlineData("3", 1, 20, 5, "boss")]
+    public void DeathCountsKillsAndCallsTheBoss(string name, int charaSelect, int stage, int enemySet, string effect)
+    {
+        BattleScene.Build();
+        TitanPrefab.Register(name);
+        Resources.Add("enemy/boss/titan_super", new GameObject("titan_super"));
+        PlayerPrefs.SetInt("charaSelect", charaSelect);
+        PlayerPrefs.SetInt("currentStage", stage);
+        PlayerPrefs.SetInt("enemySet", enemySet);
+        PlayerPrefs.SetInt("gameLV", 3);
+        PlayerLoop.Run(0.1f);
+        Strike(Behind(TitanPrefab.InScene.First()));
+        PlayerLoop.Run(5);
+        if (effect == "boss") Assert.NotNull(GameObject.Find("titan_super(Clone)"));
+        else Assert.Equal(1, PlayerPrefs.GetInt(effect));
+    }
 }
