@@ -134,7 +134,8 @@ namespace UnityEngine
     {
         public static string loadedLevelName;                               // HOST settable
         public static RuntimePlatform platform = RuntimePlatform.Android; // HOST settable
-        public static void LoadLevel(string name) { PlayerLoop.pendingLevel = name; }
+        // The first level asked for in a frame is the one loaded at its end.
+        public static void LoadLevel(string name) { if (PlayerLoop.pendingLevel == null) PlayerLoop.pendingLevel = name; }
     }
 
     public static class PlayerPrefs
