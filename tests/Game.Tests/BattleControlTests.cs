@@ -28,9 +28,9 @@ public class BattleControlTests
         Input.touches = new Touch[0];
         PlayerLoop.Frame();
 
-        BattleScene.Tap("GUI_Attack", 0.44f);
+        StageParts.Tap("GUI_Attack", 0.44f);
         Assert.True(chara.animation.IsPlaying(second));
-        BattleScene.Tap("GUI_Attack", 0.34f);
+        StageParts.Tap("GUI_Attack", 0.34f);
         Assert.True(chara.animation.IsPlaying(third));
         PlayerLoop.Run(1);
         Assert.False(blade.active);
@@ -47,9 +47,9 @@ public class BattleControlTests
         CharacterController body = BattleScene.Player.GetComponent<CharacterController>();
         float cameraHeight = GameObject.Find("CameraOffset").transform.position.y;
 
-        BattleScene.Tap("GUI_Jump", 0.04f);
+        StageParts.Tap("GUI_Jump", 0.04f);
         Assert.True(human.animation.IsPlaying("jump"));
-        BattleScene.Tap("GUI_Jump", 0.04f);
+        StageParts.Tap("GUI_Jump", 0.04f);
         Assert.True(game.titanFlg);
         Assert.False(human.active);
         Assert.Equal("titan_eren(Clone)", BattleScene.Chara.name);
@@ -61,8 +61,8 @@ public class BattleControlTests
         Assert.True(GameObject.Find("CameraOffset").transform.position.y > cameraHeight + 30);
 
         PlayerLoop.Run(3.5f);
-        BattleScene.Tap("GUI_Jump", 0.04f);
-        BattleScene.Tap("GUI_Jump", 0.04f);
+        StageParts.Tap("GUI_Jump", 0.04f);
+        StageParts.Tap("GUI_Jump", 0.04f);
         Assert.False(game.titanFlg);
         Assert.True(human.active);
         Assert.Same(human, BattleScene.Chara);
@@ -76,7 +76,7 @@ public class BattleControlTests
     {
         BattleScene.Build();
         GameObject menu = Host.Make("MenuObj", Vector3.zero);
-        Host.Button("Bt_yes", BattleScene.GuiOrigin.x + 400, BattleScene.GuiOrigin.y + 300, menu);
+        Host.Button("Bt_yes", StageParts.GuiOrigin.x + 400, StageParts.GuiOrigin.y + 300, menu);
         Resources.Add("MenuObj", menu);
         PlayerLoop.Run(0.1f);
         Input.heldKeys.Add(KeyCode.Escape);

@@ -18,7 +18,7 @@ public class BattleSetupTests
         PlayerPrefs.SetInt("gameLV", 3);
         PlayerPrefs.SetInt("point", 100);
         PlayerLoop.Run(0.2f);
-        Assert.Equal("Life:110 Gas:120 Blade:130 Enemy:2", BattleScene.Status);
+        Assert.Equal("Life:110 Gas:120 Blade:130 Enemy:2", StageParts.Status);
         Assert.Equal(5, game.atlLv);
         Assert.NotNull(GameObject.Find("Stage1st(Clone)"));
         Assert.NotNull(GameObject.Find("Con_normal(Clone)"));

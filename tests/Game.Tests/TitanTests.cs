@@ -71,8 +71,8 @@ public class TitanTests
     public void APlayerInTitanFormTakesLess()
     {
         ConChara2 game = FacingATitan(1, 2);
-        BattleScene.Tap("GUI_Jump");
-        BattleScene.Tap("GUI_Jump");
+        StageParts.Tap("GUI_Jump");
+        StageParts.Tap("GUI_Jump");
         Assert.True(game.titanFlg);
         Assert.InRange(FirstBlow(game), 6, 15);
     }

@@ -18,7 +18,7 @@ public class TutorialTests
         }
         PlayerPrefs.SetInt("point", 100);
         PlayerLoop.Run(1.1f);
-        Assert.Equal("Life:100 Gas:100 Blade:100 Enemy:3", BattleScene.Status);
+        Assert.Equal("Life:100 Gas:100 Blade:100 Enemy:3", StageParts.Status);
         Assert.NotNull(GameObject.Find("BGM_tutrial(Clone)"));
         BattleScene.Player.transform.position = GameObject.Find("coin").transform.position;
         PlayerLoop.Run(0.1f);

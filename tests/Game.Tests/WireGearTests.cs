@@ -70,7 +70,7 @@ public class WireGearTests
         TouchScreen(Aim);
         PlayerLoop.Run(1.5f);
         Assert.True(gear.wireLbHit);
-        BattleScene.Tap("GUI_WireL");
+        StageParts.Tap("GUI_WireL");
         PlayerLoop.Run(1);
         Assert.False(gear.wireLbShot);
         Assert.False(gear.wireLbHit);

@@ -1,11 +1,10 @@
 // A battle stage ("1", "outStage", "tutrial", "online_stage") as the engine builds it: CameraGUI (the main
-// camera) with ConChara2 and its layer-8 buttons, the wire-blocked areas in front of WireEriaCamera, the player
-// rig on the Ground, the wire gear Rittai, the pick-ups, and the prefabs that ConChara2 loads.
+// camera) with ConChara2 and the stage parts, the attack and wire buttons, the wire-blocked areas in front of
+// WireEriaCamera, the wire gear Rittai, the pick-ups, and the prefabs that ConChara2 loads.
 using UnityEngine;
 
 public static class BattleScene
 {
-    public static readonly Vector3 GuiOrigin = new Vector3(0, 5000, 0);
     public static readonly string[] Characters = { "chara/Mikasa", "chara/Almin", "chara/Veltlt", "chara/Liner", "chara/Rivai", "chara/Ani", "chara/Kurisuta", "chara/Yumiru", "chara/Hanji", "chara/Almin_lv2", "chara/Eren_lv2", "chara/Mikasa_lv2", "chara/Rivai_lv2", "chara/Sd_almin", "chara/Sd_eren", "chara/Sd_mikasa" };
     public static readonly string[] TitanForms = { "titan_eren", "chara/titan_super_player", "chara/titan_armor_player", "chara/titan_woman_player", "chara/titan_yumiru" };
     public static readonly string[] Items = { "blade", "gas_bonbe", "life_box", "coin" };
@@ -13,23 +12,16 @@ public static class BattleScene
     public static ConChara2 Build(string level = "1")
     {
         PlayerLoop.Reset(level);
-        // The player rig first: its controller starts before the scripts that use it.
-        GameObject player = Host.Make("Player", new Vector3(0, 1, 0), tag: "Player");
-        player.Add<CharacterController>();
-        player.Add<CameraRelativeControl>();
+        StageParts.Build();
+        GameObject player = StageParts.Player(new Vector3(0, 1, 0));
         Human("eren", player);
 
-        GameObject gui = Host.Make("CameraGUI", GuiOrigin + new Vector3(0, 0, -10), tag: "MainCamera");
-        gui.Add<Camera>();
+        GameObject gui = StageParts.Controls("CameraGUI");
         ConChara2 game = gui.Add<ConChara2>();
         game.se_smoke = Host.Sound(gui);
-        Host.Make("GUI_Life", GuiOrigin + new Vector3(480, 600, 0)).Add<TextMesh>();
-        Gui("GUI_Con", 100, 100).Add<PosReset>();
-        Gui("GUI_CameraRot", 860, 100).Add<PosReset>();
-        Gui("GUI_Jump", 700, 40);
-        Gui("GUI_Attack", 800, 40);
-        Gui("GUI_WireL", 200, 40);
-        Gui("GUI_WireR", 300, 40);
+        StageParts.Gui("GUI_Attack", 800, 40);
+        StageParts.Gui("GUI_WireL", 200, 40);
+        StageParts.Gui("GUI_WireR", 300, 40);
 
         GameObject wireEria = Host.Make("WireEriaCamera", new Vector3(0, -5000, -1));
         wireEria.Add<Camera>();
@@ -41,13 +33,8 @@ public static class BattleScene
             block.Add<Renderer>();
         }
 
-        GameObject ground = Host.Make("Ground", new Vector3(0, -0.5f, 0));
-        ground.Add<BoxCollider>().size = new Vector3(1000, 1, 1000);
-        ground.Add<Renderer>();
         Host.Make("newskydoomd", new Vector3(0, 0, 0));
         Host.Make("sky", Vector3.zero, GameObject.Find("newskydoomd")).Add<SkinnedMeshRenderer>();
-        Host.Sound(Host.Make("BGM", Vector3.zero));
-        Host.Make("Black", GuiOrigin).Add<Renderer>().material.color = new Color(0, 0, 0, 0);
 
         GameObject rittai = Host.Make("Rittai", Vector3.zero);
         RittaiKidou2 gear = rittai.Add<RittaiKidou2>();
@@ -76,16 +63,8 @@ public static class BattleScene
             Host.Make("AttackEriaLf", Vector3.zero, form).tag = "AttackEria";
             Resources.Add(path, form);
         }
-        foreach (string music in new[] { "BGM_tutrial", "BGM_boss", "BGM_twi", "BGM_night", "BGM_win", "BGM_lose" })
-        {
-            GameObject bgm = Host.Make(music, Vector3.zero);
-            Host.Sound(bgm);
-            Resources.Add(music, bgm);
-        }
         return game;
     }
-
-    static GameObject Gui(string name, float x, float y) { return Host.Button(name, GuiOrigin.x + x, GuiOrigin.y + y); }
 
     // A character model tagged "Chara", with its blades (AttackEriaR / AttackEriaL) in its hands.
     public static GameObject Human(string name, GameObject player)
@@ -132,16 +111,5 @@ public static class BattleScene
 
     public static GameObject Player { get { return GameObject.FindGameObjectWithTag("Player"); } }
     public static GameObject Chara { get { return GameObject.FindGameObjectWithTag("Chara"); } }
-    public static string Status { get { return GameObject.Find("GUI_Life").GetComponent<TextMesh>().text; } }
 
-    // A tap on a button: held, lifted (one frame of Ended), gone.
-    public static void Tap(string button, float hold = 0.04f)
-    {
-        Host.Touch(GameObject.Find(button));
-        PlayerLoop.Run(hold);
-        Host.Touch(GameObject.Find(button), TouchPhase.Ended);
-        PlayerLoop.Frame();
-        Input.touches = new Touch[0];
-        PlayerLoop.Frame();
-    }
 }
