@@ -35,7 +35,7 @@ public class RunTitanPartAE : MonoBehaviour {
 	}
 
 	 public void playerDamege (int m_dam , int m_spdam ) {
-		if(thisTitan.name == "titan_woman" || thisTitan.name == "titan_woman(Clone)"){
+		if(thisTitan.name == "woman" || thisTitan.name == "titan_woman" || thisTitan.name == "titan_woman(Clone)"){
 			CRSchash.life = CRSchash.life - m_spdam;
 		} else {
 			CRSchash.life = CRSchash.life - m_dam;

@@ -14,12 +14,7 @@ public static class TitanPrefab
     {
         GameObject titan = Build(name);
         foreach (string path in paths.Length > 0 ? paths : EnemyPaths) Resources.Add(path, titan);
-        foreach (string mesh in Meshes)
-        {
-            GameObject m = new GameObject("Mesh_N_" + mesh);
-            m.Add<MeshFilter>().sharedMesh = new Mesh { name = mesh };
-            Resources.Add("mesh/Mesh_N_" + mesh, m);
-        }
+        RegisterMeshes();
         foreach (string part in new[] { "titan_foot3", "titan_arm" })
         {
             GameObject p = new GameObject(part);
@@ -27,6 +22,17 @@ public static class TitanPrefab
             Resources.Add("titan_part/" + part, p);
         }
         return titan;
+    }
+
+    // The looks a titan swaps in.
+    public static void RegisterMeshes()
+    {
+        foreach (string mesh in Meshes)
+        {
+            GameObject m = new GameObject("Mesh_N_" + mesh);
+            m.Add<MeshFilter>().sharedMesh = new Mesh { name = mesh };
+            Resources.Add("mesh/Mesh_N_" + mesh, m);
+        }
     }
 
     public static GameObject Build(string name)
