@@ -12,6 +12,7 @@ public class MyGameFeat : MonoBehaviour
 
 	public virtual void Awake()
 	{
+		init_gameFeat();
 	}
 
 	public virtual void Start()
