@@ -110,7 +110,7 @@ namespace UnityEngine
         public Shader shader;
         public Vector2 mainTextureOffset;
         public Material() { }
-        public Material(Material source) { name = source.name; color = source.color; shader = source.shader; mainTextureOffset = source.mainTextureOffset; }
+        internal Material(Material source) { name = source.name; color = source.color; shader = source.shader; mainTextureOffset = source.mainTextureOffset; }
     }
 
     public class Mesh : Object { }

@@ -12,7 +12,7 @@ public static class StageParts
         ground.Add<BoxCollider>().size = new Vector3(1000, 1, 1000);
         ground.Add<Renderer>();
         Host.Sound(Host.Make("BGM", Vector3.zero));
-        Host.Make("Black", GuiOrigin).Add<Renderer>().material.color = new Color(0, 0, 0, 0);
+        Host.Make("Black", GuiOrigin).Add<Renderer>().material.color = new Color();
         foreach (string music in new[] { "BGM_tutrial", "BGM_boss", "BGM_twi", "BGM_night", "BGM_win", "BGM_lose" })
         {
             GameObject bgm = Host.Make(music, Vector3.zero);
