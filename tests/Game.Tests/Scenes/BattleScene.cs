@@ -11,8 +11,7 @@ public static class BattleScene
 
     public static ConChara2 Build(string level = "1")
     {
-        PlayerLoop.Reset(level);
-        StageParts.Build();
+        StageParts.Build(level);
         GameObject player = StageParts.Player(new Vector3(0, 1, 0));
         Human("eren", player);
 

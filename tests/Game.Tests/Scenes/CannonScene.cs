@@ -6,10 +6,7 @@ public static class CannonScene
 {
     public static MiniGameStage_taihou Build(int stage, int gameLV)
     {
-        PlayerLoop.Reset("minigame_taihou");
-        StageParts.Build();
-        PlayerPrefs.SetInt("currentStage", stage);
-        PlayerPrefs.SetInt("gameLV", gameLV);
+        StageParts.Build("minigame_taihou", stage, gameLV);
         TitanPrefab.RegisterMeshes();
         Host.Make("sky", Vector3.zero, Host.Make("newskydoomd", Vector3.zero)).Add<SkinnedMeshRenderer>();
         GameObject cannon = Host.Make("taihou", new Vector3(0, 20, 0));

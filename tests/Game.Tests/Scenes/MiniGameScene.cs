@@ -6,10 +6,7 @@ public static class MiniGameScene
 {
     public static MiniGameStage Build(int stage, int gameLV, bool titan = true)
     {
-        PlayerLoop.Reset("minigame");
-        StageParts.Build();
-        PlayerPrefs.SetInt("currentStage", stage);
-        PlayerPrefs.SetInt("gameLV", gameLV);
+        StageParts.Build("minigame", stage, gameLV);
         Host.Make("WallTop", new Vector3(15, 35.9f, 18)).Add<BoxCollider>().size = new Vector3(100, 1, 100);
         GameObject player = StageParts.Player(new Vector3(15, 37.4f, 18));
         Host.Make("eren", player.transform.position, player, "Chara").Add<Animation>();

@@ -6,10 +6,7 @@ public static class RunScene
 {
     public static ConRunStage Build(int stage, int gameLV)
     {
-        PlayerLoop.Reset("run");
-        StageParts.Build();
-        PlayerPrefs.SetInt("currentStage", stage);
-        PlayerPrefs.SetInt("gameLV", gameLV);
+        StageParts.Build("run", stage, gameLV);
         Resources.Add("Grass (Hill)", new Material { name = "Grass (Hill)" });
         TitanPrefab.RegisterMeshes();
         StageParts.Player(new Vector3(0, 1, 0));
