@@ -86,4 +86,49 @@ public class BattleControlTests
         Host.Touch(GameObject.Find("Bt_yes"));
         Assert.Equal("selectLv", Host.RunUntilLevel(0.1f));
     }
+
+    [Fact]
+    public void TheMoveStickFollowsTheTouchWithinTwoUnitsAndSnapsBack()
+    {
+        BattleScene.Build();
+        PlayerLoop.Run(0.1f);
+        GameObject stick = GameObject.Find("GUI_Con");
+        Vector3 rest = stick.transform.position;
+        Host.Touch(rest + new Vector3(5, 1, 0) - Camera.main.transform.position);
+        PlayerLoop.Run(0.1f);
+        Assert.Equal(rest + new Vector3(2, 1, 0), stick.transform.position);
+        Assert.True(BattleScene.Chara.animation.IsPlaying("work"));
+        Assert.True(stick.GetComponent<PosReset>().touch);
+        Host.Touch(stick, TouchPhase.Ended);
+        PlayerLoop.Frame();
+        Input.touches = new Touch[0];
+        PlayerLoop.Run(0.2f);
+        Assert.Equal(rest, stick.transform.position);
+        Assert.False(stick.GetComponent<PosReset>().touch);
+        Assert.True(BattleScene.Chara.animation.IsPlaying("idol"));
+    }
+
+    [Theory]
+    [InlineData(3, "kick1", "kick1", "kick1")]
+    [InlineData(4, "kick1", "kick2", "kick1")]
+    [InlineData(7, "kick1", "kick2", "kick4")]
+    public void TitanKicksAreGatedByTheAttackLevel(int lvAtk, string first, string second, string third)
+    {
+        ConChara2 game = BattleScene.Build();
+        PlayerPrefs.SetInt("lvAtk", lvAtk);
+        PlayerLoop.Run(0.5f);
+        StageParts.Tap("GUI_Jump");
+        StageParts.Tap("GUI_Jump");
+        Assert.True(game.titanFlg);
+        PlayerLoop.Run(2);
+        GameObject titan = BattleScene.Chara;
+        StageParts.Tap("GUI_WireR");
+        Assert.True(titan.animation.IsPlaying(first));
+        PlayerLoop.Run(0.3f);
+        StageParts.Tap("GUI_WireR");
+        Assert.True(titan.animation.IsPlaying(second));
+        PlayerLoop.Run(0.5f);
+        StageParts.Tap("GUI_WireR");
+        Assert.True(titan.animation.IsPlaying(third));
+    }
 }
