@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -42,5 +43,21 @@ public class CannonTests
         game.life = 0;
         Assert.Equal("selectLv5", Host.RunUntilLevel(10));
         Assert.Equal(75, PlayerPrefs.GetInt("point"));
+    }
+
+    [Fact]
+    public void ShellsAreFiredInTurnAtMostEvery07Seconds()
+    {
+        MiniGameStage_taihou game = CannonScene.Build(81, 2);
+        CannonScene.Titan("titan");
+        PlayerLoop.Run(0.2f);
+        GameObject[] shells = GameObject.FindGameObjectsWithTag("AttackEria");
+        Host.Touch(new Vector3(480, 320, 0));
+        PlayerLoop.Run(0.5f);
+        Assert.Single(shells, s => s.transform.position.z > 10);
+        PlayerLoop.Run(0.5f);
+        Input.touches = new Touch[0];
+        Assert.Equal(2, shells.Count(s => s.transform.position.z > 10));
+        Assert.True(shells[0].transform.position.z > shells[1].transform.position.z);
     }
 }

@@ -125,4 +125,16 @@ public class CuttingTests
         if (effect == "boss") Assert.NotNull(GameObject.Find("titan_super(Clone)"));
         else Assert.Equal(1, PlayerPrefs.GetInt(effect));
     }
+
+    [Fact]
+    public void AnItemBoxStruckDropsAnItemAndMovesAway()
+    {
+        ConChara2 game = Stage(1, 1);
+        GameObject box = Host.Make("itemBox", new Vector3(30, 1, -30));
+        box.Add<BoxCollider>().isTrigger = true;
+        PlayerLoop.Frame();
+        Strike(() => new Vector3(30, 1, -30));
+        Assert.InRange(box.transform.position.y, 60, 3000);
+        Assert.Equal(99, game.blade);
+    }
 }

@@ -121,4 +121,21 @@ public class TitanTests
         Assert.NotEqual(0, head.localRotation.y);
         Assert.InRange(head.localRotation.y, -0.2f, 0.3f);
     }
+
+    [Fact]
+    public void ATitanWidensItsRangeForTenSecondsNowAndThen()
+    {
+        BattleScene.Build();
+        TitanPrefab.Register("3");
+        PlayerPrefs.SetInt("enemySet", 1);
+        PlayerLoop.Frame();
+        BoxCollider range = TitanPrefab.InScene.Single().GetComponent<BoxCollider>();
+        Assert.Equal(new Vector3(30, 30, 60), range.size);
+        for (int i = 0; i < 1600 && range.size.x != 3000; i++) PlayerLoop.Frame();
+        Assert.Equal(new Vector3(3000, 3000, 3000), range.size);
+        PlayerLoop.Run(9.9f);
+        Assert.Equal(3000, range.size.x);
+        PlayerLoop.Run(0.2f);
+        Assert.Equal(new Vector3(30, 30, 60), range.size);
+    }
 }
