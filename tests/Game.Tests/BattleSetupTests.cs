@@ -106,4 +106,15 @@ public class BattleRulesTests
         Assert.Equal(left, PlayerPrefs.GetInt("point"));
         Assert.Equal(0, PlayerPrefs.GetInt("clearStage"));
     }
+
+    [Theory]
+    [InlineData(0, false)]
+    [InlineData(1, true)]
+    public void TheTapAreaOptionShowsTheWireBlockedAreas(int tapArea, bool shown)
+    {
+        BattleScene.Build();
+        PlayerPrefs.SetInt("tapArea", tapArea);
+        PlayerLoop.Frame();
+        foreach (string area in new[] { "WE_bt", "WE_Con", "WE_rot" }) Assert.Equal(shown, GameObject.Find(area).renderer.enabled);
+    }
 }
