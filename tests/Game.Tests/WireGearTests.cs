@@ -102,4 +102,23 @@ public class WireGearTests
         Assert.Equal(new Vector3(-40, 11, 25), GameObject.Find("hyoujunL").transform.position);
         Assert.Equal(new Vector3(60, 11, 25), GameObject.Find("hyoujunR").transform.position);
     }
+
+    [Theory]
+    [InlineData(1, 2)]
+    [InlineData(2, 3)]
+    public void HoldingJumpWhileFlyingBoostsAndBurnsGasByCharacter(int charaSelect, int burnt)
+    {
+        ConChara2 game = BattleScene.Build();
+        PlayerPrefs.SetInt("charaSelect", charaSelect);
+        Host.Make("Building", new Vector3(-40, 10, 30)).Add<BoxCollider>().size = new Vector3(300, 30, 10);
+        PlayerLoop.Run(0.1f);
+        TouchScreen(Aim);
+        PlayerLoop.Run(1.5f);
+        TouchScreen(Aim);
+        int gas = game.guss;
+        Host.Touch(GameObject.Find("GUI_Jump"));
+        PlayerLoop.Run(1.5f);
+        Assert.Equal(gas - burnt, game.guss);
+        Assert.NotNull(GameObject.Find("SmokeRittai"));
+    }
 }
