@@ -86,7 +86,7 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
         public Component GetComponent(string typeName) { return components.FirstOrDefault(c => c.GetType().Name == typeName && !c.destroyed); }
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-        public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type).FirstOrDefault(c => c.gameObject.active); }
+        public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type).FirstOrDefault(); }
         public Component[] GetComponentsInChildren(Type type)
         {
             var list = new List<Component>();
