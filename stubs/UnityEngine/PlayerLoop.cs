@@ -12,6 +12,7 @@ namespace UnityEngine
         internal static List<Object> destroyQueue = new List<Object>();
         internal static double time;
         internal static string pendingLevel;
+        static bool levelLoaded;
 
         // HOST: empties the scene, assets, input and progress; time 0; the level's name.
         public static void Reset(string levelName)
@@ -26,6 +27,7 @@ namespace UnityEngine
             Random.generator = new System.Random(1);
             time = 0;
             pendingLevel = null;
+            levelLoaded = false;
             Physics.overlaps.Clear();
             Application.loadedLevelName = levelName;
         }
@@ -52,6 +54,9 @@ namespace UnityEngine
                     c.awoken = true;
                     if (c.gameObject.active) (c as MonoBehaviour)?.Send("Awake");
                 }
+            // A level loaded by LoadLevel: its behaviours hear of it on its first frame, before their Start.
+            if (levelLoaded) foreach (MonoBehaviour b in Behaviours(b => true)) b.Send("OnLevelWasLoaded");
+            levelLoaded = false;
             foreach (Component c in GameObject.ActiveInScene().SelectMany(g => g.components).Where(c => !c.started && !(c is MonoBehaviour)).ToList()) c.started = true;
             foreach (MonoBehaviour b in Behaviours(b => b.enabled && !b.started))
             {
@@ -98,6 +103,7 @@ namespace UnityEngine
                 Physics.overlaps.Clear();
                 Application.loadedLevelName = pendingLevel;
                 pendingLevel = null;
+                levelLoaded = true;
             }
         }
 
@@ -204,6 +210,7 @@ namespace UnityEngine
     {
         public AndroidJavaClass(string className) : base(className) { }
         public void CallStatic(string method, params object[] args) { Log(method, args); }
-        public T GetStatic<T>(string field) { return default(T); }
+        // The device's activity is a plain object that logs its calls too.
+        public T GetStatic<T>(string field) { return field == "currentActivity" ? (T)(object)new AndroidJavaObject(field) : default(T); }
     }
 }

@@ -13,26 +13,31 @@ public class AdTests
     }
 
     [Fact]
-    public void GameFeatShowsThreeIconsOnOptionAndAdMobItsInterstitialAfter3s()
+    public void GameFeatSetsTheIconsOfEachLevelAfterRemovingTheLastOnesAndAdMobShowsItsInterstitialAfter3s()
     {
-        PlayerLoop.Reset("option");
+        TitleScene.Build();
         StringWriter log = Log();
+        Host.Make("GameFeat", Vector3.zero).Add<MyGameFeat>();
+        PlayerLoop.Frame();
+        Assert.Equal(2, Regex.Matches(log.ToString(), @"setIconAd\([^,]+, 150, 150, (0|500), 0\)").Count);
+        Assert.DoesNotContain("removeIconAd", log.ToString());
+
+        Host.Touch(GameObject.Find("Option"));
+        Assert.Equal("option", Host.RunUntilLevel(5));
+        Input.touches = new Touch[0];
+        log = Log();
         Host.Make("GameFeat", Vector3.zero).Add<MyGameFeat>();
         Host.Make("Admob", Vector3.zero).Add<AdmobInter>();
         PlayerLoop.Frame();
-        Assert.Contains("GameFeatUnityPlugin.activateGF", log.ToString());
-        Assert.Equal(3, Regex.Matches(log.ToString(), @"setIconAd\(null, 150, 150, (0|120|240), 500\)").Count);
-        Assert.Contains("loadIconAd", log.ToString());
+        string shown = log.ToString();
+        Assert.Contains("GameFeatUnityPlugin.activateGF", shown);
+        Assert.InRange(shown.IndexOf("GameFeatUnityPlugin.removeIconAd(UnityEngine.AndroidJavaObject)"), 0, shown.IndexOf("initIconAd"));
+        Assert.Equal(3, Regex.Matches(shown, @"setIconAd\([^,]+, 150, 150, (0|120|240), 500\)").Count);
+        Assert.Contains("loadIconAd", shown);
         PlayerLoop.Run(2.9f);
         Assert.DoesNotContain("AdMob", log.ToString());
         PlayerLoop.Run(0.2f);
         Assert.Contains("AdMob (absent): would show interstitial", log.ToString());
-
-        PlayerLoop.Reset("title");
-        log = Log();
-        Host.Make("GameFeat", Vector3.zero).Add<MyGameFeat>();
-        PlayerLoop.Frame();
-        Assert.Equal(2, Regex.Matches(log.ToString(), @"setIconAd\(null, 150, 150, (0|500), 0\)").Count);
     }
 
     [Fact]
