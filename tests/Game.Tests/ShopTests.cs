@@ -7,29 +7,30 @@ public class ShopTests
     public void APurchaseRaisesTheLevelAndAPoorPlayerIsRefused()
     {
         Customize shop = ShopScene.Build();
+        AudioClip up = shop.se_up.clip, ng = shop.se_ng.clip;
         PlayerPrefs.SetInt("point", 120);
-        PlayerPrefs.SetInt("lvAtk", 2);
-        PlayerLoop.Run(0.6f);
-        Assert.Equal("120G", ShopScene.Text("Text_point"));
-        Assert.Equal("ATTACK Lv.2", ShopScene.Text("Text_attack"));
-        Assert.Equal("100G", ShopScene.Text("Point_attack"));
-
-        Host.Touch(GameObject.Find("Bt_attack"));
-        Assert.Equal("edit", Host.RunUntilLevel(0.2f));
-        Assert.Equal(3, PlayerPrefs.GetInt("lvAtk"));
-        Assert.Equal(20, PlayerPrefs.GetInt("point"));
-
-        shop = ShopScene.Build();
-        PlayerPrefs.SetInt("point", 20);
         PlayerPrefs.SetInt("lvAtk", 3);
         PlayerLoop.Run(0.6f);
+        Assert.Equal("120G", ShopScene.Text("Text_point"));
+        Assert.Equal("ATTACK Lv.3", ShopScene.Text("Text_attack"));
+        Assert.Equal("150G", ShopScene.Text("Point_attack"));
+        AudioSource played = Camera.main.audio;
+
         Host.Touch(GameObject.Find("Bt_attack"));
-        Assert.Equal("edit", Host.RunUntilLevel(0.2f));
+        PlayerLoop.Run(0.2f);
         Assert.Equal(3, PlayerPrefs.GetInt("lvAtk"));
-        Assert.Equal(20, PlayerPrefs.GetInt("point"));
-        Assert.Same(shop.se_ng.clip, Camera.main.audio.clip);
+        Assert.Equal(120, PlayerPrefs.GetInt("point"));
+        Assert.Same(ng, played.clip);
 
         Host.Release();
+        Host.Touch(GameObject.Find("Bt_life"));
+        Assert.Equal("edit", Host.RunUntilLevel(0.2f));
+        Assert.Equal(2, PlayerPrefs.GetInt("lvLife"));
+        Assert.Equal(70, PlayerPrefs.GetInt("point"));
+        Assert.Same(up, played.clip);
+
+        ShopScene.Build();
+        PlayerLoop.Run(0.6f);
         Host.Touch(GameObject.Find("Bt_ok"));
         Assert.Equal("selectLv", Host.RunUntilLevel(0.2f));
     }

@@ -14,7 +14,7 @@ public class TutorialTests
             titan.Add<Animation>();
             napes[i] = Host.Make("nape", new Vector3(-60 + 60 * i, 1, 80), titan);
             napes[i].Add<BoxCollider>().isTrigger = true;
-            napes[i].Add<ConTutrialWeek>().se_zangeki2 = Host.Sound(napes[i]);
+            napes[i].Add<ConTutrialWeek>().se_zangeki2 = Host.Sound(napes[i], "se_zangeki2");
         }
         PlayerPrefs.SetInt("point", 100);
         PlayerLoop.Run(1.1f);

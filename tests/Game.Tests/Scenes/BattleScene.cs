@@ -17,7 +17,7 @@ public static class BattleScene
 
         GameObject gui = StageParts.Controls("CameraGUI");
         ConChara2 game = gui.Add<ConChara2>();
-        game.se_smoke = Host.Sound(gui);
+        game.se_smoke = Host.Sound(gui, "se_smoke");
         StageParts.Gui("GUI_Attack", 800, 40);
         StageParts.Gui("GUI_WireL", 200, 40);
         StageParts.Gui("GUI_WireR", 300, 40);
@@ -37,9 +37,9 @@ public static class BattleScene
 
         GameObject rittai = Host.Make("Rittai", Vector3.zero);
         RittaiKidou2 gear = rittai.Add<RittaiKidou2>();
-        gear.se_hassya = Host.Sound(rittai);
-        gear.se_move = Host.Sound(rittai);
-        gear.se_gasgire = Host.Sound(rittai);
+        gear.se_hassya = Host.Sound(rittai, "se_hassya");
+        gear.se_move = Host.Sound(rittai, "se_move");
+        gear.se_gasgire = Host.Sound(rittai, "se_gasgire");
         Wire("L", rittai);
         Wire("R", rittai);
         Host.Make("SmokeRittai", Vector3.zero, rittai);
@@ -74,7 +74,7 @@ public static class BattleScene
         {
             GameObject blade = Host.Make(side, chara.transform.position, chara, "AttackEria");
             blade.Add<BoxCollider>().isTrigger = true;
-            blade.Add<ConPlayerAttack>().se_zangeki1 = Host.Sound(blade);
+            blade.Add<ConPlayerAttack>().se_zangeki1 = Host.Sound(blade, "se_zangeki1");
         }
         GameObject trail = Host.Make("TrailR", chara.transform.position, chara);
         trail.Add<TrailRenderer>().enabled = false;
@@ -102,9 +102,9 @@ public static class BattleScene
         GameObject item = Host.Make(name, at, parent);
         item.Add<BoxCollider>().isTrigger = true;
         TouchedItem touched = item.Add<TouchedItem>();
-        touched.se_touch = Host.Sound(item);
-        touched.se_coin = Host.Sound(item);
-        touched.se_spItem = Host.Sound(item);
+        touched.se_touch = Host.Sound(item, "se_touch");
+        touched.se_coin = Host.Sound(item, "se_coin");
+        touched.se_spItem = Host.Sound(item, "se_spItem");
         return item;
     }
 

@@ -19,12 +19,12 @@ public static class CannonScene
             GameObject shell = Host.Make("houdan", new Vector3(-10 + 4 * i, 20, -1), tag: "AttackEria");
             shell.Add<Rigidbody>().isKinematic = false;
             shell.Add<BoxCollider>();
-            shell.Add<ConHoudan>().se_exprotion = Host.Sound(shell);
+            shell.Add<ConHoudan>().se_exprotion = Host.Sound(shell, "se_exprotion");
         }
         GameObject camera = StageParts.Controls("CameraGUI");
         MiniGameStage_taihou game = camera.Add<MiniGameStage_taihou>();
         game.hassyaguti = muzzle.transform;
-        game.se_taihou = Host.Sound(camera);
+        game.se_taihou = Host.Sound(camera, "se_taihou");
         return game;
     }
 
@@ -35,7 +35,7 @@ public static class CannonScene
         titan.Add<BoxCollider>().size = new Vector3(20, 40, 20);
         Host.Make("Skin", titan.transform.position, titan).Add<SkinnedMeshRenderer>();
         ConTaihouTitan runner = titan.Add<ConTaihouTitan>();
-        runner.se_damage = Host.Sound(titan);
+        runner.se_damage = Host.Sound(titan, "se_damage");
         return runner;
     }
 }

@@ -11,7 +11,7 @@ public static class CharaSelectScene
     {
         PlayerLoop.Reset("charaSelect");
         GameObject camera = Host.MainCamera();
-        camera.Add<f>().se_charaSelect = Host.Sound(camera);
+        camera.Add<f>().se_charaSelect = Host.Sound(camera, "se_charaSelect");
         Page("CharaGroup", Page1);
         Page("CharaGroup2", Page2);
         Host.Button("ToGroup1", 400, -200).layer = 0;

@@ -30,6 +30,10 @@ public static class Host
         return g;
     }
 
+    // A script's sound effect: an AudioSource on an object of its own, under the object that holds the script.
+    public static AudioSource Sound(GameObject holder, string name) { return Sound(Make(name, holder.transform.position, holder)); }
+
+    // An object whose own audio is its sound (the music).
     public static AudioSource Sound(GameObject g)
     {
         AudioSource a = g.Add<AudioSource>();

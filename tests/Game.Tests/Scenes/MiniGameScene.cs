@@ -23,7 +23,7 @@ public static class MiniGameScene
             GameObject thrown = new GameObject("LineObj");
             thrown.Add<BoxCollider>().size = new Vector3(2, 2, 2);
             thrown.collider.isTrigger = true;
-            thrown.Add<MiniGameObj>().se_damage = Host.Sound(thrown);
+            thrown.Add<MiniGameObj>().se_damage = Host.Sound(thrown, "se_damage");
             Resources.Add(path, thrown);
         }
         if (titan)

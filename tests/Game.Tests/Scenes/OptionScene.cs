@@ -11,7 +11,7 @@ public static class OptionScene
     {
         PlayerLoop.Reset("option");
         GameObject camera = Host.MainCamera();
-        camera.Add<OptionSetting>().se_menuTouch = Host.Sound(camera);
+        camera.Add<OptionSetting>().se_menuTouch = Host.Sound(camera, "se_menuTouch");
         GameObject page1 = Host.Make("GUIGroup", Vector3.zero), page2 = Host.Make("GUIGroup2", Vector3.zero);
         for (int i = 0; i < Page1.Length; i++) Host.Button("Bt_" + Page1[i], -400 + i * 50, 0, page1);
         Host.Button("TapArea_off", -400, 100, page1);

@@ -21,7 +21,7 @@ public static class RunScene
         GameObject obstacle = Host.Make(name, new Vector3(0, 1, 500));
         obstacle.Add<BoxCollider>().isTrigger = true;
         RunObject run = obstacle.Add<RunObject>();
-        run.se_damage = Host.Sound(obstacle);
+        run.se_damage = Host.Sound(obstacle, "se_damage");
         return run;
     }
 
@@ -46,7 +46,7 @@ public static class RunScene
             BoxCollider box = p.Add<BoxCollider>();
             box.isTrigger = true;
             box.size = new Vector3(4, 4, 4);
-            p.Add<RunTitanPartAE>().se_damage = Host.Sound(p);
+            p.Add<RunTitanPartAE>().se_damage = Host.Sound(p, "se_damage");
         }
         return run;
     }

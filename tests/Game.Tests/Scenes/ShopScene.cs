@@ -10,9 +10,9 @@ public static class ShopScene
         PlayerLoop.Reset("edit");
         GameObject camera = Host.MainCamera();
         Customize shop = camera.Add<Customize>();
-        shop.se_up = Host.Sound(camera);
-        shop.se_ng = Host.Sound(camera);
-        shop.se_menu_touch = Host.Sound(camera);
+        shop.se_up = Host.Sound(camera, "se_up");
+        shop.se_ng = Host.Sound(camera, "se_ng");
+        shop.se_menu_touch = Host.Sound(camera, "se_menu_touch");
         Host.Make("Text_point", new Vector3(0, 300, 0), tag: "Bile").Add<TextMesh>();
         for (int i = 0; i < Parts.Length; i++)
         {

@@ -11,8 +11,8 @@ public static class StageSelectScene
         PlayerLoop.Reset(level);
         GameObject camera = Host.MainCamera();
         SelectStage select = camera.Add<SelectStage>();
-        select.se_select = Host.Sound(camera);
-        select.se_menuTouch = Host.Sound(camera);
+        select.se_select = Host.Sound(camera, "se_select");
+        select.se_menuTouch = Host.Sound(camera, "se_menuTouch");
         for (int i = 0; i < stages.Length; i++) Host.Button(stages[i].ToString(), -400 + i * 50, 100).tag = "Bile";
         for (int i = 0; i < KeyPlates.Length; i++) Host.Make(KeyPlates[i], new Vector3(-400 + i * 50, 200, 0), tag: "BileIn");
         for (int i = 1; i <= 6; i++) Host.Button("GUI_lv" + i, -400 + i * 50, -100);

@@ -46,19 +46,19 @@ public static class TitanPrefab
         GameObject body = Host.Make("BodyAE", new Vector3(0, 0, 20), Host.Make("Body_upr1", Vector3.zero, Host.Make("Root", Vector3.zero, Host.Make("Armature", Vector3.zero, titan))));
         body.tag = "TitanBody";
         Trigger(body, new Vector3(4, 4, 30));
-        body.Add<TitanBodyAE>().se_damage = Host.Sound(body);
+        body.Add<TitanBodyAE>().se_damage = Host.Sound(body, "se_damage");
 
         GameObject neck = Host.Make("Neck", Vector3.zero, titan);
         GameObject nape = Host.Make("Week", new Vector3(0, 1.6f, 0), neck);
         Trigger(nape, new Vector3(20, 20, 20));
         ConTitanWeek week = nape.Add<ConTitanWeek>();
-        week.se_zangeki2 = Host.Sound(nape);
-        week.se_tDown = Host.Sound(nape);
+        week.se_zangeki2 = Host.Sound(nape, "se_zangeki2");
+        week.se_tDown = Host.Sound(nape, "se_tDown");
         Trigger(Host.Make("Haigo", new Vector3(0, 1.6f, -11), neck), new Vector3(20, 20, 20)).gameObject.Add<ConTitanHaigo>();
         GameObject head = Host.Make("Head", new Vector3(0, 20, 12), neck);
         head.Add<ConTitanHead>();
         Trigger(head, new Vector3(4, 4, 4));
-        head.Add<TitanHeadAE>().se_eat = Host.Sound(head);
+        head.Add<TitanHeadAE>().se_eat = Host.Sound(head, "se_eat");
         Trigger(Host.Make("HeadTaceEria", new Vector3(0, 20, 20), neck), new Vector3(10, 10, 10)).gameObject.Add<HeadTaceEria>();
 
         Zone<ConTitanAElong>(titan, "TitanAElong", new Vector3(0, 0, 20)).size = new Vector3(4, 4, 30);
@@ -77,11 +77,11 @@ public static class TitanPrefab
             hand.Add<ConTitanHand>();
             Trigger(hand, new Vector3(3, 3, 3));
             ConTitanHold hold = hand.Add<ConTitanHold>();
-            hold.se_hold = Host.Sound(hand);
-            hold.se_damage = Host.Sound(hand);
+            hold.se_hold = Host.Sound(hand, "se_hold");
+            hold.se_damage = Host.Sound(hand, "se_damage");
             GameObject foot = Host.Make("Foot" + side, new Vector3(x, -1, 24), titan);
             Trigger(foot, new Vector3(3, 2, 3));
-            foot.Add<TitanfootAE>().se_damage = Host.Sound(foot);
+            foot.Add<TitanfootAE>().se_damage = Host.Sound(foot, "se_damage");
             foot.Add<TitanAsimoto>();
             foot.Add<TitanAsimoto2>();
             Limb("Foot" + side + "2", new Vector3(x / 6, 2, 45), titan);

@@ -9,8 +9,8 @@ public static class TitleScene
         PlayerLoop.Reset("title");
         GameObject camera = Host.MainCamera();
         SelectStage select = camera.Add<SelectStage>();
-        select.se_select = Host.Sound(camera);
-        select.se_menuTouch = Host.Sound(camera);
+        select.se_select = Host.Sound(camera, "se_select");
+        select.se_menuTouch = Host.Sound(camera, "se_menuTouch");
         Host.Button("Start", 0, 100);
         Host.Button("Option", 0, 50);
         Host.Button("Tutorial", 0, 0);
