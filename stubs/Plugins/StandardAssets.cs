@@ -18,7 +18,11 @@ public class CameraRelativeControl : MonoBehaviour
 
     void Update()
     {
-        if (character.isGrounded) velocity.y = canJump ? jumpSpeed : 0;
+        if (character.isGrounded)
+        {
+            velocity.y = canJump ? jumpSpeed : 0;
+            canJump = false; // a jump request is used up by one jump from the ground
+        }
         velocity.y -= gravitySpeed * Time.deltaTime;
         character.Move(velocity * Time.deltaTime);
     }

@@ -47,4 +47,22 @@ public class MiniGameTests
         PlayerLoop.Run(0.05f);
         Assert.Equal(new Vector3(0, 37.4f, 20), player.position);
     }
+
+    [Fact]
+    public void AJumpTapLiftsThePlayerOnceAndItWalksOnTheWallTopAgain()
+    {
+        MiniGameScene.Build(61, 1, titan: false);
+        PlayerLoop.Run(0.3f);
+        Transform player = BattleScene.Player.transform;
+        Assert.Equal(37.4f, player.position.y, 3);
+        StageParts.Tap("GUI_Jump");
+        PlayerLoop.Run(1);
+        Assert.True(player.position.y > 50);
+        PlayerLoop.Run(14);
+        Assert.Equal(37.4f, player.position.y, 3);
+        Host.Touch(GameObject.Find("GUI_Con"));
+        PlayerLoop.Run(0.5f);
+        Assert.Equal(37.4f, player.position.y, 3);
+        Assert.True(BattleScene.Chara.animation.IsPlaying("work"));
+    }
 }

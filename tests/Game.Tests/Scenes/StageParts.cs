@@ -33,7 +33,7 @@ public static class StageParts
     {
         GameObject player = Host.Make("Player", at, tag: "Player");
         player.Add<CharacterController>();
-        player.Add<CameraRelativeControl>();
+        player.Add<CameraRelativeControl>().gravitySpeed = 5;
         return player;
     }
 
