@@ -82,7 +82,7 @@ public class BattleRulesTests
         Assert.Equal(0, GameObject.FindGameObjectsWithTag("Untagged").Single(g => g.name.StartsWith("BGM")).audio.volume);
         Assert.Equal("rivai(Clone)", BattleScene.Chara.name);
         Assert.Same(BattleScene.Player.transform, BattleScene.Chara.transform.parent);
-        Assert.Null(GameObject.Find("eren"));
+        Assert.Null(GameObject.Find("Chara"));
         Assert.NotNull(GameObject.Find("Con_32(Clone)"));
         Assert.Equal(we.x - 1, GameObject.Find("WE_bt").transform.position.x);
     }

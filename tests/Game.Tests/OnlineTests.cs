@@ -17,7 +17,7 @@ public class OnlineTests
     static ConChara2 Duel(bool humanSide = true)
     {
         ConChara2 game = BattleScene.Build("online_stage");
-        View(game.gameObject, 1, humanSide);
+        game.GetComponent<PhotonView>().isMine = humanSide;
         PhotonNetwork.connected = true;
         PhotonNetwork.isMasterClient = false;
         PhotonNetwork.room = new Room { playerCount = 2 };
@@ -26,18 +26,23 @@ public class OnlineTests
         return game;
     }
 
+    // A human player's character as the network brings it in, tagged Chara: its view is mine on its player's side.
+    static GameObject Character(int viewID, bool mine)
+    {
+        GameObject chara = BattleScene.Human("eren(Clone)", mine ? BattleScene.Player : null);
+        View(chara, viewID, mine);
+        chara.Add<PhotonAnmSync>();
+        return chara;
+    }
+
     [Fact]
     public void MyAttackIsPlayedByTheOtherCopyAndTheDuelEnds()
     {
         ConChara2 game = Duel();
-        GameObject mine = BattleScene.Chara;
-        View(mine, 5, true);
-        mine.Add<PhotonAnmSync>();
-        GameObject other = Host.Make("enemyChara", new Vector3(50, 1, 50));
-        other.Add<Animation>();
-        View(other, 5, false);
-        other.Add<PhotonAnmSync>();
+        GameObject mine = Character(5, true);
+        GameObject other = Character(5, false);
         PlayerLoop.Frame();
+        Assert.Null(GameObject.Find("Chara"));
         Assert.Equal("Waiting", StageParts.Status);
         Assert.Equal(1, game.titanList);
         PlayerLoop.Run(5.5f);
@@ -50,6 +55,23 @@ public class OnlineTests
         Assert.True(other.animation.IsPlaying("attack"));
 
         game.OnPhotonPlayerDisconnected(new PhotonPlayer());
+        PlayerLoop.Run(2.5f);
+        Assert.False(game.loopFlg);
+        Assert.Equal("You win", StageParts.Status);
+        Assert.Equal("title", Host.RunUntilLevel(6));
+    }
+
+    [Fact]
+    public void OnTheTitanSideTheHumanGoingDownWins()
+    {
+        ConChara2 game = Duel(humanSide: false);
+        GameObject human = Character(5, false);
+        human.animation["down"].length = 3;
+        PhotonView humanSide = View(Host.Make("humanSide", Vector3.zero), 5, true);
+        PlayerLoop.Run(5.5f);
+        humanSide.RPC("gameEnd", PhotonTargets.Others);
+        PlayerLoop.Run(2);
+        humanSide.RPC("playerAnime", PhotonTargets.Others, (byte)ConChara2.AnimeStateEnum.DOWN);
         PlayerLoop.Run(2.5f);
         Assert.False(game.loopFlg);
         Assert.Equal("You win", StageParts.Status);

@@ -1,6 +1,7 @@
-// A battle stage ("1", "outStage", "tutrial", "online_stage") as the engine builds it: CameraGUI (the main
-// camera) with ConChara2 and the stage parts, the attack and wire buttons, the wire-blocked areas in front of
-// WireEriaCamera, the wire gear Rittai, the pick-ups, and the prefabs that ConChara2 loads.
+// A battle stage ("1", "outStage", "tutrial", "online_stage") as the engine builds it: the stand-by character
+// "Chara" under the Player, CameraGUI (the main camera) with ConChara2 (online, with its PhotonView) and the stage
+// parts, the attack and wire buttons, the wire-blocked areas in front of WireEriaCamera, the wire gear Rittai, the
+// pick-ups, and the prefabs that ConChara2 loads.
 using UnityEngine;
 
 public static class BattleScene
@@ -13,9 +14,10 @@ public static class BattleScene
     {
         StageParts.Build(level);
         GameObject player = StageParts.Player(new Vector3(0, 1, 0));
-        Human("eren", player);
+        Human("Chara", player);
 
         GameObject gui = StageParts.Controls("CameraGUI");
+        if (level == "online_stage") gui.Add<PhotonView>();
         ConChara2 game = gui.Add<ConChara2>();
         game.se_smoke = Host.Sound(gui, "se_smoke");
         StageParts.Gui("GUI_Attack", 800, 40);
