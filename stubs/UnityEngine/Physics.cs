@@ -115,6 +115,22 @@ namespace UnityEngine
         }
     }
 
+    // HOST: joins its body and connectedBody as one: both move with one velocity, so a pull on either moves both.
+    public class FixedJoint : Component
+    {
+        public Rigidbody connectedBody; // HOST
+
+        internal void Hold(Rigidbody body)
+        {
+            Rigidbody other = connectedBody;
+            if (other == null || other.isKinematic) return;
+            Vector3 shared = (body.velocity + other.velocity) / 2;
+            body.transform.position = body.transform.position + (shared - body.velocity) * Time.deltaTime;
+            other.transform.position = other.transform.position + (shared - other.velocity) * Time.deltaTime;
+            body.velocity = other.velocity = shared;
+        }
+    }
+
     public class Collision
     {
         public Collider collider;
@@ -173,8 +189,10 @@ namespace UnityEngine
 
         internal static void Simulate()
         {
-            foreach (Rigidbody b in GameObject.ActiveInScene().SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
-                if (!b.isKinematic && !b.destroyed) b.Step();
+            List<Rigidbody> moving = GameObject.ActiveInScene().SelectMany(g => g.components.OfType<Rigidbody>()).Where(b => !b.isKinematic && !b.destroyed).ToList();
+            foreach (Rigidbody b in moving) b.Step();
+            foreach (Rigidbody b in moving)
+                foreach (FixedJoint j in b.gameObject.components.OfType<FixedJoint>()) j.Hold(b);
 
             List<Collider> live = Live();
             var boxes = live.Select(c => { c.Bounds(out Vector3 min, out Vector3 max); return (min, max); }).ToList();

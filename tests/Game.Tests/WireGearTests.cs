@@ -25,32 +25,35 @@ public class WireGearTests
         return game;
     }
 
-    [Fact]
-    public void TheLeftWireStrikesABuildingAndPullsThePlayerToIt()
+    [Theory]
+    [InlineData("L", 0)]
+    [InlineData("R", 100)]
+    public void AWireStrikesABuildingAndPullsThePlayerToIt(string side, float right)
     {
         ConChara2 game = BattleWithBuilding();
         RittaiKidou2 gear = Gear;
-        GameObject tip = GameObject.Find("Lb");
-        TouchScreen(Aim);
-        Assert.True(gear.wireLbShot);
+        GameObject tip = GameObject.Find(side + "b");
+        Vector3 aim = Aim + new Vector3(right, 0, 0);
+        TouchScreen(aim);
+        Assert.True(side == "L" ? gear.wireLbShot : gear.wireRbShot);
         Assert.Equal(99, game.guss);
-        Assert.Equal(new Vector3(-40, 11, 25), GameObject.Find("hyoujunL").transform.position);
+        Assert.Equal(new Vector3(-40 + right, 11, 25), GameObject.Find("hyoujun" + side).transform.position);
         Assert.Same(gear.se_hassya.clip, gear.audio.clip);
         PlayerLoop.Run(1.5f);
-        Assert.True(gear.wireLbHit);
+        Assert.True(side == "L" ? gear.wireLbHit : gear.wireRbHit);
         Assert.True(tip.rigidbody.isKinematic);
         Assert.Equal("Building", tip.transform.parent.name);
 
         GameObject player = BattleScene.Player;
         float before = Vector3.Distance(player.transform.position, tip.transform.position);
-        TouchScreen(Aim);
-        Assert.True(gear.wireLaMove);
+        TouchScreen(aim);
+        Assert.True(side == "L" ? gear.wireLaMove : gear.wireRaMove);
         Assert.False(gear.wireLa.rigidbody.isKinematic);
         Assert.NotNull(GameObject.Find("SmokeRittai"));
         Assert.Same(gear.se_move.clip, gear.audio.clip);
         PlayerLoop.Run(1);
         Assert.Same(gear.wireLa.transform, GameObject.Find("CameraPivot").GetComponent<FollowTransform>().targetTransform);
-        Assert.Equal(1, GameObject.Find("La").GetComponent<SpringJoint>().maxDistance);
+        Assert.Equal(1, GameObject.Find(side + "a").GetComponent<SpringJoint>().maxDistance);
         Assert.True(Vector3.Distance(player.transform.position, tip.transform.position) < before - 5);
         Assert.Equal(99, game.guss);
     }
@@ -76,6 +79,11 @@ public class WireGearTests
         Assert.False(gear.wireLbHit);
         Assert.Null(GameObject.Find("Lb").transform.parent);
         Assert.True(Vector3.Distance(GameObject.Find("Lb").transform.position, BattleScene.Player.transform.position) < 2);
+
+        TouchScreen(Aim);
+        PlayerLoop.Run(1.5f);
+        Assert.True(gear.wireLbHit);
+        Assert.Equal("Building", GameObject.Find("Lb").transform.parent.name);
     }
 
     [Fact]

@@ -42,8 +42,7 @@ public static class BattleScene
         gear.se_hassya = Host.Sound(rittai, "se_hassya");
         gear.se_move = Host.Sound(rittai, "se_move");
         gear.se_gasgire = Host.Sound(rittai, "se_gasgire");
-        Wire("L", rittai);
-        Wire("R", rittai);
+        Wire("L", rittai).Add<FixedJoint>().connectedBody = Wire("R", rittai).rigidbody;
         Host.Make("SmokeRittai", Vector3.zero, rittai);
         Host.Make("hyoujunR", Vector3.zero, rittai);
         Host.Make("hyoujunL", Vector3.zero, rittai);
@@ -87,8 +86,9 @@ public static class BattleScene
         return chara;
     }
 
-    // La / Ra follow the player and pull it along their spring to the tips Lb / Rb.
-    static void Wire(string side, GameObject rittai)
+    // La / Ra follow the player and pull it along their spring to the tips Lb / Rb; La and Ra, the two ends of one
+    // harness, are joined.
+    static GameObject Wire(string side, GameObject rittai)
     {
         GameObject tip = Host.Make(side + "b", new Vector3(0, 1, 0), rittai);
         tip.Add<Rigidbody>().isKinematic = true;
@@ -97,6 +97,7 @@ public static class BattleScene
         GameObject root = Host.Make(side + "a", new Vector3(0, 1, 0), rittai);
         root.Add<Rigidbody>().isKinematic = true;
         root.Add<SpringJoint>().connectedBody = tip.rigidbody;
+        return root;
     }
 
     public static GameObject Item(string name, Vector3 at, GameObject parent = null)

@@ -15,10 +15,10 @@ public class ConWireHit : MonoBehaviour
 	public virtual void OnCollisionEnter(Collision col){
 		bool wireL = (gameObject.name == "Lb");
 		bool flying = wireL ? (RKchash.wireLbShot && !RKchash.wireLbHit) : (RKchash.wireRbShot && !RKchash.wireRbHit);
-		//プレイヤーと立体機動の部品には刺さらない
-		if(flying && col.gameObject.tag != "Player" && col.transform.parent != transform.parent){
+		//プレイヤーと立体機動の部品（La・Ra・Lb・Rb）には刺さらない
+		if(flying && col.gameObject.tag != "Player" && System.Array.IndexOf(new[]{"La", "Ra", "Lb", "Rb"}, col.gameObject.name) < 0){
 			rigidbody.isKinematic = true;
-			transform.parent = col.transform;
+			transform.parent = col.collider.transform;
 			if(wireL) RKchash.wireLbHit = true;
 			else RKchash.wireRbHit = true;
 		}
