@@ -132,7 +132,7 @@ public class ConTitanHold : MonoBehaviour {
 	
 	public virtual bool isSpTitan(){
 		bool isFlg;
-		isFlg = ((this.gameObject.name == "titan_super" || this.gameObject.name == "titan_super(Clone)") || (this.gameObject.name == "titan_armor" || this.gameObject.name == "titan_armor(Clone)")) || (this.gameObject.name == "titan_woman" || this.gameObject.name == "titan_woman(Clone)");
+		isFlg = ((this.thisTitan.name == "titan_super" || this.thisTitan.name == "titan_super(Clone)") || (this.thisTitan.name == "titan_armor" || this.thisTitan.name == "titan_armor(Clone)")) || (this.thisTitan.name == "titan_woman" || this.thisTitan.name == "titan_woman(Clone)");
 		return isFlg;
 	}
 	

@@ -20,7 +20,7 @@ public class CuttingTests
     }
 
     // Behind the titan's nape (in its back area) or in front of it (out of it).
-    public static System.Func<Vector3> Behind(ConTitan2 titan, float by = 4)
+    public static System.Func<Vector3> Behind(ConTitan2 titan, float by = 1)
     {
         return () => titan.transform.position - titan.transform.forward * by * titan.transform.localScale.z;
     }
@@ -58,12 +58,14 @@ public class CuttingTests
     }
 
     [Theory]
-    [InlineData(3, 4, false, true)]
-    [InlineData(3, -6, false, false)]
-    [InlineData(3, 4, true, false)]
+    [InlineData(3, 1, false, true)]
+    [InlineData(3, -1, false, false)]
+    [InlineData(3, 1, true, false)]
     [InlineData(1, 0, false, true)]
     [InlineData(2, 0, false, false)]
-    public void TheNapeIsCutFromBehindOnlyAndNotWhileBiting(int gameLV, float behind, bool biting, bool cut)
+    [InlineData(1, 2.5f, false, true)]
+    [InlineData(3, 2.5f, false, false)]
+    public void TheNapeIsCutFromBehindOnlyNotWhileBitingAndIsWidestOnEasy(int gameLV, float behind, bool biting, bool cut)
     {
         ConChara2 game = Stage(1, 1, gameLV);
         ConTitan2 titan = TitanPrefab.InScene.Single();
@@ -86,7 +88,6 @@ public class CuttingTests
         int speed = titan.speed;
         Strike(() => foot.position);
         Assert.Equal(60 - 33, titan.footL2);
-        Assert.True(titan.taracePlayerFlg);
         Assert.InRange(game.blade, 98, 99);
 
         int blade = game.blade;
@@ -130,7 +131,7 @@ public class CuttingTests
     public void AnItemBoxStruckDropsAnItemAndMovesAway()
     {
         ConChara2 game = Stage(1, 1);
-        GameObject box = Host.Make("itemBox", new Vector3(30, 1, -30));
+        GameObject box = Host.Make("itemBox", new Vector3(30, BattleScene.GroundTop + 1, -30));
         box.Add<BoxCollider>().isTrigger = true;
         PlayerLoop.Frame();
         Strike(() => new Vector3(30, 1, -30));

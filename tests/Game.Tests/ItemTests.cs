@@ -94,7 +94,7 @@ public class ItemTests
         GameObject sign = Host.Make("Text_weakPoint", new Vector3(0, 10, 150), titan);
         PlayerLoop.Run(0.1f);
         Assert.False(sign.active);
-        BattleScene.Player.transform.position = new Vector3(0, 1, 100);
+        BattleScene.Player.transform.position = new Vector3(0, BattleScene.GroundTop + 1, 100);
         PlayerLoop.Run(2);
         Assert.True(sign.active);
         Assert.Null(GameObject.Find("spark"));

@@ -4,11 +4,11 @@ using Xunit;
 
 public class TitanTests
 {
-    // A stage with one titan "3"; the player steps into its long attack zone, in front of it.
-    static ConChara2 FacingATitan(int stage, int gameLV)
+    // A stage with one titan (by default "3"); the player steps into its long attack zone, in front of it.
+    static ConChara2 FacingATitan(int stage, int gameLV, string name = "3")
     {
         ConChara2 game = BattleScene.Build();
-        TitanPrefab.Register("3");
+        TitanPrefab.Register(name);
         PlayerPrefs.SetInt("currentStage", stage);
         PlayerPrefs.SetInt("gameLV", gameLV);
         PlayerPrefs.SetInt("enemySet", 1);
@@ -51,6 +51,24 @@ public class TitanTests
     {
         ConChara2 game = FacingATitan(stage, gameLV);
         Assert.Equal(damage, FirstBlow(game));
+    }
+
+    // The player keeps at the titan's face until it bites, and then in its mouth.
+    [Theory]
+    [InlineData("3", 60)]
+    [InlineData("titan_woman", 80)]
+    public void ABiteCostsTheTitansOwnHeadDamage(string name, int damage)
+    {
+        ConChara2 game = FacingATitan(1, 2, name);
+        Transform titan = TitanPrefab.InScene.Single().transform;
+        int life = game.life;
+        for (int i = 0; i < 1000 && game.life == life; i++)
+        {
+            bool biting = titan.animation.IsPlaying("maepaku") || titan.animation.IsPlaying("uepaku2");
+            BattleScene.Player.transform.position = titan.Find(biting ? "Neck/Head" : "TitanAEfaceF").position;
+            PlayerLoop.Frame();
+        }
+        Assert.Equal(damage, life - game.life);
     }
 
     [Fact]
@@ -97,6 +115,27 @@ public class TitanTests
         Assert.Equal(name == "titan_armor", look == null);
         Assert.InRange(titan.transform.position.x, -195, 195);
         Assert.InRange(titan.transform.position.z, -95, 295);
+    }
+
+    [Fact]
+    public void ATitanPlacedAboveTheGroundComesDownOntoItAndStands()
+    {
+        BattleScene.Build();
+        TitanPrefab.Register("3");
+        PlayerPrefs.SetInt("enemySet", 1);
+        PlayerLoop.Frame();
+        Transform titan = TitanPrefab.InScene.Single().transform;
+        titan.position = new Vector3(titan.position.x, 6, titan.position.z);
+        float lowest = 6;
+        for (int i = 0; i < 50; i++)
+        {
+            PlayerLoop.Frame();
+            lowest = System.Math.Min(lowest, titan.position.y);
+        }
+        Assert.InRange(lowest, BattleScene.GroundTop, BattleScene.GroundTop + 0.3f);
+        float standing = titan.position.y;
+        PlayerLoop.Run(2);
+        Assert.Equal(standing, titan.position.y);
     }
 
     [Fact]

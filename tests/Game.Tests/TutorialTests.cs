@@ -10,9 +10,9 @@ public class TutorialTests
         var napes = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            GameObject titan = Host.Make("tutroal_titan", new Vector3(-60 + 60 * i, 0, 80));
+            GameObject titan = Host.Make("tutroal_titan", new Vector3(-60 + 60 * i, BattleScene.GroundTop, 80));
             titan.Add<Animation>();
-            napes[i] = Host.Make("nape", new Vector3(-60 + 60 * i, 1, 80), titan);
+            napes[i] = Host.Make("nape", new Vector3(-60 + 60 * i, BattleScene.GroundTop + 1, 80), titan);
             napes[i].Add<BoxCollider>().isTrigger = true;
             napes[i].Add<ConTutrialWeek>().se_zangeki2 = Host.Sound(napes[i], "se_zangeki2");
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,11 +16,19 @@ public class WireGearTests
         PlayerLoop.Run(0.04f);
     }
 
-    // A building in line with the aim: the "Camera" sees screen (440, 330) at (-40, 11) in front of the player.
-    static ConChara2 BattleWithBuilding(int wireColor = 0)
+    // A building in line with the aim: the "Camera" sees screen (440, 330) at (-40, 8) in front of the player.
+    // With titans: "3" on easy, one at a time, two in all.
+    static ConChara2 BattleWithBuilding(int wireColor = 0, bool titans = false)
     {
         ConChara2 game = BattleScene.Build();
         PlayerPrefs.SetInt("wireColor", wireColor);
+        if (titans)
+        {
+            TitanPrefab.Register("3");
+            PlayerPrefs.SetInt("currentStage", 2);
+            PlayerPrefs.SetInt("enemySet", 1);
+            PlayerPrefs.SetInt("gameLV", 1);
+        }
         Host.Make("Building", new Vector3(-40, 10, 30)).Add<BoxCollider>().size = new Vector3(300, 30, 10);
         PlayerLoop.Run(0.1f);
         return game;
@@ -37,7 +46,7 @@ public class WireGearTests
         TouchScreen(aim);
         Assert.True(side == "L" ? gear.wireLbShot : gear.wireRbShot);
         Assert.Equal(99, game.guss);
-        Assert.Equal(new Vector3(-40 + right, 11, 25), GameObject.Find("hyoujun" + side).transform.position);
+        Assert.Equal(new Vector3(-40 + right, 8, 25), GameObject.Find("hyoujun" + side).transform.position);
         Assert.Same(gear.se_hassya.clip, gear.audio.clip);
         PlayerLoop.Run(1.5f);
         Assert.True(side == "L" ? gear.wireLbHit : gear.wireRbHit);
@@ -87,6 +96,33 @@ public class WireGearTests
     }
 
     [Fact]
+    public void ATipInATitansBodyIsFreedWhenTheTitanDiesAndFiresAgain()
+    {
+        BattleWithBuilding(titans: true);
+        RittaiKidou2 gear = Gear;
+        // The titan's body across the tip's way from the player to the building at the player's height.
+        ConTitan2 titan = TitanPrefab.InScene.Single();
+        titan.transform.position = new Vector3(-25, titan.transform.position.y, 3.6f);
+        Vector3 low = Aim - new Vector3(0, 8, 0);
+        TouchScreen(low);
+        PlayerLoop.Run(0.5f);
+        GameObject tip = GameObject.Find("Lb");
+        Assert.Equal("Body_upr1", tip.transform.parent.name);
+
+        CuttingTests.Strike(CuttingTests.Behind(titan));
+        Assert.True(titan.deadFlg);
+        Transform next = TitanPrefab.InScene.Single(t => !t.deadFlg).transform;
+        next.position = new Vector3(190, next.position.y, 290);
+        PlayerLoop.Run(5);
+        Assert.True(titan == null);
+        Assert.False(gear.wireLbShot);
+        TouchScreen(low);
+        Assert.True(gear.wireLbShot);
+        PlayerLoop.Run(1);
+        Assert.Equal("Building", tip.transform.parent.name);
+    }
+
+    [Fact]
     public void FallingOutOfTheFieldLeavesForTheOuterStage()
     {
         BattleScene.Build();
@@ -104,11 +140,11 @@ public class WireGearTests
         GameObject.Find("Camera").Add<TouchScreen>();
         Input.mousePosition = Aim;
         PlayerLoop.Run(0.05f);
-        Assert.Equal(new Vector3(-40, 11, 25), GameObject.Find("hyoujunL").transform.position);
+        Assert.Equal(new Vector3(-40, 8, 25), GameObject.Find("hyoujunL").transform.position);
         Input.mousePosition = Aim + new Vector3(100, 0, 0);
         PlayerLoop.Run(0.05f);
-        Assert.Equal(new Vector3(-40, 11, 25), GameObject.Find("hyoujunL").transform.position);
-        Assert.Equal(new Vector3(60, 11, 25), GameObject.Find("hyoujunR").transform.position);
+        Assert.Equal(new Vector3(-40, 8, 25), GameObject.Find("hyoujunL").transform.position);
+        Assert.Equal(new Vector3(60, 8, 25), GameObject.Find("hyoujunR").transform.position);
     }
 
     [Theory]

@@ -10,10 +10,13 @@ public static class BattleScene
     public static readonly string[] TitanForms = { "titan_eren", "chara/titan_super_player", "chara/titan_armor_player", "chara/titan_woman_player", "chara/titan_yumiru" };
     public static readonly string[] Items = { "blade", "gas_bonbe", "life_box", "coin" };
 
+    // The battle field lies where TitanAsimoto2 keeps a titan's feet (from -3 to -2.5): the Ground's top at -3.
+    public const float GroundTop = -3;
+
     public static ConChara2 Build(string level = "1")
     {
-        StageParts.Build(level);
-        GameObject player = StageParts.Player(new Vector3(0, 1, 0));
+        StageParts.Build(level, groundTop: GroundTop);
+        GameObject player = StageParts.Player(new Vector3(0, GroundTop + 1, 0));
         Human("Chara", player);
 
         GameObject gui = StageParts.Controls("CameraGUI");
@@ -53,7 +56,7 @@ public static class BattleScene
         GameObject offset = Host.Make("CameraOffset", player.transform.position, pivot);
         Host.Make("Camera", player.transform.position + new Vector3(-480, -320, -10), offset).Add<Camera>();
 
-        for (int i = 0; i < Items.Length; i++) Item(Items[i], new Vector3(150 + 10 * i, 1, 150));
+        for (int i = 0; i < Items.Length; i++) Item(Items[i], new Vector3(150 + 10 * i, GroundTop + 1, 150));
 
         foreach (string path in Characters) Resources.Add(path, Human(path.Substring(6).ToLower(), null));
         foreach (string path in TitanForms)
@@ -90,11 +93,11 @@ public static class BattleScene
     // harness, are joined.
     static GameObject Wire(string side, GameObject rittai)
     {
-        GameObject tip = Host.Make(side + "b", new Vector3(0, 1, 0), rittai);
+        GameObject tip = Host.Make(side + "b", Player.transform.position, rittai);
         tip.Add<Rigidbody>().isKinematic = true;
         tip.Add<BoxCollider>();
         tip.Add<ConWireHit>();
-        GameObject root = Host.Make(side + "a", new Vector3(0, 1, 0), rittai);
+        GameObject root = Host.Make(side + "a", Player.transform.position, rittai);
         root.Add<Rigidbody>().isKinematic = true;
         root.Add<SpringJoint>().connectedBody = tip.rigidbody;
         return root;

@@ -6,8 +6,9 @@ public static class StageParts
 {
     public static readonly Vector3 GuiOrigin = new Vector3(0, 5000, 0);
 
-    // A new level of that name; the stage and difficulty saved where the scene is a mini game.
-    public static void Build(string level, int stage = 0, int gameLV = 0)
+    // A new level of that name; the stage and difficulty saved where the scene is a mini game; the Ground's top at
+    // groundTop.
+    public static void Build(string level, int stage = 0, int gameLV = 0, float groundTop = 0)
     {
         PlayerLoop.Reset(level);
         if (stage > 0)
@@ -15,7 +16,7 @@ public static class StageParts
             PlayerPrefs.SetInt("currentStage", stage);
             PlayerPrefs.SetInt("gameLV", gameLV);
         }
-        GameObject ground = Host.Make("Ground", new Vector3(0, -0.5f, 0));
+        GameObject ground = Host.Make("Ground", new Vector3(0, groundTop - 0.5f, 0));
         ground.Add<BoxCollider>().size = new Vector3(1000, 1, 1000);
         ground.Add<Renderer>();
         Host.Sound(Host.Make("BGM", Vector3.zero));

@@ -1,5 +1,7 @@
-// A titan prefab as the project holds it, with ConTitan2 and its part scripts. Its nape sits at the root, the
-// back area behind it, its attack zones in front, its limbs further ahead; one unit of the prefab is one unit of the scene.
+// A titan prefab as the project holds it, with ConTitan2 and its part scripts. Its nape (the plain collider on a bone
+// of scale 10) sits at the root, the back area behind it, its attack zones in front, its limbs (triggers, for the
+// blades) further ahead; its body falls until its solid soles, at the root, meet the Ground, and its solid upper body
+// is tagged TitanBody; one unit of the prefab is one unit of the scene.
 using System.Linq;
 using UnityEngine;
 
@@ -39,18 +41,20 @@ public static class TitanPrefab
     {
         GameObject titan = new GameObject(name);
         titan.Add<ConTitan2>();
-        titan.Add<Rigidbody>().isKinematic = true;
+        titan.Add<Rigidbody>();
         titan.Add<Animation>();
         Trigger(titan, new Vector3(30, 30, 60));
 
-        GameObject body = Host.Make("BodyAE", new Vector3(0, 0, 20), Host.Make("Body_upr1", Vector3.zero, Host.Make("Root", Vector3.zero, Host.Make("Armature", Vector3.zero, titan))));
-        body.tag = "TitanBody";
+        GameObject upper = Host.Make("Body_upr1", new Vector3(0, 0, 20), Host.Make("Root", Vector3.zero, Host.Make("Armature", Vector3.zero, titan)), "TitanBody");
+        upper.Add<BoxCollider>().size = new Vector3(4, 4, 30);
+        GameObject body = Host.Make("BodyAE", upper.transform.position, upper);
         Trigger(body, new Vector3(4, 4, 30));
         body.Add<TitanBodyAE>().se_damage = Host.Sound(body, "se_damage");
 
         GameObject neck = Host.Make("Neck", Vector3.zero, titan);
         GameObject nape = Host.Make("Week", new Vector3(0, 1.6f, 0), neck);
-        Trigger(nape, new Vector3(20, 20, 20));
+        Trigger(nape, new Vector3(0.2f, 0.3f, 0.2f));
+        nape.transform.localScale = new Vector3(10, 10, 10);
         ConTitanWeek week = nape.Add<ConTitanWeek>();
         week.se_zangeki2 = Host.Sound(nape, "se_zangeki2");
         week.se_tDown = Host.Sound(nape, "se_tDown");
@@ -82,8 +86,10 @@ public static class TitanPrefab
             GameObject foot = Host.Make("Foot" + side, new Vector3(x, -1, 24), titan);
             Trigger(foot, new Vector3(3, 2, 3));
             foot.Add<TitanfootAE>().se_damage = Host.Sound(foot, "se_damage");
-            foot.Add<TitanAsimoto>();
-            foot.Add<TitanAsimoto2>();
+            GameObject sole = Host.Make("Asimoto" + side, new Vector3(x, 0, 24), titan);
+            sole.Add<BoxCollider>().size = new Vector3(3, 0.2f, 3);
+            sole.Add<TitanAsimoto>();
+            sole.Add<TitanAsimoto2>();
             Limb("Foot" + side + "2", new Vector3(x / 6, 2, 45), titan);
             Limb("Arm" + side + "2", new Vector3(x / 6, 6, 45), titan);
         }
@@ -111,7 +117,7 @@ public static class TitanPrefab
     {
         GameObject limb = Host.Make(name, at, titan);
         limb.layer = 1;
-        limb.Add<BoxCollider>().size = new Vector3(2, 2, 2);
+        Trigger(limb, new Vector3(2, 2, 2));
     }
 
     public static ConTitan2[] InScene { get { return GameObject.FindGameObjectsWithTag("Untagged").Select(g => g.GetComponent<ConTitan2>()).Where(t => t != null).ToArray(); } }
