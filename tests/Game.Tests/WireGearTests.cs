@@ -100,7 +100,7 @@ public class WireGearTests
     {
         BattleWithBuilding(titans: true);
         RittaiKidou2 gear = Gear;
-        // The titan's body across the tip's way from the player to the building at the player's height.
+        // The titan's body across the tip's way from the player to a low point of the building.
         ConTitan2 titan = TitanPrefab.InScene.Single();
         titan.transform.position = new Vector3(-25, titan.transform.position.y, 3.6f);
         Vector3 low = Aim - new Vector3(0, 8, 0);
