@@ -23,7 +23,7 @@ public class CameraRelativeControl : MonoBehaviour
             velocity.y = canJump ? jumpSpeed : 0;
             canJump = false; // a jump request is used up by one jump from the ground
         }
-        velocity.y -= gravitySpeed * Time.deltaTime;
+        velocity.y -= 9.81f * gravitySpeed * Time.deltaTime;
         character.Move(velocity * Time.deltaTime);
     }
 }

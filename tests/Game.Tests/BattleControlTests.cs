@@ -38,6 +38,20 @@ public class BattleControlTests
     }
 
     [Fact]
+    public void AJumpTapLiftsErenAndHeIsBackOnTheGroundWithinASecondAndAHalf()
+    {
+        BattleScene.Build();
+        PlayerLoop.Run(0.5f);
+        Transform player = BattleScene.Player.transform;
+        float ground = player.position.y;
+        StageParts.Tap("GUI_Jump");
+        PlayerLoop.Run(0.3f);
+        Assert.True(player.position.y > ground + 5);
+        PlayerLoop.Run(1.1f);
+        Assert.Equal(ground, player.position.y, 3);
+    }
+
+    [Fact]
     public void ADoubleTapOnJumpTurnsErenIntoATitanAndBack()
     {
         ConChara2 game = BattleScene.Build();

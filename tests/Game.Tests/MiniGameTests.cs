@@ -56,9 +56,9 @@ public class MiniGameTests
         Transform player = BattleScene.Player.transform;
         Assert.Equal(37.4f, player.position.y, 3);
         StageParts.Tap("GUI_Jump");
-        PlayerLoop.Run(1);
-        Assert.True(player.position.y > 50);
-        PlayerLoop.Run(14);
+        PlayerLoop.Run(0.3f);
+        Assert.True(player.position.y > 42);
+        PlayerLoop.Run(1.5f);
         Assert.Equal(37.4f, player.position.y, 3);
         Host.Touch(GameObject.Find("GUI_Con"));
         PlayerLoop.Run(0.5f);
