@@ -74,11 +74,14 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool isKinematic;
         public float drag;
         public RigidbodyConstraints constraints;
 
         internal Vector3 torque;
+        bool kinematic;
+
+        // Made kinematic, a body comes to rest.
+        public bool isKinematic { get { return kinematic; } set { kinematic = value; if (value) velocity = Vector3.zero; } }
 
         public void AddForce(Vector3 force) { velocity = velocity + force * Time.deltaTime; }
         public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force); }

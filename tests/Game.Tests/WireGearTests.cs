@@ -68,7 +68,7 @@ public class WireGearTests
     }
 
     [Fact]
-    public void NoGasFiresNothingAndAWireButtonCallsTheTipBack()
+    public void NoGasFiresNothingAndAWireButtonCallsTheTipBackToFireAgainFromRest()
     {
         ConChara2 game = BattleWithBuilding();
         RittaiKidou2 gear = Gear;
@@ -80,19 +80,25 @@ public class WireGearTests
         game.guss = 10;
         PlayerLoop.Run(1);
         TouchScreen(Aim);
+        Rigidbody tip = GameObject.Find("Lb").rigidbody;
+        float speed = tip.velocity.magnitude;
         PlayerLoop.Run(1.5f);
         Assert.True(gear.wireLbHit);
+        Vector3 struck = tip.transform.position;
         StageParts.Tap("GUI_WireL");
         PlayerLoop.Run(1);
         Assert.False(gear.wireLbShot);
         Assert.False(gear.wireLbHit);
-        Assert.Null(GameObject.Find("Lb").transform.parent);
-        Assert.True(Vector3.Distance(GameObject.Find("Lb").transform.position, BattleScene.Player.transform.position) < 2);
+        Assert.Null(tip.transform.parent);
+        Assert.True(Vector3.Distance(tip.transform.position, BattleScene.Player.transform.position) < 2);
 
+        // Fired again from rest: as fast as the first shot, and it strikes where the first one did.
         TouchScreen(Aim);
+        Assert.Equal(speed, tip.velocity.magnitude, 0);
         PlayerLoop.Run(1.5f);
         Assert.True(gear.wireLbHit);
-        Assert.Equal("Building", GameObject.Find("Lb").transform.parent.name);
+        Assert.Equal("Building", tip.transform.parent.name);
+        Assert.True(Vector3.Distance(tip.transform.position, struck) < 0.5f);
     }
 
     [Fact]
