@@ -99,6 +99,26 @@ namespace UnityEngine
             if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
             transform.position = transform.position + velocity * dt;
         }
+
+        // Landing: a solid collider of this body that came down this frame onto the top of a solid collider without
+        // a Rigidbody is set on that top, and the body comes to rest.
+        internal void Land(float fromY, List<Collider> live)
+        {
+            float drop = fromY - transform.position.y, lift = float.NegativeInfinity;
+            if (isKinematic || destroyed || velocity.y >= 0 || drop <= 0) return;
+            foreach (Collider c in live.Where(c => !c.isTrigger && c.Live && c.Body == this))
+            {
+                c.Bounds(out Vector3 min, out Vector3 max);
+                foreach (Collider g in live.Where(g => !g.isTrigger && g.Live && g.Body == null))
+                {
+                    g.Bounds(out Vector3 gmin, out Vector3 gmax);
+                    if (Physics.Overlap(min, max, gmin, gmax) && min.y + drop >= gmax.y - 1e-4f) lift = Math.Max(lift, gmax.y - min.y);
+                }
+            }
+            if (float.IsNegativeInfinity(lift)) return;
+            transform.position = transform.position + new Vector3(0, lift, 0);
+            velocity = Vector3.zero;
+        }
     }
 
     public class SpringJoint : Component
@@ -193,6 +213,7 @@ namespace UnityEngine
         internal static void Simulate()
         {
             List<Rigidbody> moving = GameObject.ActiveInScene().SelectMany(g => g.components.OfType<Rigidbody>()).Where(b => !b.isKinematic && !b.destroyed).ToList();
+            var fromY = moving.ToDictionary(b => b, b => b.transform.position.y);
             foreach (Rigidbody b in moving) b.Step();
             foreach (Rigidbody b in moving)
                 foreach (FixedJoint j in b.gameObject.components.OfType<FixedJoint>()) j.Hold(b);
@@ -225,6 +246,7 @@ namespace UnityEngine
             foreach (var (a, b) in overlaps.Where(p => !now.Contains(p)).ToList())
                 if (a.Live && b.Live && (a.isTrigger || b.isTrigger)) Message(a, b, "OnTriggerExit", false);
             overlaps = now;
+            foreach (Rigidbody b in moving) b.Land(fromY[b], live);
         }
 
         static void Message(Collider a, Collider b, string message, bool collision)

@@ -107,6 +107,20 @@ public class CuttingTests
         Assert.Null(foot.GetComponent<ConPart>());
     }
 
+    [Fact]
+    public void ATitanWithBothFeetCutStaysOnTheGroundAndItsNapeCanStillBeCut()
+    {
+        Stage(1, 1);
+        ConTitan2 titan = TitanPrefab.InScene.Single();
+        foreach (string foot in new[] { "FootL2", "FootL2", "FootR2", "FootR2" })
+            Strike(() => titan.transform.Find(foot).position);
+        Assert.Equal(0, titan.footL2 + titan.footR2);
+        PlayerLoop.Run(3);
+        Assert.InRange(titan.transform.position.y, BattleScene.GroundTop - 0.5f, BattleScene.GroundTop + 0.5f);
+        Strike(Behind(titan));
+        Assert.True(titan.CTWcash.hitWeekFlg);
+    }
+
     [Theory]
     [InlineData("3", 8, 1, 1, "kurisutaToubatu")]
     [InlineData("kikou9", 1, 1, 1, "killKikou")]

@@ -65,6 +65,13 @@ public class WireGearTests
         Assert.Equal(1, GameObject.Find(side + "a").GetComponent<SpringJoint>().maxDistance);
         Assert.True(Vector3.Distance(player.transform.position, tip.transform.position) < before - 5);
         Assert.Equal(99, game.guss);
+
+        // Recalled, the player comes down onto the ground and the flight ends there.
+        StageParts.Tap("GUI_Wire" + side);
+        PlayerLoop.Run(10);
+        Assert.True(gear.wireLa.rigidbody.isKinematic);
+        Assert.Equal(BattleScene.GroundTop + 1, player.transform.position.y, 1);
+        Assert.Equal("1", Application.loadedLevelName);
     }
 
     [Fact]

@@ -90,7 +90,7 @@ public static class BattleScene
     }
 
     // La / Ra follow the player and pull it along their spring to the tips Lb / Rb; La and Ra, the two ends of one
-    // harness, are joined.
+    // harness, are joined, and each has a small solid collider to land on the ground with.
     static GameObject Wire(string side, GameObject rittai)
     {
         GameObject tip = Host.Make(side + "b", Player.transform.position, rittai);
@@ -99,6 +99,7 @@ public static class BattleScene
         tip.Add<ConWireHit>();
         GameObject root = Host.Make(side + "a", Player.transform.position, rittai);
         root.Add<Rigidbody>().isKinematic = true;
+        root.Add<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
         root.Add<SpringJoint>().connectedBody = tip.rigidbody;
         return root;
     }

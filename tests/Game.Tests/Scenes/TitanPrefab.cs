@@ -1,7 +1,7 @@
 // A titan prefab as the project holds it, with ConTitan2 and its part scripts. Its nape (the plain collider on a bone
 // of scale 10) sits at the root, the back area behind it, its attack zones in front, its limbs (triggers, for the
-// blades) further ahead; its body falls until its solid soles, at the root, meet the Ground, and its solid upper body
-// is tagged TitanBody; one unit of the prefab is one unit of the scene.
+// blades) further ahead; its body falls until its solid soles, at the root, land on the Ground, and its solid upper
+// body, above the soles, is tagged TitanBody; one unit of the prefab is one unit of the scene.
 using System.Linq;
 using UnityEngine;
 
@@ -45,7 +45,7 @@ public static class TitanPrefab
         titan.Add<Animation>();
         Trigger(titan, new Vector3(30, 30, 60));
 
-        GameObject upper = Host.Make("Body_upr1", new Vector3(0, 0, 20), Host.Make("Root", Vector3.zero, Host.Make("Armature", Vector3.zero, titan)), "TitanBody");
+        GameObject upper = Host.Make("Body_upr1", new Vector3(0, 2, 20), Host.Make("Root", Vector3.zero, Host.Make("Armature", Vector3.zero, titan)), "TitanBody");
         upper.Add<BoxCollider>().size = new Vector3(4, 4, 30);
         GameObject body = Host.Make("BodyAE", upper.transform.position, upper);
         Trigger(body, new Vector3(4, 4, 30));
