@@ -5,13 +5,14 @@ using Xunit;
 public class TitanTests
 {
     // A stage with one titan (by default "3"); the player steps into its long attack zone, in front of it.
-    static ConChara2 FacingATitan(int stage, int gameLV, string name = "3")
+    static ConChara2 FacingATitan(int stage, int gameLV, string name = "3", int lvAtk = 1)
     {
         ConChara2 game = BattleScene.Build();
         TitanPrefab.Register(name);
         PlayerPrefs.SetInt("currentStage", stage);
         PlayerPrefs.SetInt("gameLV", gameLV);
         PlayerPrefs.SetInt("enemySet", 1);
+        PlayerPrefs.SetInt("lvAtk", lvAtk);
         PlayerLoop.Run(0.1f);
         return game;
     }
@@ -93,6 +94,27 @@ public class TitanTests
         StageParts.Tap("GUI_Jump");
         Assert.True(game.titanFlg);
         Assert.InRange(FirstBlow(game), 6, 15);
+    }
+
+    // Kicked away by a player titan's kick3, a titan tumbles (the host turns it, as its torque would) and stands
+    // upright again, with its rotation frozen, once the knock-back's ten seconds are over.
+    [Fact]
+    public void AKickedTitanTumblesAndStandsUprightAgain()
+    {
+        ConChara2 game = FacingATitan(1, 2, lvAtk: 15);
+        ConTitan2 titan = TitanPrefab.InScene.Single();
+        StageParts.Tap("GUI_Jump");
+        StageParts.Tap("GUI_Jump");
+        PlayerLoop.Run(2);
+        BattleScene.Player.transform.position = titan.transform.Find("Armature/Root/Body_upr1").position + new Vector3(4, 20, 0);
+        StageParts.Tap("GUI_WireL");
+        PlayerLoop.Run(0.5f);
+        Assert.True(titan.buttobasiFlg);
+        titan.transform.rotation = Quaternion.Euler(70, 30, 110);
+        PlayerLoop.Run(10);
+        Assert.False(titan.buttobasiFlg);
+        Assert.Equal(RigidbodyConstraints.FreezeRotation, titan.rigidbody.constraints);
+        Assert.True(titan.transform.rotation * new Vector3(0, 1, 0) == new Vector3(0, 1, 0));
     }
 
     [Theory]

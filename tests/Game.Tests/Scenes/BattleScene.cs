@@ -1,7 +1,7 @@
 // A battle stage ("1", "outStage", "tutrial", "online_stage") as the engine builds it: the stand-by character
 // "Chara" under the Player, CameraGUI (the main camera) with ConChara2 (online, with its PhotonView) and the stage
 // parts, the attack and wire buttons, the wire-blocked areas in front of WireEriaCamera, the wire gear Rittai, the
-// pick-ups, and the prefabs that ConChara2 loads.
+// pick-ups, and the prefabs that ConChara2 loads (the titan forms kick with attack areas at their feet).
 using UnityEngine;
 
 public static class BattleScene
@@ -62,8 +62,14 @@ public static class BattleScene
         foreach (string path in TitanForms)
         {
             GameObject form = Human(path.Substring(path.IndexOf('/') + 1), null);
-            Host.Make("AttackEriaRf", Vector3.zero, form).tag = "AttackEria";
-            Host.Make("AttackEriaLf", Vector3.zero, form).tag = "AttackEria";
+            foreach (string side in new[] { "AttackEriaRf", "AttackEriaLf" })
+            {
+                GameObject foot = Host.Make(side, new Vector3(0, -42, 0), form, "AttackEria");
+                BoxCollider area = foot.Add<BoxCollider>();
+                area.size = new Vector3(8, 6, 8);
+                area.isTrigger = true;
+                foot.Add<ConPlayerAttack>().se_zangeki1 = Host.Sound(foot, "se_zangeki1");
+            }
             Resources.Add(path, form);
         }
         return game;

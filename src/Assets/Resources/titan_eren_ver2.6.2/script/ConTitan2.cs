@@ -59,8 +59,8 @@ public class ConTitan2 : MonoBehaviour {
 		maxSpeed = speed;
 		maxRotSpeed = rotSpeed;
 
-		Transform tmpPos = null;
-		tmpPos = myTrans;
+		Quaternion tmpRot = Quaternion.identity;
+		tmpRot = myTrans.rotation;
 		while(!CTWcash.hitWeekFlg) {
 			eriaFix();
 
@@ -138,7 +138,7 @@ public class ConTitan2 : MonoBehaviour {
 					yield return new WaitForSeconds(9);
 
 					rigidbody.drag = 10;
-					myTrans.rotation = tmpPos.rotation;
+					myTrans.rotation = tmpRot;
 					rigidbody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationY;
 				}
 				attackFlg = false;
