@@ -54,7 +54,7 @@ public class OptionSetting : MonoBehaviour
 	IEnumerator Start()
 	{
 		//一番うしろの箱を叩く
-		touchPos = new Vector3 (1000, 1000, 1000);		//指定位置が遠くにあると反応しないので
+		touchPos = new Vector3 (-1000, -1000, 1000);		//指定位置が遠くにあると反応しないので
 		int layerMask = 1 << 8;						//レイヤーを指定する
 
 		loadSetting ();														//設定ファイルの読み込み

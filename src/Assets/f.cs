@@ -23,7 +23,7 @@ public class f : MonoBehaviour {
 	public AudioSource se_charaSelect;
 	public IEnumerator Start() {
 			
-		touchPos=new Vector3(1000,1000,1000);
+		touchPos=new Vector3(-1000,-1000,1000);
 		group1 = GameObject.Find("CharaGroup");
 		group2 = GameObject.Find("CharaGroup2");
 	

@@ -36,6 +36,16 @@ public class OptionTests
         Assert.Equal("title", Choose("Bt_ok"));
     }
 
+    // On a screen over 1000 pixels each way a button can stand at the pixel (1000, 1000); with no touch it is not hit.
+    [Fact]
+    public void WithNoTouchNoButtonIsChosen()
+    {
+        OptionScene.Build();
+        GameObject.Find("Bt_hard").transform.position = new Vector3(1000, 1000, 0);
+        PlayerLoop.Run(1);
+        Assert.Equal(-1, PlayerPrefs.GetInt("gameLV", -1));
+    }
+
     [Theory]
     [InlineData("Bt_normal", "gameLV", 2)]
     [InlineData("Bt_hard", "gameLV", 3)]

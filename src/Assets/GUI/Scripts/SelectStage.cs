@@ -35,7 +35,7 @@ public class SelectStage : MonoBehaviour
 		{
 			invisibleStage();
 		}
-		touchPos = new Vector3(999, 999, 999);
+		touchPos = new Vector3(-999, -999, 999);
 		GameObject[] title = null;
 		if (Application.loadedLevelName != "title")
 		{
