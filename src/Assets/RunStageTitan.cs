@@ -42,7 +42,7 @@ public class RunStageTitan : MonoBehaviour {
 		//ターゲット設定タイマー
 		attackPar = Random.Range(1,6); 
 		
-		int tmpGoal = CRSchash.goal;
+		int tmpGoal = (int)CRSchash.goal;
 
 		if(name == "woman"){
 			//ゴールの半分にならないと動かないタイマー

@@ -39,7 +39,10 @@ public class CannonTests
         PlayerLoop.Run(0.1f);
         Assert.True(bigFace == null);
         Assert.InRange(5000 - game.goal, 1, 10);
-        Assert.Equal("Life:100 Time:" + game.goal, StageParts.Status);
+        float time = game.goal;
+        PlayerLoop.Run(1);
+        Assert.InRange(time - game.goal, 29.9f, 30.1f);
+        Assert.Equal("Life:100 Time:" + (int)game.goal, StageParts.Status);
         game.life = 0;
         Assert.Equal("selectLv5", Host.RunUntilLevel(10));
         Assert.Equal(75, PlayerPrefs.GetInt("point"));

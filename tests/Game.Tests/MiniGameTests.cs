@@ -23,11 +23,11 @@ public class MiniGameTests
         MiniGameStage game = MiniGameScene.Build(61, 1, titan: false);
         PlayerPrefs.SetInt("point", 5);
         PlayerLoop.Run(0.3f);
-        Assert.Equal("Life:100 Time:" + game.goal, StageParts.Status);
+        Assert.Equal("Life:100 Time:" + (int)game.goal, StageParts.Status);
         Assert.InRange(2500 - game.goal, 5, 15);
         Assert.Null(GameObject.Find("MiniGame_lv2"));
         game.point = 20;
-        Assert.Equal("selectLv4", Host.RunUntilLevel(60));
+        Assert.Equal("selectLv4", Host.RunUntilLevel(100));
         Assert.Equal(61, PlayerPrefs.GetInt("clearStage"));
         Assert.Equal(25, PlayerPrefs.GetInt("point"));
     }

@@ -9,9 +9,9 @@ public class RunStageTests
         ConRunStage run = RunScene.Build(41, 1);
         PlayerPrefs.SetInt("point", 10);
         PlayerLoop.Run(0.2f);
-        Assert.InRange(2500 - run.goal, 4, 11);
+        Assert.InRange(2500 - run.goal, 2, 4);
         run.point = 40;
-        Assert.Equal("selectLv3", Host.RunUntilLevel(60));
+        Assert.Equal("selectLv3", Host.RunUntilLevel(100));
         Assert.Equal(41, PlayerPrefs.GetInt("clearStage"));
         Assert.Equal(50, PlayerPrefs.GetInt("point"));
         Assert.Equal(0, PlayerPrefs.GetInt("kurisutaUse"));
@@ -31,7 +31,7 @@ public class RunStageTests
         Assert.Equal(stage == 50, GameObject.Find("Ground").renderer.material.name == "Grass (Hill)");
         Assert.NotNull(GameObject.Find("KeyWordOBJ(Clone)"));
         PlayerLoop.Run(0.2f);
-        Assert.Equal("Life:110 Goal:" + run.goal + "m", StageParts.Status);
+        Assert.Equal("Life:110 Goal:" + (int)run.goal + "m", StageParts.Status);
         Assert.True(GameObject.Find("Ground").renderer.material.mainTextureOffset.y < 0);
         Transform player = BattleScene.Player.transform;
         player.position = new Vector3(80, 1, 100);

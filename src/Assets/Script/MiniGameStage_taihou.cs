@@ -28,7 +28,7 @@ public class MiniGameStage_taihou : MonoBehaviour
 
 	private GameObject bgm;
 
-	public int goal = 1000;
+	public float goal = 1000;
 
 	private Transform taihouObj;
 
@@ -106,7 +106,7 @@ public class MiniGameStage_taihou : MonoBehaviour
 			checkGameEnd();
 			yield return new WaitForSeconds(0.01f);
 		}
-		tmLife.text = "Life:" + life + " Time:" + goal;
+		tmLife.text = "Life:" + life + " Time:" + (int)goal;
 		yield return new WaitForSeconds((float)1);
 		if (life <= 0)
 		{
@@ -134,13 +134,13 @@ public class MiniGameStage_taihou : MonoBehaviour
 	{
 		if (loopFlg)
 		{
-			goal = (int)((float)goal - 0.1f * Time.deltaTime);
+			goal = goal - 30 * Time.deltaTime;
 		}
 		if (goal < 0)
 		{
 			goal = 0;
 		}
-		tmLife.text = "Life:" + life + " Time:" + goal;
+		tmLife.text = "Life:" + life + " Time:" + (int)goal;
 		if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape) && Input.touchCount == 0)
 		{
 			Resources.UnloadUnusedAssets();

@@ -65,7 +65,7 @@ public class ConRunStage : MonoBehaviour {
 	public int charaState = 1;
 	private float attackLag = 0.01f;
 	private bool attackLagFlg;
-	public int goal = 5000;
+	public float goal = 5000;
 
 	private Transform charaPos;
 	private Material groundM;
@@ -127,12 +127,12 @@ public class ConRunStage : MonoBehaviour {
 			SSS.y = YYY;
 			charaPos.position =  SSS;
 
-			goal = (int)(goal - (0.1f *Time.deltaTime));
+			goal = goal - 30 * Time.deltaTime;
 			if(goal < 0){
 				goal = 0;
 			}
 
-			tmLife.text = "Life:"+ life+ " Goal:"+ goal +"m";
+			tmLife.text = "Life:"+ life+ " Goal:"+ (int)goal +"m";
 			if(Input.touchCount == 0){
 				oneTopFlg = false;
 				GUI_CharaCon.transform.position = GUI_CharaConPos;
@@ -175,7 +175,7 @@ public class ConRunStage : MonoBehaviour {
 			yield return new WaitForSeconds (0.01f);
 		}//end of while throw brace
 		//ゲームオーバー用ボード
-		tmLife.text = "Life:"+ life+ " Goal:"+ goal +"m";
+		tmLife.text = "Life:"+ life+ " Goal:"+ (int)goal +"m";
 		yield return new WaitForSeconds (2);
 
 		if(life <= 0){

@@ -42,7 +42,7 @@ public class MiniGameStage : MonoBehaviour {
 	private CharacterController character;
 	public int charaState = 1;
 	
-	public int goal = 1000;//ゴールカウンター
+	public float goal = 1000;//ゴールカウンター
 	
 	
 	public virtual void  Awake (){
@@ -98,9 +98,9 @@ public class MiniGameStage : MonoBehaviour {
 		
 		while(loopFlg){
 			
-			goal = (int)(goal - (0.1f*Time.deltaTime));
+			goal = goal - 30 * Time.deltaTime;
 			if(goal < 0)goal=0;
-			tmLife.text = "Life:" + life + " Time:" + goal;
+			tmLife.text = "Life:" + life + " Time:" + (int)goal;
 			if(Input.touchCount == 0){
 				oneTopFlg = false;
 				GUI_CharaCon.transform.position = GUI_CharaConPos;
@@ -172,7 +172,7 @@ public class MiniGameStage : MonoBehaviour {
 			yield return new WaitForSeconds(0.01f);
 		}
 		
-		tmLife.text = "Life:" + life + " Time:" + goal;
+		tmLife.text = "Life:" + life + " Time:" + (int)goal;
 		yield return new WaitForSeconds(2);
 		if(life <= 0){
 			changeBgm();
