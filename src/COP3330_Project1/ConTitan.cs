@@ -119,7 +119,7 @@ public class ConTitan : MonoBehaviour { private UnityEngine.Transform playerPos;
 		rootObj.material.shader = Shader.Find ("Transparent/Diffuse");
 		while(rootObj.material.color.a > 0.1f){
 			Color color = rootObj.material.color;
-			color.a -= 0.5f*Time.deltaTime;
+			color.a -= 0.5f*0.1f;
 			rootObj.material.color = color;
 			yield return new WaitForSeconds(0.1f);
 		}

@@ -20,7 +20,7 @@ public class TitanAsimoto2 : MonoBehaviour
 			if (!CTchash.buttobasiFlg) {
 				if (myPos.position.y < -3) {
 					titanRigid.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionY;
-					var position_y = titanPos.position.y + 7 * Time.deltaTime;
+					var position_y = titanPos.position.y + 7 * 0.05f;
 					Vector3 position = (titanPos.position);
 					position.y = position_y;
 					(titanPos.position) = position;

@@ -35,7 +35,7 @@ public class RunObject : MonoBehaviour
 		}
 		while(true){
 			float z = 0;
-			float k = z = myTrans.position.z - speed * Time.deltaTime;
+			float k = z = myTrans.position.z - speed * 0.03f;
 			Vector3 _extVarr = myTrans.position; _extVarr.z = k; myTrans.position = _extVarr;
 			if(myTrans.position.z < -60){
 			posChange();

@@ -182,7 +182,7 @@ public class ConTitan2 : MonoBehaviour {
 
 		while(rootObj.material.color.a > 0.1f){
 			Color fadeColor = rootObj.material.color;
-			fadeColor.a = rootObj.material.color.a - 2 * Time.deltaTime;
+			fadeColor.a = rootObj.material.color.a - 2 * 0.1f;
 			rootObj.material.color = fadeColor;
 
 			yield return new WaitForSeconds(0.1f);

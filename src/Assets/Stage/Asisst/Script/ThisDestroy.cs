@@ -56,7 +56,7 @@ public class ThisDestroy : MonoBehaviour
 						transform.Rotate(new Vector3(0, 5, 0));
 						if (runKeyWord)
 						{
-							transform.position = new Vector3(transform.position.x,transform.position.y,transform.position.z-100*Time.deltaTime);
+							transform.position = new Vector3(transform.position.x,transform.position.y,transform.position.z-100*0.03f);
 						}
 					yield return new WaitForSeconds(0.03f);
 				}
