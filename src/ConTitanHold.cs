@@ -58,7 +58,7 @@ public class ConTitanHold : MonoBehaviour {
 				//痛い時
 				this.playerDamege(30);
 			}
-			else{
+			else if (!this.isArmor()){
 				//痛くない時
 				this.playerDamege(10);
 			}

@@ -82,7 +82,7 @@ public class ConTitanWeek : MonoBehaviour {
 		this.hitWeekFlg = true;
 		if (!this.audio.isPlaying){
 			this.playSe(this.se_zangeki2);
-			this.playSe(this.se_tDown);
+			this.se_tDown.Play();
 		}
 		GameObject hitObj = null;
 		hitObj = (GameObject)(UnityEngine.Object.Instantiate((GameObject)(Resources.Load("blood2", typeof(GameObject))), this.gameObject.transform.position, Quaternion.identity));

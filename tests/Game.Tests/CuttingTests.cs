@@ -45,7 +45,8 @@ public class CuttingTests
         ConTitan2 titan = TitanPrefab.InScene.First();
         Strike(Behind(titan));
         Assert.True(titan.CTWcash.hitWeekFlg);
-        Assert.Same(titan.CTWcash.se_tDown.clip, titan.CTWcash.audio.clip);
+        Assert.Same(titan.CTWcash.se_zangeki2.clip, titan.CTWcash.audio.clip);
+        Assert.True(titan.CTWcash.se_tDown.isPlaying);
         Assert.NotNull(GameObject.Find("blood2(Clone)"));
         Assert.True(titan.deadFlg);
         Assert.True(titan.animation.IsPlaying("down"));
