@@ -18,10 +18,10 @@ public class TouchedItem : MonoBehaviour
 		gameObject.AddComponent(typeof(AudioSource));
 		if (Application.loadedLevelName != "run") {
 			CC2cash = GameObject.FindGameObjectWithTag("MainCamera").GetComponent("ConChara2") as ConChara2;
-			yield return new WaitForSeconds(1);
 			lifeChash = CC2cash.life;
 			GasChash = CC2cash.guss;
 			bladeChash = CC2cash.blade;
+			yield return new WaitForSeconds(1);
 			itemLv();
 		}
 	}
