@@ -18,6 +18,7 @@ public class AdmobInter : MonoBehaviour {
 
 	public IEnumerator Start () {
 		yield return new WaitForSeconds(3);
+		while (!this.interstitial.IsLoaded()) yield return null;
 	    this.interstitial.Show();
 	}
 	
