@@ -1023,9 +1023,9 @@ public partial class ConChara2 : MonoBehaviour
             temp.transform.localPosition = Vector3.zero;
 
             //向き
-            Quaternion charaRot = temp.transform.localRotation;
+            Vector3 charaRot = temp.transform.localEulerAngles;
             charaRot.y = 0;
-            temp.transform.localRotation = charaRot;
+            temp.transform.localEulerAngles = charaRot;
 
             if (charaState == 4 || charaState == 5)
             {
@@ -1576,9 +1576,9 @@ public partial class ConChara2 : MonoBehaviour
             temp.transform.localPosition = Vector3.zero;
 
 
-            Quaternion charaRot = temp.transform.localRotation;
+            Vector3 charaRot = temp.transform.localEulerAngles;
             charaRot.y = 0;
-            temp.transform.localRotation = charaRot;
+            temp.transform.localEulerAngles = charaRot;
 
             if (charaState == 4 || charaState == 5)
             {

@@ -374,9 +374,9 @@ public class ConRunStage : MonoBehaviour {
 			chara.transform.parent = playerOBJ.transform;
 			chara.transform.localPosition = Vector3.zero;
 			int tempInt = 0;
-			Quaternion tempP = chara.transform.localRotation;
+			Vector3 tempP = chara.transform.localEulerAngles;
 			tempP.y = tempInt;
-			chara.transform.localRotation = tempP;
+			chara.transform.localEulerAngles = tempP;
 			if(charaState == 4 || charaState == 5){
 				float XX = 0.25f;
 				Vector3 SS = chara.transform.localPosition;
@@ -598,7 +598,7 @@ public class ConRunStage : MonoBehaviour {
 			tempC.g = 0.9f;
 			tempC.b = 0.65f;
 			RenderSettings.ambientLight = tempC;
-		}else if(temp == 0){
+		}else if(temp == 8){
 			Color tempC = RenderSettings.ambientLight;
 			tempC.r = 0.5f;
 			tempC.g = 0.5f;

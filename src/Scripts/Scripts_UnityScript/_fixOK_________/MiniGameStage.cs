@@ -377,9 +377,9 @@ public class MiniGameStage : MonoBehaviour {
 			tmp.transform.parent = parent.transform;
 			tmp.transform.localPosition = Vector3.zero;
 			int rotattion_0 = 0;
-			Quaternion _transform = tmp.transform.localRotation;
+			Vector3 _transform = tmp.transform.localEulerAngles;
 			_transform.y = rotattion_0;
-			tmp.transform.localRotation = _transform;
+			tmp.transform.localEulerAngles = _transform;
 			
 			if(charaState == 4 || charaState == 5){
 				
