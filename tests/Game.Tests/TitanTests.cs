@@ -101,7 +101,7 @@ public class TitanTests
     [Fact]
     public void AKickedTitanTumblesAndStandsUprightAgain()
     {
-        ConChara2 game = FacingATitan(1, 2, lvAtk: 15);
+        FacingATitan(1, 2, lvAtk: 15);
         ConTitan2 titan = TitanPrefab.InScene.Single();
         StageParts.Tap("GUI_Jump");
         StageParts.Tap("GUI_Jump");
