@@ -1602,6 +1602,4 @@ public partial class ConChara2 : MonoBehaviour
         }
 
     }
-
-    public virtual void Main() { }
 }

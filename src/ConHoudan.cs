@@ -33,8 +33,4 @@ public class ConHoudan : MonoBehaviour
 		audio.clip = m_audio.clip;
 		audio.Play();
 	}
-	
-    public virtual void Main()
-	{
-	}
 }

@@ -179,8 +179,4 @@ public class ConPart : MonoBehaviour
 		((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).maxSpeed = ((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).speed;
 		((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).maxRotSpeed = ((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).rotSpeed;
 	}
-	
-    public virtual void Main()
-	{
-	}
 }

@@ -330,8 +330,4 @@ public class ConPlayerAttack : MonoBehaviour
 		audio.clip = m_audio.clip;
 		audio.Play();
 	}
-	
-    public virtual void Main()
-	{
-	}
 }

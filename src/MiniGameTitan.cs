@@ -136,8 +136,4 @@ public class MiniGameTitan : MonoBehaviour
 		}
 		return text;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

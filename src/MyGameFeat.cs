@@ -53,8 +53,4 @@ public class MyGameFeat : MonoBehaviour
 			plugin.CallStatic("removeIconAd", activity);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

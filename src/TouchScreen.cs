@@ -28,7 +28,4 @@ public class TouchScreen : MonoBehaviour
 	
 	public virtual void Update() {
 	}
-
-	public virtual void Main() {
-	}
 }

@@ -197,7 +197,4 @@ public class TouchedItem : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		Destroy(transform.parent.gameObject);
 	}
-	
-	public virtual void Main() {
-	}
 }

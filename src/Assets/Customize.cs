@@ -331,6 +331,4 @@ public class Customize : MonoBehaviour {
 
 
 
-	public virtual void Main(){}
-
 }

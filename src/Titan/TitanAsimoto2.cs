@@ -53,7 +53,4 @@ public class TitanAsimoto2 : MonoBehaviour
 	public virtual bool isOnline() {
 		return Application.loadedLevelName == "online_stage" ? true : false;
 	}
-	
-	public virtual void Main() {
-	}
 }

@@ -147,7 +147,4 @@ public class TitanBodyAE : MonoBehaviour
 		parentSE.clip = m_audio.clip;
 		parentSE.Play();
 	}
-	
-	public virtual void Main() {
-	}
 }

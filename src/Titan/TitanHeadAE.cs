@@ -125,7 +125,4 @@ public class TitanHeadAE : MonoBehaviour
 		audio.clip = m_audio.clip;
 		audio.Play();
 	}
-	
-	public virtual void Main() {
-	}
 }

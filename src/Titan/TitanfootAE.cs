@@ -111,7 +111,4 @@ public class TitanfootAE : MonoBehaviour
 		audio.clip = m_audio.clip;
 		audio.Play();
 	}
-	
-	public virtual void Main() {
-	}
 }

@@ -350,8 +350,4 @@ public class MiniGameStage_taihou : MonoBehaviour
 		this.audio.clip = m_audio.clip;
 		this.audio.Play();
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -349,8 +349,4 @@ public class SelectStage : MonoBehaviour
 		activity1 = unityPlayer1.GetStatic<AndroidJavaObject>("currentActivity");
 		plugin1.Call("show", activity1);
 	}
-
-    public virtual void Main()
-    {
-    }
 }

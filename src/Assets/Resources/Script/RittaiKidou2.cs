@@ -474,8 +474,4 @@ public class RittaiKidou2 : MonoBehaviour
 			return false;
 		}
 	}
-	
-	public virtual void Main() {
-		
-	}
 }

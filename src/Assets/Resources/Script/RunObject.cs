@@ -93,8 +93,4 @@ public class RunObject : MonoBehaviour
 		audio.clip = m_audio.clip;
 		audio.Play ();
 	}
-	
-	public virtual void Main() {
-		
-	}
 }

@@ -88,8 +88,4 @@ public class ThisDestroy : MonoBehaviour
 	{
 
 	}
-
-    public virtual void Main()
-    {
-    }
 }

@@ -39,8 +39,4 @@ public class TitanAsimoto : MonoBehaviour
 		}
 		CTchash = (ConTitan2) thisTitan.GetComponent(typeof(ConTitan2));
 	}
-
-    public virtual void Main()
-    {
-    }
 }
