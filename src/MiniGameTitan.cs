@@ -44,7 +44,7 @@ public class MiniGameTitan : MonoBehaviour
 		while (MGSchash.loopFlg)
 		{
 			attackPar = UnityEngine.Random.Range(1, 4);
-			yield return new WaitForSeconds((float)attackPar);
+			yield return new WaitForSeconds(attackPar);
 			attackFlg = true;
 			attackPar = UnityEngine.Random.Range(1, 4);
 			if (attackPar == 1)
@@ -89,15 +89,13 @@ public class MiniGameTitan : MonoBehaviour
 		if (!attackFlg)
 		{
 			myTrans.rotation = Quaternion.Slerp(myTrans.rotation, Quaternion.LookRotation(vectorPos.position - myTrans.position), 0.2f);
-			int num = 0;
-			Quaternion quaternion = myTrans.rotation;
-			quaternion.x = (float)num;
-			myTrans.rotation = quaternion;
-			int num2 = 0;
-			Quaternion quaternion2 = myTrans.rotation;
-			quaternion2.z = (float)num2;
-			myTrans.rotation = quaternion2;
-			myTrans.Translate(new Vector3((float)0, (float)0, (float)20 * Time.deltaTime));
+			Quaternion rotation = myTrans.rotation;
+			rotation.x = 0;
+			myTrans.rotation = rotation;
+			rotation = myTrans.rotation;
+			rotation.z = 0;
+			myTrans.rotation = rotation;
+			myTrans.Translate(new Vector3(0, 0, 20 * Time.deltaTime));
 		}
 		else
 		{
@@ -124,16 +122,16 @@ public class MiniGameTitan : MonoBehaviour
 
 	public virtual string objName()
 	{
-		int num = UnityEngine.Random.Range(1, 3);
-		string text = string.Empty;
-		if (num == 1)
+		int rnd = UnityEngine.Random.Range(1, 3);
+		string path;
+		if (rnd == 1)
 		{
-			text = "minigame/horse/LineObj";
+			path = "minigame/horse/LineObj";
 		}
 		else
 		{
-			text = "minigame/rock/LineObj";
+			path = "minigame/rock/LineObj";
 		}
-		return text;
+		return path;
 	}
 }

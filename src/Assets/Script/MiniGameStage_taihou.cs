@@ -48,30 +48,29 @@ public class MiniGameStage_taihou : MonoBehaviour
 		objL = GameObject.Find("hyoujunL").transform;
 		myCamera = GameObject.Find("Camera").camera;
 		bgm = GameObject.Find("BGM");
-		int @int = PlayerPrefs.GetInt("currentStage", 1);
+		int currentStage = PlayerPrefs.GetInt("currentStage", 1);
 		gameLvCon();
-		if (@int == 90)
+		if (currentStage == 90)
 		{
 			goal += 1000;
 		}
-		timeChangeScene(@int);
+		timeChangeScene(currentStage);
 		statusFix();
 	}
 
 	public virtual IEnumerator Start()
 	{
-		touchPos = new Vector3((float)9999, (float)9999, (float)9999);
+		touchPos = new Vector3(9999, 9999, 9999);
 		tmLife = (TextMesh)GameObject.Find("GUI_Life").GetComponent("TextMesh");
 		curten = GameObject.Find("Black");
 		curten.active = false;
 		if (PlayerPrefs.GetInt("bgmVolume", 1) == 0)
 		{
-			bgm.audio.volume = (float)0;
+			bgm.audio.volume = 0;
 		}
 		yield return new WaitForSeconds(0.1f);
-		GameObject[] houdanGroup = null;
+		GameObject[] houdanGroup = GameObject.FindGameObjectsWithTag("AttackEria");
 		int nowNo = 0;
-		houdanGroup = GameObject.FindGameObjectsWithTag("AttackEria");
 		bool hitFlg = false;
 		while (loopFlg)
 		{
@@ -83,7 +82,7 @@ public class MiniGameStage_taihou : MonoBehaviour
 			else
 			{
 				oneTopFlg = false;
-				touchPos = new Vector3((float)9999, (float)9999, (float)9999);
+				touchPos = new Vector3(9999, 9999, 9999);
 				ray = Camera.main.ScreenPointToRay(touchPos);
 			}
 			hitFlg = hyoujunL(Input.mousePosition);
@@ -94,7 +93,7 @@ public class MiniGameStage_taihou : MonoBehaviour
 				houdanGroup[nowNo].rigidbody.velocity = Vector3.zero;
 				houdanGroup[nowNo].transform.position = hassyaguti.position;
 				houdanGroup[nowNo].transform.LookAt(objL);
-				houdanGroup[nowNo].rigidbody.AddRelativeForce(new Vector3((float)0, (float)0, (float)6000));
+				houdanGroup[nowNo].rigidbody.AddRelativeForce(new Vector3(0, 0, 6000));
 				playSe(se_taihou);
 				nowNo++;
 				if (nowNo >= 6)
@@ -107,23 +106,15 @@ public class MiniGameStage_taihou : MonoBehaviour
 			yield return new WaitForSeconds(0.01f);
 		}
 		tmLife.text = "Life:" + life + " Time:" + (int)goal;
-		yield return new WaitForSeconds((float)1);
-		if (life <= 0)
-		{
-			changeBgm();
-		}
-		else
-		{
-			changeBgm();
-		}
+		yield return new WaitForSeconds(1);
+		changeBgm();
 		yield return new WaitForSeconds(1.5f);
 		curten.active = true;
-		while (curten.renderer.material.color.a < (float)1)
+		while (curten.renderer.material.color.a < 1)
 		{
-			float variable10 = curten.renderer.material.color.a + 0.6f * Time.deltaTime;
-			Color variable11 = curten.renderer.material.color;
-			variable11.a = variable10;
-			curten.renderer.material.color = variable11;
+			Color color = curten.renderer.material.color;
+			color.a += 0.6f * Time.deltaTime;
+			curten.renderer.material.color = color;
 			yield return new WaitForSeconds(0.05f);
 		}
 		Resources.UnloadUnusedAssets();
@@ -166,12 +157,11 @@ public class MiniGameStage_taihou : MonoBehaviour
 		}
 		else
 		{
-			int num = 0;
-			int @int = PlayerPrefs.GetInt("currentStage");
-			num = PlayerPrefs.GetInt("clearStage", 0);
-			if (num <= @int)
+			int currentStage = PlayerPrefs.GetInt("currentStage");
+			int clearStage = PlayerPrefs.GetInt("clearStage", 0);
+			if (clearStage <= currentStage)
 			{
-				PlayerPrefs.SetInt("clearStage", @int);
+				PlayerPrefs.SetInt("clearStage", currentStage);
 			}
 			PlayerPrefs.SetInt("point", point + PlayerPrefs.GetInt("point", 0));
 			PlayerPrefs.Save();
@@ -204,74 +194,58 @@ public class MiniGameStage_taihou : MonoBehaviour
 
 	public virtual void pointChange()
 	{
-		int @int = PlayerPrefs.GetInt("gameLV", 2);
-		int num = PlayerPrefs.GetInt("point", 0);
-		if (@int == 2)
+		int gameLv = PlayerPrefs.GetInt("gameLV", 2);
+		int savedPoint = PlayerPrefs.GetInt("point", 0);
+		if (gameLv == 2)
 		{
-			num -= num / 3;
-			PlayerPrefs.SetInt("point", num);
+			savedPoint -= savedPoint / 3;
+			PlayerPrefs.SetInt("point", savedPoint);
 		}
-		else if (@int == 1)
+		else if (gameLv == 1)
 		{
-			num -= num / 4;
-			PlayerPrefs.SetInt("point", num);
+			savedPoint -= savedPoint / 4;
+			PlayerPrefs.SetInt("point", savedPoint);
 		}
 		else
 		{
-			PlayerPrefs.SetInt("point", num / 2);
+			PlayerPrefs.SetInt("point", savedPoint / 2);
 		}
 	}
 
 	public virtual void timeChangeScene(int m_stg)
 	{
-		int num = UnityEngine.Random.Range(1, 11);
+		int rnd = UnityEngine.Random.Range(1, 11);
 		if (m_stg == 70)
 		{
-			num = 8;
+			rnd = 8;
 		}
-		if (num >= 9)
+		if (rnd >= 9)
 		{
-			int num2 = 1;
-			Color color = RenderSettings.ambientLight;
-			color.r = (float)num2;
-			RenderSettings.ambientLight = color;
-			float num3 = 0.9f;
-			Color color2 = RenderSettings.ambientLight;
-			color2.g = num3;
-			RenderSettings.ambientLight = color2;
-			float num4 = 0.65f;
-			Color color3 = RenderSettings.ambientLight;
-			color3.b = num4;
-			RenderSettings.ambientLight = color3;
+			Color ambient = RenderSettings.ambientLight;
+			ambient.r = 1;
+			ambient.g = 0.9f;
+			ambient.b = 0.65f;
+			RenderSettings.ambientLight = ambient;
 		}
-		else if (num == 8)
+		else if (rnd == 8)
 		{
-			float num5 = 0.5f;
-			Color color4 = RenderSettings.ambientLight;
-			color4.r = num5;
-			RenderSettings.ambientLight = color4;
-			float num6 = 0.5f;
-			Color color5 = RenderSettings.ambientLight;
-			color5.g = num6;
-			RenderSettings.ambientLight = color5;
-			float num7 = 0.5f;
-			Color color6 = RenderSettings.ambientLight;
-			color6.b = num7;
-			RenderSettings.ambientLight = color6;
+			Color ambient = RenderSettings.ambientLight;
+			ambient.r = 0.5f;
+			ambient.g = 0.5f;
+			ambient.b = 0.5f;
+			RenderSettings.ambientLight = ambient;
 			materialChange("newskydoomd", "sky_ground_ni", true);
 		}
-		num = UnityEngine.Random.Range(1, 8);
-		fogOut(num);
+		rnd = UnityEngine.Random.Range(1, 8);
+		fogOut(rnd);
 	}
 
 	public virtual void fogOut(int m_rnd)
 	{
 		if (m_rnd == 1)
 		{
-			int num = UnityEngine.Random.Range(30, 61);
-			RenderSettings.fogStartDistance = (float)num;
-			num = UnityEngine.Random.Range(100, 701);
-			RenderSettings.fogEndDistance = (float)num;
+			RenderSettings.fogStartDistance = UnityEngine.Random.Range(30, 61);
+			RenderSettings.fogEndDistance = UnityEngine.Random.Range(100, 701);
 			RenderSettings.fog = true;
 		}
 	}
@@ -296,34 +270,30 @@ public class MiniGameStage_taihou : MonoBehaviour
 
 	public virtual void materialChange(string m_name, string m_mat, bool m_SKM)
 	{
-		SkinnedMeshRenderer skinnedMeshRenderer = null;
-		GameObject gameObject = null;
-		Material material = null;
-		material = (Material)UnityEngine.Object.Instantiate((Material)Resources.Load(m_mat, typeof(Material)));
+		Material material = (Material)UnityEngine.Object.Instantiate(Resources.Load(m_mat, typeof(Material)));
 		if (m_SKM)
 		{
-			skinnedMeshRenderer = (SkinnedMeshRenderer)GameObject.Find(m_name).GetComponentInChildren(typeof(SkinnedMeshRenderer));
+			SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)GameObject.Find(m_name).GetComponentInChildren(typeof(SkinnedMeshRenderer));
 			skinnedMeshRenderer.material = material;
 		}
 		else
 		{
-			gameObject = GameObject.Find(m_name);
-			gameObject.renderer.material = material;
+			GameObject.Find(m_name).renderer.material = material;
 		}
 	}
 
 	public virtual void gameLvCon()
 	{
-		int @int = PlayerPrefs.GetInt("gameLV", 2);
-		if (@int == 1)
+		int gameLv = PlayerPrefs.GetInt("gameLV", 2);
+		if (gameLv == 1)
 		{
 			goal = 4000;
 		}
-		else if (@int == 2)
+		else if (gameLv == 2)
 		{
 			goal = 5000;
 		}
-		else if (@int == 3)
+		else if (gameLv == 3)
 		{
 			goal = 6000;
 		}
