@@ -59,8 +59,7 @@ public class ConTitan2 : MonoBehaviour {
 		maxSpeed = speed;
 		maxRotSpeed = rotSpeed;
 
-		Quaternion tmpRot = Quaternion.identity;
-		tmpRot = myTrans.rotation;
+		Quaternion tmpRot = myTrans.rotation;
 		while(!CTWcash.hitWeekFlg) {
 			eriaFix();
 
@@ -147,17 +146,15 @@ public class ConTitan2 : MonoBehaviour {
 			yield return new WaitForSeconds(0.1f);
 		}
 
-		GameObject lb = null;
-		GameObject rb = null;
-		lb = GameObject.Find("Lb");
-		rb = GameObject.Find("Rb");
+		GameObject lb = GameObject.Find("Lb");
+		GameObject rb = GameObject.Find("Rb");
 
-		(myTrans.rigidbody).isKinematic = true;
+		myTrans.rigidbody.isKinematic = true;
 
 		whoKill();
 		yield return new WaitForSeconds(0.03f);
 		deadFlg = true;
-		(myTrans.rigidbody).isKinematic = false;
+		myTrans.rigidbody.isKinematic = false;
 		myTrans.rigidbody.drag = 1;
 		myTrans.rigidbody.constraints = RigidbodyConstraints.None;
 
@@ -399,29 +396,27 @@ public class ConTitan2 : MonoBehaviour {
 	virtual public void changeMesh(){
 		SkinnedMeshRenderer meshObj = (SkinnedMeshRenderer)myTrans.GetComponentInChildren(typeof(SkinnedMeshRenderer));
 		GameObject loadMesh = null;
-		int num = 1;
+		int meshNo = Random.Range(1, 11);
 
-		num = Random.Range(1, 11);
-
-		if(num == 1)
+		if(meshNo == 1)
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_short1b", typeof(GameObject)));
-		else if(num == 2)
+		else if(meshNo == 2)
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_short2", typeof(GameObject)));		
-		else if(num == 3)
+		else if(meshNo == 3)
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_short3", typeof(GameObject)));
-		else if(num == 4)
+		else if(meshNo == 4)
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_short4", typeof(GameObject)));
-		else if(num == 5)
+		else if(meshNo == 5)
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_long", typeof(GameObject)));
-		else if(num == 6)
+		else if(meshNo == 6)
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_hage", typeof(GameObject)));
-		else if(num == 7)
+		else if(meshNo == 7)
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_short5", typeof(GameObject)));
-		else if(num == 8)
+		else if(meshNo == 8)
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_short6", typeof(GameObject)));
-		else if(num == 9)
+		else if(meshNo == 9)
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_long2", typeof(GameObject)));
-		else if(num == 10)
+		else if(meshNo == 10)
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_long3", typeof(GameObject)));
 		else
 			loadMesh = (GameObject)Instantiate(Resources.Load("mesh/Mesh_N_hage", typeof(GameObject)));
@@ -431,75 +426,74 @@ public class ConTitan2 : MonoBehaviour {
 		Destroy(loadMesh);
 	}
 	virtual public void outEnemy(int m_stage){
-		int num = 0;
-		num = Random.Range(1, 101);
+		int rnd = Random.Range(1, 101);
 
 		if(m_stage >= 41){
-			if(num > 60){
-				num = Random.Range(1, 4);
+			if(rnd > 60){
+				rnd = Random.Range(1, 4);
 				
-				if(num == 1)			myInstantiate("enemy/lv1/9");
-				else if(num == 2)		myInstantiate("enemy/lv2/9");
-				else if(num == 3)		myInstantiate("enemy/lv1b/9");
+				if(rnd == 1)			myInstantiate("enemy/lv1/9");
+				else if(rnd == 2)		myInstantiate("enemy/lv2/9");
+				else if(rnd == 3)		myInstantiate("enemy/lv1b/9");
 			}
-			else if(num > 30){
-				num = Random.Range(1, 5);
+			else if(rnd > 30){
+				rnd = Random.Range(1, 5);
 
-				if(num == 1)			myInstantiate("enemy/kikou/kikou9");
-				else if(num == 2)		myInstantiate("enemy/lv2/15");
-				else if(num == 3)		myInstantiate("enemy/lv1b/15");
+				if(rnd == 1)			myInstantiate("enemy/kikou/kikou9");
+				else if(rnd == 2)		myInstantiate("enemy/lv2/15");
+				else if(rnd == 3)		myInstantiate("enemy/lv1b/15");
 				else					myInstantiate("enemy/kikou/titan_big_face2");
 			}
 			else{
-				num = Random.Range(1, 5);
+				rnd = Random.Range(1, 5);
 				
-				if(num == 1)			myInstantiate("enemy/lv2/3");
-				else if(num == 2)		myInstantiate("enemy/lv2/4");
-				else if(num == 3)		myInstantiate("enemy/lv2/6");
+				if(rnd == 1)			myInstantiate("enemy/lv2/3");
+				else if(rnd == 2)		myInstantiate("enemy/lv2/4");
+				else if(rnd == 3)		myInstantiate("enemy/lv2/6");
 				else					myInstantiate("enemy/kikou/kikoub2");
 			}
 		}
 		else if(m_stage >= 15){
-			if(num > 60){
+			if(rnd > 60){
 					myInstantiate("enemy/lv1/9");
 			}
-			else if(num > 30){
-				num = Random.Range(1, 3);
+			else if(rnd > 30){
+				rnd = Random.Range(1, 3);
 				
-				if(num == 1)			myInstantiate("enemy/lv1/6");
+				if(rnd == 1)			myInstantiate("enemy/lv1/6");
 				else					myInstantiate("enemy/lv2/6");
 			}
-			else if(num > 15){
-				num = Random.Range(1, 3);
+			else if(rnd > 15){
+				rnd = Random.Range(1, 3);
 				
-				if(num == 1)			myInstantiate("enemy/lv2/4");
+				if(rnd == 1)			myInstantiate("enemy/lv2/4");
 				else					myInstantiate("enemy/lv1b/4");
 			}
 			else{
-				num = Random.Range(1, 3);
+				rnd = Random.Range(1, 3);
 				
-				if(num == 1)			myInstantiate("enemy/lv2/3");
+				if(rnd == 1)			myInstantiate("enemy/lv2/3");
 				else					myInstantiate("enemy/lv1b/3");
 			}
 		}
 		else if(m_stage >= 11){
-			if(num > 40)
+			if(rnd > 40)
 				myInstantiate("enemy/lv1/6");
-			else if(num > 20)
+			else if(rnd > 20)
 				myInstantiate("enemy/lv2/4");
 			else
 				myInstantiate("enemy/lv2/3");
 		}
 		else if(m_stage >= 8){
-			if(num > 70)
+			if(rnd > 70)
 				myInstantiate("enemy/lv1/6");
-			else if(num > 30)
+			else if(rnd > 30)
 				myInstantiate("enemy/lv1/4");
 			else
 				myInstantiate("enemy/lv2/3");
 		}
 		else if(m_stage >= 4){
-			if(num > 70)
+			if(rnd > 70)
 				myInstantiate("enemy/lv1/4");
 			else
 				myInstantiate("enemy/lv1/3");
@@ -512,43 +506,37 @@ public class ConTitan2 : MonoBehaviour {
 		Instantiate(Resources.Load(m_str , typeof(GameObject)));
 	}
 	virtual public void sizeLv(){
-		float num = 0.5f;
+		float size = 0.5f;
 		string tmpStr = gameObject.name;
 		if(isOnline()){
 		}else if(tmpStr== "15(Clone)"){
-			num = Random.Range(2.1f, 3);
+			size = Random.Range(2.1f, 3);
 		}else if(tmpStr== "9(Clone)" || tmpStr== "kikou9(Clone)"){
-			num = Random.Range(1.5f, 2);
-			num = sizeLv2(num);
+			size = Random.Range(1.5f, 2);
+			size = sizeLv2(size);
 		}else if(tmpStr== "6(Clone)"){
-			num = Random.Range(1, 1.5f);
-			num = sizeLv2(num);
+			size = Random.Range(1, 1.5f);
+			size = sizeLv2(size);
 		}else if(tmpStr== "4(Clone)"){
-			num = Random.Range(0.75f, 1);
-			num = sizeLv2(num);
+			size = Random.Range(0.75f, 1);
+			size = sizeLv2(size);
 		}else if(tmpStr== "3(Clone)"){
-			num = Random.Range(0.5f, 0.75f);
-			num = sizeLv2(num);
+			size = Random.Range(0.5f, 0.75f);
+			size = sizeLv2(size);
 		}else if(tmpStr== "kikoub(Clone)" || tmpStr== "kikoub2(Clone)" || tmpStr== "kikoub2"){
-			num = Random.Range(1, 6);
+			size = Random.Range(1, 6);
 		}else if(tmpStr== "titan_big_face1(Clone)" || tmpStr== "titan_big_face1"){
-			num = Random.Range(0.5f, 2.5f);
+			size = Random.Range(0.5f, 2.5f);
 		}else if(tmpStr== "titan_big_face2(Clone)" || tmpStr== "titan_big_face2"){
-			num = Random.Range(0.5f, 0.7f);
+			size = Random.Range(0.5f, 0.7f);
 		}
 
-		myTrans.localScale = new Vector3(num, myTrans.localScale.y, myTrans.localScale.z);
-		myTrans.localScale = new Vector3(myTrans.localScale.x, num, myTrans.localScale.z);
-		myTrans.localScale = new Vector3(myTrans.localScale.x, myTrans.localScale.y, num);
+		myTrans.localScale = new Vector3(size, size, size);
 	}
 	virtual public void positionFix(){
-		int num = Random.Range(-95, 295);
-		
-		int z = num;
+		int z = Random.Range(-95, 295);
 		myTrans.position = new Vector3(myTrans.position.x, myTrans.position.y, z);
-		num = Random.Range(-195, 195);
-		
-		int x = num;
+		int x = Random.Range(-195, 195);
 		myTrans.position = new Vector3(x, myTrans.position.y, myTrans.position.z);
 	}
 	virtual public bool isSpTitan(){
@@ -616,14 +604,14 @@ public class ConTitan2 : MonoBehaviour {
 	}
 	virtual public float sizeLv2(float m_size){
 		int tmpStage = PlayerPrefs.GetInt("currentStage" , 1);
-		int num = Random.Range(1, 11);
+		int rnd = Random.Range(1, 11);
 
 		if(tmpStage > 80){
-			if(num > 5)			m_size *= 2.0f;
+			if(rnd > 5)			m_size *= 2.0f;
 		}else if(tmpStage > 60){
-			if(num > 7)			m_size *= 2.0f;
+			if(rnd > 7)			m_size *= 2.0f;
 		}else if(tmpStage > 40){
-			if(num > 9)			m_size *= 2.0f;
+			if(rnd > 9)			m_size *= 2.0f;
 		}
 
 		return m_size;
