@@ -97,30 +97,28 @@ public class ConPlayerAttack : MonoBehaviour
 	{
 		if (isAttack() && isOnline() || !isOnline())
 		{
-			if (((Component)c).gameObject.layer == 1 && isPart(((Component)c).gameObject))
+			if (c.gameObject.layer == 1 && isPart(c.gameObject))
 			{
-				GameObject myObj = null;
-				myObj = serachThisTitan(((Component)c).gameObject);
+				GameObject myObj = serachThisTitan(c.gameObject);
 				CTcash.taracePlayerFlg = true;
 				float per = (UnityScript.Lang.UnityBuiltins.parseFloat(CC2cash.blade) / UnityScript.Lang.UnityBuiltins.parseFloat(bladeMaxChash));
-				int num = (int)(atlLv * 10 * per * damageHosei);
-				if (num <= 0)
+				int damage = (int)(atlLv * 10 * per * damageHosei);
+				if (damage <= 0)
 				{
-					num = 1;
+					damage = 1;
 				}
 				bladeDown(1, 3);
-				destoryPart(myObj, ((Component)c).gameObject, num);
+				destoryPart(myObj, c.gameObject, damage);
 			}
-			else if (((Component)c).tag == "TitanBody")
+			else if (c.tag == "TitanBody")
 			{
-				if (!(audio.isPlaying))
+				if (!audio.isPlaying)
 				{
 					playSe(se_zangeki1);
 				}
 				if (!isOnline())
 				{
-					GameObject myObj = null;
-					myObj = serachThisTitan(((Component)c).gameObject);
+					GameObject myObj = serachThisTitan(c.gameObject);
 					colChange(myObj, 60, 60, 120);
 					if (CC2cash.titanFlg && CC2cash.charaState == 1 && chara.animation.IsPlaying("kick3"))
 					{
@@ -130,22 +128,22 @@ public class ConPlayerAttack : MonoBehaviour
 				}
 				bladeDown(1, 3);
 			}
-			else if (((Component)c).name == "itemBox")
+			else if (c.name == "itemBox")
 			{
-				if (!(audio.isPlaying))
+				if (!audio.isPlaying)
 				{
 					playSe(se_zangeki1);
 				}
 				if (!CC2cash.titanFlg)
 				{
-					itemOut(((Component)c).transform);
+					itemOut(c.transform);
 					bladeDown(1, 2);
 				}
-				((Component)c).transform.position = new Vector3(UnityEngine.Random.Range(-199, 196), UnityEngine.Random.Range(60, 3000), UnityEngine.Random.Range(-100, 295));
+				c.transform.position = new Vector3(UnityEngine.Random.Range(-199, 196), UnityEngine.Random.Range(60, 3000), UnityEngine.Random.Range(-100, 295));
 			}
-			else if (((Component)c).name == "tutrialCol")
+			else if (c.name == "tutrialCol")
 			{
-				if (!(audio.isPlaying))
+				if (!audio.isPlaying)
 				{
 					playSe(se_zangeki1);
 				}
@@ -176,20 +174,7 @@ public class ConPlayerAttack : MonoBehaviour
 	
 	public virtual void colChange(float m_x, float m_y, float m_z)
 	{
-		float tmp;
-		Vector3 boxscale;
-		tmp = m_x;
-		boxscale = ((BoxCollider)GetComponent(typeof(BoxCollider))).size;
-		boxscale.x = tmp;
-		((BoxCollider)GetComponent(typeof(BoxCollider))).size = boxscale;
-		tmp = m_y;
-		boxscale = ((BoxCollider)GetComponent(typeof(BoxCollider))).size;
-		boxscale.y = tmp;
-		((BoxCollider)GetComponent(typeof(BoxCollider))).size = boxscale;
-		tmp = m_z;
-		boxscale = ((BoxCollider)GetComponent(typeof(BoxCollider))).size;
-		boxscale.z = tmp;
-		((BoxCollider)GetComponent(typeof(BoxCollider))).size = boxscale;
+		((BoxCollider)GetComponent(typeof(BoxCollider))).size = new Vector3(m_x, m_y, m_z);
 	}
 	
 	public virtual bool isPart(GameObject m_obj)
@@ -266,20 +251,7 @@ public class ConPlayerAttack : MonoBehaviour
 	
 	public virtual void colChange(GameObject m_obj, float m_x, float m_y, float m_z)
 	{
-		float tmp;
-		Vector3 boxscale;
-		tmp = m_x;
-		boxscale = ((BoxCollider)m_obj.GetComponent(typeof(BoxCollider))).size;
-		boxscale.x = tmp;
-		((BoxCollider)m_obj.GetComponent(typeof(BoxCollider))).size = boxscale;
-		tmp = m_y;
-		boxscale = ((BoxCollider)m_obj.GetComponent(typeof(BoxCollider))).size;
-		boxscale.y = tmp;
-		((BoxCollider)m_obj.GetComponent(typeof(BoxCollider))).size = boxscale;
-		tmp = m_z;
-		boxscale = ((BoxCollider)m_obj.GetComponent(typeof(BoxCollider))).size;
-		boxscale.z = tmp;
-		((BoxCollider)m_obj.GetComponent(typeof(BoxCollider))).size = boxscale;
+		((BoxCollider)m_obj.GetComponent(typeof(BoxCollider))).size = new Vector3(m_x, m_y, m_z);
 	}
 	
 	public virtual void itemOut(Transform m_pos)

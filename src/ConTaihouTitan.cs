@@ -137,19 +137,18 @@ public class ConTaihouTitan : MonoBehaviour
 						//オブジェクトのメッシュを変える
 						SkinnedMeshRenderer changeMesh  = (SkinnedMeshRenderer)thisPos.GetComponentInChildren(typeof(SkinnedMeshRenderer));
 						GameObject otherMesh = null;
-						int num = 1;
-						num = Random.Range(1,11);
+						int meshNo = Random.Range(1,11);
 						
-						if(num == 1)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short1b", typeof(GameObject))) as GameObject;
-						else if(num == 2)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short2", typeof(GameObject))) as GameObject;
-						else if(num == 3)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short3", typeof(GameObject))) as GameObject;
-						else if(num == 4)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short4", typeof(GameObject))) as GameObject;
-						else if(num == 5)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_long", typeof(GameObject))) as GameObject;
-						else if(num == 6)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_hage", typeof(GameObject))) as GameObject;
-						else if(num == 7)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short5", typeof(GameObject))) as GameObject;
-						else if(num == 8)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short6", typeof(GameObject))) as GameObject;
-						else if(num == 9)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_long2", typeof(GameObject))) as GameObject;
-						else if(num == 10)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_long3", typeof(GameObject))) as GameObject;
+						if(meshNo == 1)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short1b", typeof(GameObject))) as GameObject;
+						else if(meshNo == 2)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short2", typeof(GameObject))) as GameObject;
+						else if(meshNo == 3)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short3", typeof(GameObject))) as GameObject;
+						else if(meshNo == 4)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short4", typeof(GameObject))) as GameObject;
+						else if(meshNo == 5)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_long", typeof(GameObject))) as GameObject;
+						else if(meshNo == 6)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_hage", typeof(GameObject))) as GameObject;
+						else if(meshNo == 7)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short5", typeof(GameObject))) as GameObject;
+						else if(meshNo == 8)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_short6", typeof(GameObject))) as GameObject;
+						else if(meshNo == 9)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_long2", typeof(GameObject))) as GameObject;
+						else if(meshNo == 10)otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_long3", typeof(GameObject))) as GameObject;
 						else otherMesh = Instantiate(Resources.Load("mesh/Mesh_N_hage", typeof(GameObject))) as GameObject;
 						
 						
