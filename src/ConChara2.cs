@@ -263,9 +263,8 @@ public partial class ConChara2 : MonoBehaviour
                         {
                             GUI_CameraCon.GetComponent<PosReset>().touch = true;
 
-                            int tempRot = 0;
                             Vector3 tempRotVec = cameraPivot.localEulerAngles;
-                            tempRotVec.z = tempRot;
+                            tempRotVec.z = 0;
                             cameraPivot.localEulerAngles = tempRotVec;
 
                             slideOffset(GUI_CameraConPos, 2);
@@ -508,9 +507,8 @@ public partial class ConChara2 : MonoBehaviour
                         if (hit.transform.gameObject.name == "GUI_CameraRot")
                         {
                             GUI_CameraCon.GetComponent<PosReset>().touch = true;
-                            int tempRot = 0;
                             Vector3 tempRotVec = cameraPivot.localEulerAngles;
-                            tempRotVec.z = tempRot;
+                            tempRotVec.z = 0;
                             cameraPivot.localEulerAngles = tempRotVec;
                             slideOffset(GUI_CameraConPos, 2);
                         }
@@ -742,10 +740,9 @@ public partial class ConChara2 : MonoBehaviour
             }
             else
             {
-                int tmpClear = 0;
                 int tmpStage = PlayerPrefs.GetInt("currentStage");
                 if (tmpStage == 999) tmpStage = 0;
-                tmpClear = PlayerPrefs.GetInt("clearStage", 0);
+                int tmpClear = PlayerPrefs.GetInt("clearStage", 0);
                 if (tmpClear <= tmpStage) PlayerPrefs.SetInt("clearStage", tmpStage);
 
                 //マイキャラのイベント表示
@@ -818,8 +815,7 @@ public partial class ConChara2 : MonoBehaviour
 
 
 
-        GameObject tempHook=null;
-        tempHook=GameObject.FindGameObjectWithTag("Player");
+        GameObject tempHook = GameObject.FindGameObjectWithTag("Player");
         tempChara.transform.parent = tempHook.transform;
         tempChara.transform.localPosition = Vector3.zero;
 
@@ -828,7 +824,6 @@ public partial class ConChara2 : MonoBehaviour
         tempChara.transform.localRotation = charaRot;
 
         float tempFy = 0;
-        tempFy = 0;
         tempHook.transform.position = new Vector3(tempHook.transform.position.x, tempFy, tempHook.transform.position.z);
 
         cameraPivot.rotation = Quaternion.identity;
@@ -1017,8 +1012,7 @@ public partial class ConChara2 : MonoBehaviour
             else if (charaState == 16) temp = Instantiate(Resources.Load("chara/Sd_eren", typeof(GameObject))) as GameObject;
             else if (charaState == 17) temp = Instantiate(Resources.Load("chara/Sd_mikasa", typeof(GameObject))) as GameObject;
 
-            GameObject tempHook = null;
-            tempHook = GameObject.FindGameObjectWithTag("Player");
+            GameObject tempHook = GameObject.FindGameObjectWithTag("Player");
             temp.transform.parent = tempHook.transform;
             temp.transform.localPosition = Vector3.zero;
 
@@ -1029,8 +1023,7 @@ public partial class ConChara2 : MonoBehaviour
 
             if (charaState == 4 || charaState == 5)
             {
-                float tempFy = 0.25f;
-                temp.transform.localPosition = new Vector3(temp.transform.localPosition.x, tempFy, temp.transform.localPosition.z);
+                temp.transform.localPosition = new Vector3(temp.transform.localPosition.x, 0.25f, temp.transform.localPosition.z);
             }
         }
 
@@ -1381,10 +1374,8 @@ public partial class ConChara2 : MonoBehaviour
     {
         if (m_rnd == 1)
         {
-            int tempR = Random.Range(30, 61);
-            RenderSettings.fogStartDistance = (float)tempR;
-            tempR = Random.Range(100, 701);
-            RenderSettings.fogEndDistance = (float)tempR;
+            RenderSettings.fogStartDistance = Random.Range(30, 61);
+            RenderSettings.fogEndDistance = Random.Range(100, 701);
             RenderSettings.fog = true;
         }
     }
@@ -1393,9 +1384,7 @@ public partial class ConChara2 : MonoBehaviour
     {
         SkinnedMeshRenderer orign = null;
         GameObject temp = null;
-        Material mat = null;
-
-        mat = Instantiate(Resources.Load(m_mat, typeof(Material))) as Material;
+        Material mat = Instantiate(Resources.Load(m_mat, typeof(Material))) as Material;
 
         if (m_SKM)
         {
@@ -1570,8 +1559,7 @@ public partial class ConChara2 : MonoBehaviour
             else if (charaState == 16) temp = PhotonNetwork.Instantiate("chara/Sd_eren", new Vector3(0, 0, 0), Quaternion.identity, 0);
             else if (charaState == 17) temp = PhotonNetwork.Instantiate("chara/Sd_mikasa", new Vector3(0, 0, 0), Quaternion.identity, 0);
 
-            GameObject tempHook = null;
-            tempHook = GameObject.FindGameObjectWithTag("Player");
+            GameObject tempHook = GameObject.FindGameObjectWithTag("Player");
             temp.transform.parent = tempHook.transform;
             temp.transform.localPosition = Vector3.zero;
 
@@ -1582,8 +1570,7 @@ public partial class ConChara2 : MonoBehaviour
 
             if (charaState == 4 || charaState == 5)
             {
-                float tempFy = 0.25f;
-                temp.transform.localPosition = new Vector3(temp.transform.localPosition.x, tempFy, temp.transform.localPosition.z);
+                temp.transform.localPosition = new Vector3(temp.transform.localPosition.x, 0.25f, temp.transform.localPosition.z);
             }
             chara = GameObject.FindGameObjectWithTag("Chara");
         }

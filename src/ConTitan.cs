@@ -114,8 +114,7 @@ public class ConTitan : MonoBehaviour { private UnityEngine.Transform playerPos;
 		myTrans.rigidbody.isKinematic = false;//倒したら動くこともできるように
 		CC2cash.point = CC2cash.point + int.Parse(name);//pointにスコアをプラスする
 		
-		SkinnedMeshRenderer rootObj = null;
-		rootObj = (SkinnedMeshRenderer)myTrans.GetComponentInChildren(typeof(SkinnedMeshRenderer));//onTriggerがチルドレンにあるのでチルドレン方向で探す。
+		SkinnedMeshRenderer rootObj = (SkinnedMeshRenderer)myTrans.GetComponentInChildren(typeof(SkinnedMeshRenderer));//onTriggerがチルドレンにあるのでチルドレン方向で探す。
 		rootObj.material.shader = Shader.Find ("Transparent/Diffuse");
 		while(rootObj.material.color.a > 0.1f){
 			Color color = rootObj.material.color;

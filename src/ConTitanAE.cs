@@ -32,10 +32,10 @@ public class ConTitanAE : MonoBehaviour {
 	public virtual void OnTriggerStay(Collider c){
 		if ((c.tag == "Player") && (Random.Range(0, this.attackPar) == 1) && !this.CTcash.deadFlg && !this.CTcash.attackFlg){
 			if ((this.thisTitan.gameObject.name == "titan_armor(Clone)") || (this.thisTitan.gameObject.name == "titan_armor")){
-				int num = Random.Range(1, 4);
-				if (num > 1)
+				int rnd = Random.Range(1, 4);
+				if (rnd > 1)
 					this.thisTitan.animation.CrossFade("asimoto");
-				else if ((num == 1) && (this.stage > 40))
+				else if ((rnd == 1) && (this.stage > 40))
 					this.thisTitan.animation.CrossFade("hissatu");
 			}
 			else

@@ -84,8 +84,7 @@ public class ConTitanWeek : MonoBehaviour {
 			this.playSe(this.se_zangeki2);
 			this.se_tDown.Play();
 		}
-		GameObject hitObj = null;
-		hitObj = (GameObject)(UnityEngine.Object.Instantiate((GameObject)(Resources.Load("blood2", typeof(GameObject))), this.gameObject.transform.position, Quaternion.identity));
+		GameObject hitObj = (GameObject)(UnityEngine.Object.Instantiate((GameObject)(Resources.Load("blood2", typeof(GameObject))), this.gameObject.transform.position, Quaternion.identity));
 		Quaternion localRotation = hitObj.transform.localRotation;
 		localRotation.z = localRotation.y = localRotation.x = 0;
 		hitObj.transform.localRotation = localRotation;

@@ -288,10 +288,8 @@ public class MiniGameStage : MonoBehaviour {
 				PlayerPrefs.Save();
 				Application.LoadLevel("selectLv4");
 			}else{
-				int recode = 0;
 				int current = PlayerPrefs.GetInt("currentStage");
-				
-				recode = PlayerPrefs.GetInt("clearStage",0);
+				int recode = PlayerPrefs.GetInt("clearStage",0);
 					
 				if( recode <= current ){
 					PlayerPrefs.SetInt("clearStage",current);
@@ -372,20 +370,17 @@ public class MiniGameStage : MonoBehaviour {
 			}else if(charaState == 14){
 				tmp = Instantiate(Resources.Load("chara/Rivai_lv2", typeof(GameObject))) as GameObject;
 			}
-			GameObject parent = null;
-			parent = GameObject.FindGameObjectWithTag("Player");
+			GameObject parent = GameObject.FindGameObjectWithTag("Player");
 			tmp.transform.parent = parent.transform;
 			tmp.transform.localPosition = Vector3.zero;
-			int rotattion_0 = 0;
-			Vector3 _transform = tmp.transform.localEulerAngles;
-			_transform.y = rotattion_0;
-			tmp.transform.localEulerAngles = _transform;
+			Vector3 charaRot = tmp.transform.localEulerAngles;
+			charaRot.y = 0;
+			tmp.transform.localEulerAngles = charaRot;
 			
 			if(charaState == 4 || charaState == 5){
 				
-				float changeHeight = 0.25f;
 				Vector3 changeActive = tmp.transform.localPosition;
-				changeActive.y = changeHeight;
+				changeActive.y = 0.25f;
 				tmp.transform.localPosition = changeActive;
 			}
 		}
@@ -617,26 +612,16 @@ public class MiniGameStage : MonoBehaviour {
 		
 		if(rnd >= 9){//夜
 			Color ambient = RenderSettings.ambientLight;
-			float re = 1f;
-			ambient.r = re;
-			
-			float gr = 0.9f;
-			ambient.g = gr;
-			
-			float bl = 0.65f;
-			ambient.b = bl;
+			ambient.r = 1;
+			ambient.g = 0.9f;
+			ambient.b = 0.65f;
 			RenderSettings.ambientLight = ambient;
 			
 		}else if(rnd == 8){//雨
 			Color ambient = RenderSettings.ambientLight;
-			float re = 0.5f;
-			ambient.r = re;
-			
-			float gr = 0.5f;
-			ambient.g = gr;
-			
-			float bl = 0.5f;
-			ambient.b = bl;
+			ambient.r = 0.5f;
+			ambient.g = 0.5f;
+			ambient.b = 0.5f;
 			RenderSettings.ambientLight = ambient;
 			
 			materialChange("newskydoomd","sky_ground_ni",true);
@@ -707,33 +692,28 @@ public class MiniGameStage : MonoBehaviour {
 	public virtual void playerPosArie (){
 		
 		if(playerTrans.position.y < 37){
-			float tmp = 37.4f;
 			Vector3 tmpPos = playerTrans.position;
-			tmpPos.y = tmp;
+			tmpPos.y = 37.4f;
 			playerTrans.position = tmpPos;
 		}
 		
 		if(playerTrans.position.x < 0){
-			int tmp = 0;
 			Vector3 tmpPos = playerTrans.position;
-			tmpPos.x = tmp;
+			tmpPos.x = 0;
 			playerTrans.position = tmpPos;
 		}else if(playerTrans.position.x > 30){
-			int tmp = 30;
 			Vector3 tmpPos = playerTrans.position;
-			tmpPos.x = tmp;
+			tmpPos.x = 30;
 			playerTrans.position = tmpPos;
 		}
 		
 		if(playerTrans.position.z < 17){
-			int tmp = 17;
 			Vector3 tmpPos = playerTrans.position;
-			tmpPos.z = tmp;
+			tmpPos.z = 17;
 			playerTrans.position = tmpPos;
 		}else if(playerTrans.position.z > 20){
-			int tmp = 20;
 			Vector3 tmpPos = playerTrans.position;
-			tmpPos.z = tmp;
+			tmpPos.z = 20;
 			playerTrans.position = tmpPos;
 		}
 		
@@ -742,8 +722,7 @@ public class MiniGameStage : MonoBehaviour {
 	public virtual void materialChange(string m_name ,  string m_mat ,  bool m_SKM ){
 		SkinnedMeshRenderer SKM = null;
 		GameObject cape = null;
-		Material mat = null;
-		mat = Instantiate(Resources.Load(m_mat, typeof(Material))) as Material;
+		Material mat = Instantiate(Resources.Load(m_mat, typeof(Material))) as Material;
 		if(m_SKM){
 			SKM = (SkinnedMeshRenderer)GameObject.Find(m_name).GetComponentInChildren(typeof(SkinnedMeshRenderer));
 			SKM.material = mat;

@@ -72,9 +72,8 @@ public class PhotonAnmSync : MonoBehaviour {
 				transform.localPosition = Vector3.zero;
 			
 				//スタート位置の正規化
-				float chara_y = 0;
 				Quaternion newRot = transform.localRotation;
-				newRot.y = chara_y;
+				newRot.y = 0;
 				transform.localRotation =  newRot;
 				
 

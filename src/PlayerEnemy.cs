@@ -118,8 +118,7 @@ public class PlayerEnemy : MonoBehaviour
 	}
 	
 	public virtual void cameraOffset(){
-		Transform cameraOffsetObj = null;
-		cameraOffsetObj = GameObject.Find("CameraOffset").transform;
+		Transform cameraOffsetObj = GameObject.Find("CameraOffset").transform;
 		Vector3 offsetPos;
 		if(gameObject.name == "3"){
 			offsetPos = cameraOffsetObj.position;

@@ -270,12 +270,10 @@ public class OptionSetting : MonoBehaviour
 
 	public void changeBtColor(string m_name){
 	
-		GameObject m_third =null;
-		m_third = GameObject.Find (m_name);		
-		int change = 0;
+		GameObject m_third = GameObject.Find (m_name);
 		
 		Color acolor = m_third.renderer.material.color;
-		acolor.r = change;
+		acolor.r = 0;
 		m_third.renderer.material.color = acolor;
 		
 	
@@ -287,11 +285,9 @@ public class OptionSetting : MonoBehaviour
 	/// <param name="m_name">オブジェトの名前</param>
 	public void changeBtColorInit(string m_name){
 		
-		GameObject m_third =null;
-		m_third = GameObject.Find (m_name);		
-		float change = 0.7f;
+		GameObject m_third = GameObject.Find (m_name);
 		Color acolor = m_third.renderer.material.color;
-		acolor.r = change;
+		acolor.r = 0.7f;
 		m_third.renderer.material.color = acolor;
 
 	}

@@ -203,20 +203,16 @@ public class f : MonoBehaviour {
 	}
 	
 	public void notUse(string m_name,SkinnedMeshRenderer m_mesh){//黒くする
-	    GameObject Character= null;
-		Character = GameObject.Find(m_name);
+	    GameObject Character = GameObject.Find(m_name);
 	    m_mesh=Character.GetComponentInChildren(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
-	    int colorR=0;
 	    Color tmpColor = m_mesh.material.color;
-	    tmpColor.r=colorR;
+	    tmpColor.r=0;
 	    m_mesh.material.color = tmpColor;
-	    int colorB=0;
 	    tmpColor = m_mesh.material.color;
-	    tmpColor.b=colorB;
+	    tmpColor.b=0;
 	    m_mesh.material.color = tmpColor;
-	    int colorG=0;
 	    tmpColor = m_mesh.material.color;
-	    tmpColor.g=colorG;
+	    tmpColor.g=0;
 	    m_mesh.material.color = tmpColor;
 	
 	    Destroy(Character.GetComponent(typeof(BoxCollider)));

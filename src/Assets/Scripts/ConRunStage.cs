@@ -305,11 +305,10 @@ public class ConRunStage : MonoBehaviour {
 			PlayerPrefs.Save();
 		Application.LoadLevel ("selectLv3");
 		}else{
-		int tempInt = 0;
-		int nextTemp= PlayerPrefs.GetInt("currentStage");
-		tempInt = PlayerPrefs.GetInt ("clearStage",0);
-		if(tempInt <= nextTemp){
-			PlayerPrefs.SetInt("clearStage",nextTemp);
+		int currentStage= PlayerPrefs.GetInt("currentStage");
+		int clearStage = PlayerPrefs.GetInt ("clearStage",0);
+		if(clearStage <= currentStage){
+			PlayerPrefs.SetInt("clearStage",currentStage);
 		}
 		PlayerPrefs.SetInt("point",point + PlayerPrefs.GetInt("point",0));
 		PlayerPrefs.Save();
@@ -369,18 +368,15 @@ public class ConRunStage : MonoBehaviour {
 				chara = (GameObject)Instantiate((GameObject)Resources.Load("chara/Mikasa_lv2"));
 			}
 
-			GameObject playerOBJ = null;
-			playerOBJ = GameObject.FindGameObjectWithTag("Player");
+			GameObject playerOBJ = GameObject.FindGameObjectWithTag("Player");
 			chara.transform.parent = playerOBJ.transform;
 			chara.transform.localPosition = Vector3.zero;
-			int tempInt = 0;
 			Vector3 tempP = chara.transform.localEulerAngles;
-			tempP.y = tempInt;
+			tempP.y = 0;
 			chara.transform.localEulerAngles = tempP;
 			if(charaState == 4 || charaState == 5){
-				float XX = 0.25f;
 				Vector3 SS = chara.transform.localPosition;
-				SS.y = XX;
+				SS.y = 0.25f;
 				chara.transform.localPosition = SS;
 			}
 		}
@@ -663,31 +659,26 @@ public class ConRunStage : MonoBehaviour {
 	/*プレイヤーの位置調整*/
 	public void playerPosArie(){
 		if(playerTrans.position.y < -1.7f){
-			float YY = -1.6f;
 			Vector3 SS = playerTrans.position;
-			SS.y = YY;
+			SS.y = -1.6f;
 			playerTrans.position = SS;
 		}
 		if(playerTrans.position.x < -46){
-			int leftPos = -46;
 			Vector3 tempV = playerTrans.position;
-			tempV.x = leftPos;
+			tempV.x = -46;
 			playerTrans.position = tempV;
 		}else if(playerTrans.position.x > 45){
-			int rightPos = 45;
 			Vector3 tempV = playerTrans.position;
-			tempV.x = rightPos;
+			tempV.x = 45;
 			playerTrans.position = tempV;
 		}
 		if(playerTrans.position.z < -7){
-			int backdown = -7;
 			Vector3 tempV = playerTrans.position;
-			tempV.z = backdown;
+			tempV.z = -7;
 			playerTrans.position = tempV;
 		}else if(playerTrans.position.z > 62){
-			int backtop = 62;
 			Vector3 tempV = playerTrans.position;
-			tempV.z = backtop;
+			tempV.z = 62;
 			playerTrans.position = tempV;
 		}
 	}
@@ -698,8 +689,7 @@ public class ConRunStage : MonoBehaviour {
 	public void materialChange(string m_name, string m_mat,bool m_SKM){
 		SkinnedMeshRenderer temp = null;
 		GameObject temp2 = null;
-		Material tempMat = null;
-		tempMat = (Material)Object.Instantiate((Material)Resources.Load (m_mat));
+		Material tempMat = (Material)Object.Instantiate((Material)Resources.Load (m_mat));
 
 		if(m_SKM){
 			temp = (SkinnedMeshRenderer)GameObject.Find (m_name).GetComponentInChildren (typeof(SkinnedMeshRenderer));

@@ -14,7 +14,7 @@ public class MiniGameObj : MonoBehaviour
 		
 		//くるくる回るやつの条件
 		if(this.name=="RotObj"){
-			Vector3 rotSpeed=new Vector3((float)Random.Range(1,21),(float)Random.Range(1,21),(float)Random.Range(1,21));
+			Vector3 rotSpeed=new Vector3(Random.Range(1,21),Random.Range(1,21),Random.Range(1,21));
 			while(true){
 				//が回転
 				transform.Rotate(rotSpeed.x,rotSpeed.y,rotSpeed.z);

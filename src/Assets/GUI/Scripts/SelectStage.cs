@@ -255,8 +255,7 @@ public class SelectStage : MonoBehaviour
 	}
     public virtual void  invisibleWord()
 	{
-		GameObject[] word = null;
-		word = GameObject.FindGameObjectsWithTag("BileIn");
+		GameObject[] word = GameObject.FindGameObjectsWithTag("BileIn");
 		foreach (GameObject i in word)
 		{
 			string getName = i.gameObject.name;
