@@ -1,4 +1,4 @@
-// The "charaSelect" scene: the main camera with f, two pages of characters, the page buttons and the three
+// The "charaSelect" scene: the main camera with SelectChara, two pages of characters, the page buttons and the three
 // summoned SD models.
 using UnityEngine;
 
@@ -11,7 +11,7 @@ public static class CharaSelectScene
     {
         PlayerLoop.Reset("charaSelect");
         GameObject camera = Host.MainCamera();
-        camera.Add<f>().se_charaSelect = Host.Sound(camera, "se_charaSelect");
+        camera.Add<SelectChara>().se_charaSelect = Host.Sound(camera, "se_charaSelect");
         Page("CharaGroup", Page1);
         Page("CharaGroup2", Page2);
         Host.Button("ToGroup1", 400, -200).layer = 0;

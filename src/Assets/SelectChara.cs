@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class f : MonoBehaviour {
+public class SelectChara : MonoBehaviour {
 	
 	private bool oneTopFlg;
 	
