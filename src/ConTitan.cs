@@ -136,7 +136,7 @@ public class ConTitan : MonoBehaviour { private UnityEngine.Transform playerPos;
 		myTrans = transform;
 		CTWcash = (ConTitanWeek)myTrans.GetComponentInChildren(typeof(ConTitanWeek));
 		CTHoCash = (ConTitanHold)myTrans.GetComponentInChildren(typeof(ConTitanHold));
-		bodyAE = (((((((transform.FindChild("Armature")).transform.FindChild("Root")).transform.FindChild("Body_upr1")).transform.FindChild("BodyAE"))) as Transform)).gameObject;
+		bodyAE = transform.FindChild("Armature").FindChild("Root").FindChild("Body_upr1").FindChild("BodyAE").gameObject;
 		bodyAE.active = false;
 	}
 	

@@ -73,35 +73,21 @@ public class ConTitanHold : MonoBehaviour {
 	}
 	
 	public virtual void colChange(float m_x, float m_y, float m_z){
-		Vector3 size = ((BoxCollider)(this.GetComponent(typeof(BoxCollider)))).size;
-		size.x = m_x;
-		((BoxCollider)(this.GetComponent(typeof(BoxCollider)))).size = size;
-		
-		size = ((BoxCollider)(this.GetComponent(typeof(BoxCollider)))).size;
-		size.y = m_y;
-		((BoxCollider)(this.GetComponent(typeof(BoxCollider)))).size = size;
-		
-		size = ((BoxCollider)(this.GetComponent(typeof(BoxCollider)))).size;
-		size.z = m_z;
-		((BoxCollider)(this.GetComponent(typeof(BoxCollider)))).size = size;
+		((BoxCollider)this.GetComponent(typeof(BoxCollider))).size = new Vector3(m_x, m_y, m_z);
 	}
 	
 	public virtual void serachThisTitan(){
 		this.thisTitan = this.gameObject;
-		while(((ConTitan2)(this.thisTitan.GetComponent(typeof(ConTitan2)))) == null)
+		while(this.thisTitan.GetComponent(typeof(ConTitan2)) == null)
 			this.thisTitan = this.thisTitan.transform.parent.gameObject;
 	}
 	
 	public virtual bool isHoldAnime(){
-		bool animFlg;
-		animFlg = ((((this.thisTitan.animation.IsPlaying("asimoto") || this.thisTitan.animation.IsPlaying("maepaku")) || this.thisTitan.animation.IsPlaying("tyuudan")) || this.thisTitan.animation.IsPlaying("joudan")) || this.thisTitan.animation.IsPlaying("headSliding")) || ((this.thisTitan.name == "50") && this.thisTitan.animation.IsPlaying("uepaku"));
-		return animFlg;
+		return this.thisTitan.animation.IsPlaying("asimoto") || this.thisTitan.animation.IsPlaying("maepaku") || this.thisTitan.animation.IsPlaying("tyuudan") || this.thisTitan.animation.IsPlaying("joudan") || this.thisTitan.animation.IsPlaying("headSliding") || (this.thisTitan.name == "50" && this.thisTitan.animation.IsPlaying("uepaku"));
 	}
 	
 	public virtual bool isHoldOn(){
-		bool animFlg;
-		animFlg = (this.thisTitan.animation.IsPlaying("asimoto") || this.thisTitan.animation.IsPlaying("tyuudan")) || this.thisTitan.animation.IsPlaying("joudan");
-		return animFlg;
+		return this.thisTitan.animation.IsPlaying("asimoto") || this.thisTitan.animation.IsPlaying("tyuudan") || this.thisTitan.animation.IsPlaying("joudan");
 	}
 	
 	public virtual void playerDamege(int m_dam){
@@ -125,15 +111,11 @@ public class ConTitanHold : MonoBehaviour {
 	}
 	
 	public virtual bool isArmor(){
-		bool isFlg;
-		isFlg = (this.thisTitan.name == "titan_armor" || this.thisTitan.name == "titan_armor(Clone)")?true:false;
-		return isFlg;
+		return this.thisTitan.name == "titan_armor" || this.thisTitan.name == "titan_armor(Clone)";
 	}
 	
 	public virtual bool isSpTitan(){
-		bool isFlg;
-		isFlg = ((this.thisTitan.name == "titan_super" || this.thisTitan.name == "titan_super(Clone)") || (this.thisTitan.name == "titan_armor" || this.thisTitan.name == "titan_armor(Clone)")) || (this.thisTitan.name == "titan_woman" || this.thisTitan.name == "titan_woman(Clone)");
-		return isFlg;
+		return this.thisTitan.name == "titan_super" || this.thisTitan.name == "titan_super(Clone)" || this.thisTitan.name == "titan_armor" || this.thisTitan.name == "titan_armor(Clone)" || this.thisTitan.name == "titan_woman" || this.thisTitan.name == "titan_woman(Clone)";
 	}
 	
 	public virtual void addDamage(int m_min, int m_max){

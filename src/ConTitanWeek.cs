@@ -18,9 +18,6 @@ public class ConTitanWeek : MonoBehaviour {
 	private int hit;
 	private ConChara2 CC2cash;
 	
-	public ConTitanWeek(){
-	}
-	
 	public virtual void Start(){
 		this.gameObject.AddComponent(typeof(AudioSource));
 		this.myTrans = this.transform;
@@ -44,7 +41,7 @@ public class ConTitanWeek : MonoBehaviour {
 				if ((this.thisTitan.name == "titan_woman") || (this.thisTitan.name == "titan_woman(Clone)")){
 					if (!this.thisTitan.animation.IsPlaying("gard")){
 						this.titanDead();
-					}else if ((((ConTitan2)(this.thisTitan.GetComponent(typeof(ConTitan2)))).armL <= 0) && (((ConTitan2)(this.thisTitan.GetComponent(typeof(ConTitan2)))).armR <= 0)){
+					}else if (((ConTitan2)this.thisTitan.GetComponent(typeof(ConTitan2))).armL <= 0 && ((ConTitan2)this.thisTitan.GetComponent(typeof(ConTitan2))).armR <= 0){
 						this.titanDead();
 					}
 				}else{
@@ -60,22 +57,12 @@ public class ConTitanWeek : MonoBehaviour {
 	
 	public virtual void serachThisTitan(){
 		this.thisTitan = this.gameObject;
-		while(((ConTitan2)(this.thisTitan.GetComponent(typeof(ConTitan2)))) == null)
+		while(this.thisTitan.GetComponent(typeof(ConTitan2)) == null)
 			this.thisTitan = this.thisTitan.transform.parent.gameObject;
 	}
 	
 	public virtual void colChange(GameObject m_obj, float m_x, float m_y, float m_z){
-		Vector3 size = ((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size;
-		size.x = m_x;
-		((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size = size;
-		
-		size = ((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size;
-		size.y = m_y;
-		((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size = size;
-		
-		size = ((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size;
-		size.z = m_z;
-		((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size = size;
+		((BoxCollider)m_obj.GetComponent(typeof(BoxCollider))).size = new Vector3(m_x, m_y, m_z);
 	}
 	
 	public virtual void titanDead(){
@@ -84,7 +71,7 @@ public class ConTitanWeek : MonoBehaviour {
 			this.playSe(this.se_zangeki2);
 			this.se_tDown.Play();
 		}
-		GameObject hitObj = (GameObject)(UnityEngine.Object.Instantiate((GameObject)(Resources.Load("blood2", typeof(GameObject))), this.gameObject.transform.position, Quaternion.identity));
+		GameObject hitObj = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("blood2", typeof(GameObject)), this.gameObject.transform.position, Quaternion.identity);
 		Quaternion localRotation = hitObj.transform.localRotation;
 		localRotation.z = localRotation.y = localRotation.x = 0;
 		hitObj.transform.localRotation = localRotation;
@@ -93,15 +80,11 @@ public class ConTitanWeek : MonoBehaviour {
 	}
 	
 	public virtual bool isOnline(){
-		bool online;
-		online = (Application.loadedLevelName == "online_stage")?true:false;
-		return online;
+		return Application.loadedLevelName == "online_stage";
 	}
 	
 	public virtual bool isAttack(){
-		bool attackNow;
-		attackNow = (((((((this.CC2cash.animeState == 2) || (this.CC2cash.animeState == 3)) || (this.CC2cash.animeState == 4)) || (this.CC2cash.animeState == 7)) || (this.CC2cash.animeState == 9)) || (this.CC2cash.animeState == 10)) || (this.CC2cash.animeState == 11)) || (this.CC2cash.animeState == 12);
-		return attackNow;
+		return this.CC2cash.animeState == 2 || this.CC2cash.animeState == 3 || this.CC2cash.animeState == 4 || this.CC2cash.animeState == 7 || this.CC2cash.animeState == 9 || this.CC2cash.animeState == 10 || this.CC2cash.animeState == 11 || this.CC2cash.animeState == 12;
 	}
 	
 	public virtual void playSe(AudioSource m_audio){

@@ -186,10 +186,9 @@ public class MiniGameStage : MonoBehaviour {
 		curten.active = true;
 		
 		while( curten.renderer.material.color.a < 1 ){
-			float changeAlpha = curten.renderer.material.color.a + (0.6f*Time.deltaTime);
-			Color changeColor = curten.renderer.material.color;
-			changeColor.a = changeAlpha;
-			curten.renderer.material.color = changeColor;
+			Color color = curten.renderer.material.color;
+			color.a += 0.6f*Time.deltaTime;
+			curten.renderer.material.color = color;
 			yield return new WaitForSeconds(0.05f);
 		}
 		Resources.UnloadUnusedAssets();
@@ -216,28 +215,24 @@ public class MiniGameStage : MonoBehaviour {
 		oneTopFlg = false;
 		
 		if(hit.transform.position.y <= m_offset.y - m_max){
-			float tmp = m_offset.y - m_max;
-			Vector3 tmpPos = hit.transform.position;
-			tmpPos.y = tmp;
-			hit.transform.position = tmpPos;
+			Vector3 pos = hit.transform.position;
+			pos.y = m_offset.y - m_max;
+			hit.transform.position = pos;
 		}
 		if(hit.transform.position.y >= m_offset.y + m_max){
-			float tmp = m_offset.y + m_max;
-			Vector3 tmpPos = hit.transform.position;
-			tmpPos.y = tmp;
-			hit.transform.position = tmpPos;
+			Vector3 pos = hit.transform.position;
+			pos.y = m_offset.y + m_max;
+			hit.transform.position = pos;
 		}
 		if(hit.transform.position.x <= m_offset.x - m_max){
-			float tmp = m_offset.x - m_max;
-			Vector3 tmpPos = hit.transform.position;
-			tmpPos.x = tmp;
-			hit.transform.position = tmpPos;
+			Vector3 pos = hit.transform.position;
+			pos.x = m_offset.x - m_max;
+			hit.transform.position = pos;
 		}
 		if(hit.transform.position.x >= m_offset.x + m_max){
-			float tmp = m_offset.x + m_max;
-			Vector3 tmpPos = hit.transform.position;
-			tmpPos.x = tmp;
-			hit.transform.position = tmpPos;
+			Vector3 pos = hit.transform.position;
+			pos.x = m_offset.x + m_max;
+			hit.transform.position = pos;
 		}
 	}
 		
@@ -379,9 +374,9 @@ public class MiniGameStage : MonoBehaviour {
 			
 			if(charaState == 4 || charaState == 5){
 				
-				Vector3 changeActive = tmp.transform.localPosition;
-				changeActive.y = 0.25f;
-				tmp.transform.localPosition = changeActive;
+				Vector3 pos = tmp.transform.localPosition;
+				pos.y = 0.25f;
+				tmp.transform.localPosition = pos;
 			}
 		}
 	}
@@ -423,8 +418,7 @@ public class MiniGameStage : MonoBehaviour {
 	}
 		
 	public virtual bool  isJumping (){
-		bool retval= ((chara.animation.IsPlaying("jumpAttack") || chara.animation.IsPlaying("jump")) ? true : false);
-		return retval;
+		return chara.animation.IsPlaying("jumpAttack") || chara.animation.IsPlaying("jump");
 	}
 	
 	public virtual void createStage(int m_lv){
@@ -692,29 +686,29 @@ public class MiniGameStage : MonoBehaviour {
 	public virtual void playerPosArie (){
 		
 		if(playerTrans.position.y < 37){
-			Vector3 tmpPos = playerTrans.position;
-			tmpPos.y = 37.4f;
-			playerTrans.position = tmpPos;
+			Vector3 pos = playerTrans.position;
+			pos.y = 37.4f;
+			playerTrans.position = pos;
 		}
 		
 		if(playerTrans.position.x < 0){
-			Vector3 tmpPos = playerTrans.position;
-			tmpPos.x = 0;
-			playerTrans.position = tmpPos;
+			Vector3 pos = playerTrans.position;
+			pos.x = 0;
+			playerTrans.position = pos;
 		}else if(playerTrans.position.x > 30){
-			Vector3 tmpPos = playerTrans.position;
-			tmpPos.x = 30;
-			playerTrans.position = tmpPos;
+			Vector3 pos = playerTrans.position;
+			pos.x = 30;
+			playerTrans.position = pos;
 		}
 		
 		if(playerTrans.position.z < 17){
-			Vector3 tmpPos = playerTrans.position;
-			tmpPos.z = 17;
-			playerTrans.position = tmpPos;
+			Vector3 pos = playerTrans.position;
+			pos.z = 17;
+			playerTrans.position = pos;
 		}else if(playerTrans.position.z > 20){
-			Vector3 tmpPos = playerTrans.position;
-			tmpPos.z = 20;
-			playerTrans.position = tmpPos;
+			Vector3 pos = playerTrans.position;
+			pos.z = 20;
+			playerTrans.position = pos;
 		}
 		
 	}

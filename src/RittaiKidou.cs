@@ -181,7 +181,7 @@ public class RittaiKidou : MonoBehaviour
 	}
 	
 	public virtual bool WallName(string m_name){
-		return m_name == "WallInCubeB" || m_name == "WallInCubeF" || m_name == "WallInCubeR" || m_name == "WallInCubeL" ? true : false;
+		return m_name == "WallInCubeB" || m_name == "WallInCubeF" || m_name == "WallInCubeR" || m_name == "WallInCubeL";
 	}
 	
 	public virtual void playerEria(){

@@ -28,10 +28,9 @@ public class TitanAsimoto2 : MonoBehaviour
 				else if (myPos.position.y > -2.5f) {
 					titanRigid.constraints = RigidbodyConstraints.FreezeRotation;
 					if (!titanRigid.isKinematic) {
-						var _velocity_y = upSpeed;
-						Vector3 _velocity = (titanRigid.velocity);
-						_velocity.y = _velocity_y;
-						titanRigid.velocity = _velocity;
+						Vector3 velocity = titanRigid.velocity;
+						velocity.y = upSpeed;
+						titanRigid.velocity = velocity;
 					}
 				}
 				if (CTchash.footL2 == 0 && CTchash.footR2 == 0) {
@@ -51,6 +50,6 @@ public class TitanAsimoto2 : MonoBehaviour
 	}
 	
 	public virtual bool isOnline() {
-		return Application.loadedLevelName == "online_stage" ? true : false;
+		return Application.loadedLevelName == "online_stage";
 	}
 }

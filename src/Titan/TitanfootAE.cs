@@ -65,7 +65,7 @@ public class TitanfootAE : MonoBehaviour
 	}
 	
 	public virtual bool isSpTitan() {
-		return thisTitan.name == "titan_super" || thisTitan.name == "titan_super(Clone)" || thisTitan.name == "titan_armor" || thisTitan.name == "titan_armor(Clone)" || thisTitan.name == "titan_woman" || thisTitan.name == "titan_woman(Clone)" ? true : false;
+		return thisTitan.name == "titan_super" || thisTitan.name == "titan_super(Clone)" || thisTitan.name == "titan_armor" || thisTitan.name == "titan_armor(Clone)" || thisTitan.name == "titan_woman" || thisTitan.name == "titan_woman(Clone)";
 	}
 	
 	public virtual void addDamage(int m_min, int m_max) {

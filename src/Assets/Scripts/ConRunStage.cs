@@ -118,14 +118,10 @@ public class ConRunStage : MonoBehaviour {
 		while(loopFlg){
 			//サブキャラ統率用
 			charaPos.position = playerTrans.position;
-			float YY = charaPos.position.z -1.5f;
-			Vector3 SS = charaPos.position;
-			SS.z = YY;
-			charaPos.position =  SS;
-			float YYY = charaPos.position.y -1.5f;
-			Vector3 SSS = charaPos.position;
-			SSS.y = YYY;
-			charaPos.position =  SSS;
+			Vector3 pos = charaPos.position;
+			pos.z -= 1.5f;
+			pos.y -= 1.5f;
+			charaPos.position = pos;
 
 			goal = goal - 30 * Time.deltaTime;
 			if(goal < 0){
@@ -139,13 +135,13 @@ public class ConRunStage : MonoBehaviour {
 				GUI_CameraCon.transform.position = GUI_CameraConPos;
 				btJump = false;
 			}
-			int templat = Input.touchCount;
+			int nCnt = Input.touchCount;
 
 			int i = 0;
-			while(templat>i){
-				Touch _touch = Input.GetTouch(i);
+			while(nCnt>i){
+				Touch touch = Input.GetTouch(i);
 				if(Input.touchCount >= 1 && oneTopFlg == false){
-				ray = Camera.main.ScreenPointToRay(_touch.position);
+				ray = Camera.main.ScreenPointToRay(touch.position);
 				}else{
 					ray = Camera.main.ScreenPointToRay(touchPos);
 				}
@@ -160,7 +156,7 @@ public class ConRunStage : MonoBehaviour {
 				//オフセット固定
 
 				if(hit.transform.gameObject.name == "GUI_Con"){
-						(((PosReset)GUI_CharaCon.GetComponent(typeof(PosReset)))).touch = true;
+						((PosReset)GUI_CharaCon.GetComponent(typeof(PosReset))).touch = true;
 						//オフセット固定はタッチで
 						
 						slideOffset (GUI_CharaConPos,2);
@@ -194,10 +190,9 @@ public class ConRunStage : MonoBehaviour {
 
 
 		while(curten.renderer.material.color.a < 1){
-			float XX = curten.renderer.material.color.a + (0.6f * Time.deltaTime);
-			Color SS = curten.renderer.material.color;
-			SS.a = XX;
-			curten.renderer.material.color = SS;
+			Color color = curten.renderer.material.color;
+			color.a += 0.6f * Time.deltaTime;
+			curten.renderer.material.color = color;
 			yield return new WaitForSeconds (0.05f);
 		}
 		Resources.UnloadUnusedAssets ();
@@ -207,10 +202,9 @@ public class ConRunStage : MonoBehaviour {
 
 	/*地面スクロールと戻るキー*/
 	void Update(){
-		float YY = groundM.mainTextureOffset.y - (1 * Time.deltaTime);
-		Vector2 SS = groundM.mainTextureOffset;
-		SS.y = YY;
-		groundM.mainTextureOffset = SS;
+		Vector2 offset = groundM.mainTextureOffset;
+		offset.y -= Time.deltaTime;
+		groundM.mainTextureOffset = offset;
 		if(Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape) && Input.touchCount == 0){
 			Resources.UnloadUnusedAssets ();
 			if(Application.loadedLevelName == "tutrial"){
@@ -227,30 +221,26 @@ public class ConRunStage : MonoBehaviour {
 		//minus
 		oneTopFlg = false;
 		if(!(hit.transform.position.y > (m_offset.y - m_max))){
-			float XX = m_offset.y - m_max;
-			Vector3 SS = hit.transform.position;
-			SS.y = XX;
-			hit.transform.position = SS;
+			Vector3 pos = hit.transform.position;
+			pos.y = m_offset.y - m_max;
+			hit.transform.position = pos;
 		}
 		//max
 		if(!(hit.transform.position.y < (m_offset.y + m_max))){
-			float XX = m_offset.y + m_max;
-			Vector3 SS = hit.transform.position;
-			SS.y = XX;
-			hit.transform.position = SS;
+			Vector3 pos = hit.transform.position;
+			pos.y = m_offset.y + m_max;
+			hit.transform.position = pos;
 		}
 		
 		if(!(hit.transform.position.x > (m_offset.x - m_max))){
-			float XX = m_offset.x - m_max;
-			Vector3 SS = hit.transform.position;
-			SS.x = XX;
-			hit.transform.position = SS;
+			Vector3 pos = hit.transform.position;
+			pos.x = m_offset.x - m_max;
+			hit.transform.position = pos;
 		}
 		if(!(hit.transform.position.x < (m_offset.x + m_max))){
-			float XX = m_offset.x + m_max;
-			Vector3 SS = hit.transform.position;
-			SS.x = XX;
-			hit.transform.position = SS;
+			Vector3 pos = hit.transform.position;
+			pos.x = m_offset.x + m_max;
+			hit.transform.position = pos;
 		}
 	}
 
@@ -289,8 +279,8 @@ public class ConRunStage : MonoBehaviour {
 
 		if(life <= 0 || goal <= 0){
 			loopFlg = false;
-			(((PosReset)GUI_CameraCon.GetComponent(typeof(PosReset)))).touch = false;
-			(((PosReset)GUI_CharaCon.GetComponent(typeof(PosReset)))).touch = false;
+			((PosReset)GUI_CameraCon.GetComponent(typeof(PosReset))).touch = false;
+			((PosReset)GUI_CharaCon.GetComponent(typeof(PosReset))).touch = false;
 		}
 	}
 	
@@ -371,13 +361,13 @@ public class ConRunStage : MonoBehaviour {
 			GameObject playerOBJ = GameObject.FindGameObjectWithTag("Player");
 			chara.transform.parent = playerOBJ.transform;
 			chara.transform.localPosition = Vector3.zero;
-			Vector3 tempP = chara.transform.localEulerAngles;
-			tempP.y = 0;
-			chara.transform.localEulerAngles = tempP;
+			Vector3 rot = chara.transform.localEulerAngles;
+			rot.y = 0;
+			chara.transform.localEulerAngles = rot;
 			if(charaState == 4 || charaState == 5){
-				Vector3 SS = chara.transform.localPosition;
-				SS.y = 0.25f;
-				chara.transform.localPosition = SS;
+				Vector3 pos = chara.transform.localPosition;
+				pos.y = 0.25f;
+				chara.transform.localPosition = pos;
 			}
 		}
 	}
@@ -659,27 +649,27 @@ public class ConRunStage : MonoBehaviour {
 	/*プレイヤーの位置調整*/
 	public void playerPosArie(){
 		if(playerTrans.position.y < -1.7f){
-			Vector3 SS = playerTrans.position;
-			SS.y = -1.6f;
-			playerTrans.position = SS;
+			Vector3 pos = playerTrans.position;
+			pos.y = -1.6f;
+			playerTrans.position = pos;
 		}
 		if(playerTrans.position.x < -46){
-			Vector3 tempV = playerTrans.position;
-			tempV.x = -46;
-			playerTrans.position = tempV;
+			Vector3 pos = playerTrans.position;
+			pos.x = -46;
+			playerTrans.position = pos;
 		}else if(playerTrans.position.x > 45){
-			Vector3 tempV = playerTrans.position;
-			tempV.x = 45;
-			playerTrans.position = tempV;
+			Vector3 pos = playerTrans.position;
+			pos.x = 45;
+			playerTrans.position = pos;
 		}
 		if(playerTrans.position.z < -7){
-			Vector3 tempV = playerTrans.position;
-			tempV.z = -7;
-			playerTrans.position = tempV;
+			Vector3 pos = playerTrans.position;
+			pos.z = -7;
+			playerTrans.position = pos;
 		}else if(playerTrans.position.z > 62){
-			Vector3 tempV = playerTrans.position;
-			tempV.z = 62;
-			playerTrans.position = tempV;
+			Vector3 pos = playerTrans.position;
+			pos.z = 62;
+			playerTrans.position = pos;
 		}
 	}
 
