@@ -20,7 +20,7 @@ public class ConTitanAElong : MonoBehaviour {
 	
 	public virtual void Start(){
 		this.thisTitan = this.transform.parent.gameObject;
-		this.CTcash = ((ConTitan2)(this.thisTitan.GetComponent(typeof(ConTitan2))));
+		this.CTcash = (ConTitan2)this.thisTitan.GetComponent(typeof(ConTitan2));
 		this.stage = PlayerPrefs.GetInt("currentStage",1);
 		if (this.stage > 40){
 			this.attackPar = 20;

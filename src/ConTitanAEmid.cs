@@ -16,7 +16,7 @@ public class ConTitanAEmid : MonoBehaviour {
 	
 	public virtual void Start(){
 		this.thisTitan = this.transform.parent.gameObject;
-		this.CTcash = ((ConTitan2)(this.thisTitan.GetComponent(typeof(ConTitan2))));
+		this.CTcash = (ConTitan2)this.thisTitan.GetComponent(typeof(ConTitan2));
 		if (PlayerPrefs.GetInt("currentStage",1) > 40)
 			this.attackPar = 20;
 	}

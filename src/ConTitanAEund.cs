@@ -17,7 +17,7 @@ public class ConTitanAEund : MonoBehaviour {
 	
 	public virtual void Start(){
 		this.thisTitan = this.transform.parent.gameObject;
-		this.CTcash = ((ConTitan2)(this.thisTitan.GetComponent(typeof(ConTitan2))));
+		this.CTcash = (ConTitan2)this.thisTitan.GetComponent(typeof(ConTitan2));
 		if (PlayerPrefs.GetInt("currentStage",1) > 40)
 			this.attackPar = 20;
 	}

@@ -40,6 +40,6 @@ public class ConTitanHaigo : MonoBehaviour {
 	}
 	
 	public virtual void serachThisTitan(){
-		this.CTWchash = ((ConTitanWeek)(this.transform.parent.GetComponentInChildren(typeof(ConTitanWeek))));
+		this.CTWchash = (ConTitanWeek)this.transform.parent.GetComponentInChildren(typeof(ConTitanWeek));
 	}
 }

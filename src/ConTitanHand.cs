@@ -7,8 +7,8 @@ public class ConTitanHand : MonoBehaviour {
 	// Use this for initialization
 	private Transform playerPos;
 	private Transform myPos;
-	public bool traceFlg = new bool();
-	public bool endFlg = new bool();
+	public bool traceFlg;
+	public bool endFlg;
 	
 	public virtual void Start(){
 		this.init();

@@ -8,8 +8,8 @@ public class ConTitanHead : MonoBehaviour {
 	private Transform playerPos;
 	private Transform myPos;
 	private int traceDistance;
-	public bool traceFlg = new bool();
-	public bool endFlg = new bool();
+	public bool traceFlg;
+	public bool endFlg;
 	
 	public ConTitanHead(){
 		this.traceDistance = 15;

@@ -39,7 +39,7 @@ public class ConTitanHold : MonoBehaviour {
 	public virtual void init(){
 		this.playerPos = GameObject.FindGameObjectWithTag("Player").transform;
 		this.myPos = this.transform;
-		this.cc2Chash = ((ConChara2)(GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(ConChara2))));
+		this.cc2Chash = (ConChara2)GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(ConChara2));
 		this.gameObject.AddComponent(typeof(AudioSource));
 		this.audio.playOnAwake = false;
 	}

@@ -35,16 +35,6 @@ public class ConTitanWark : MonoBehaviour {
 	}
 	
 	public virtual void colChange(GameObject m_obj, float m_x, float m_y, float m_z){
-		Vector3 size = ((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size;
-		size.x = m_x;
-		((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size = size;
-		
-		size = ((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size;
-		size.y = m_y;
-		((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size = size;
-		
-		size = ((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size;
-		size.z = m_z;
-		((BoxCollider)(m_obj.GetComponent(typeof(BoxCollider)))).size = size;
+		((BoxCollider)m_obj.GetComponent(typeof(BoxCollider))).size = new Vector3(m_x, m_y, m_z);
 	}
 }

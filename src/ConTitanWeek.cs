@@ -22,7 +22,7 @@ public class ConTitanWeek : MonoBehaviour {
 		this.gameObject.AddComponent(typeof(AudioSource));
 		this.myTrans = this.transform;
 		this.serachThisTitan();
-		this.CC2cash = ((ConChara2)(GameObject.FindGameObjectWithTag("MainCamera").GetComponent("ConChara2")));
+		this.CC2cash = (ConChara2)GameObject.FindGameObjectWithTag("MainCamera").GetComponent("ConChara2");
 		int gameLv = PlayerPrefs.GetInt("gameLV",2);
 		if (gameLv == 1){
 			this.colChange(this.gameObject, 0.4f, 0.5f, 0.4f);
@@ -51,7 +51,7 @@ public class ConTitanWeek : MonoBehaviour {
 	}
 	
 	public virtual void traceEnd(){
-		this.CTHcash = ((ConTitanHead)(this.myTrans.parent.GetComponentInChildren(typeof(ConTitanHead))));
+		this.CTHcash = (ConTitanHead)this.myTrans.parent.GetComponentInChildren(typeof(ConTitanHead));
 		this.CTHcash.endFlg = true;
 	}
 	

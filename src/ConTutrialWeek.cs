@@ -22,7 +22,7 @@ public class ConTutrialWeek : MonoBehaviour {
 			this.playSe(this.se_zangeki2);
 			this.hit = true;
 			this.transform.parent.animation.CrossFade("down");
-			ConChara2 cColcash = ((ConChara2)(GameObject.FindGameObjectWithTag("MainCamera").GetComponent("ConChara2")));
+			ConChara2 cColcash = (ConChara2)GameObject.FindGameObjectWithTag("MainCamera").GetComponent("ConChara2");
 			cColcash.titanList = cColcash.titanList-1;
 			if(cColcash.titanList <= 0 )cColcash.titanList = 0;
 		}
