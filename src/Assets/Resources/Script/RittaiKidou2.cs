@@ -367,21 +367,20 @@ public class RittaiKidou2 : MonoBehaviour
 	
 	public virtual void eriaFix(){
 		if(wireLaPos.position.z < -105){
-			int k = -104;
-			Vector3 d = wireLaPos.position; d.z = k; wireLaPos.position = d;
+			Vector3 pos = wireLaPos.position; pos.z = -104; wireLaPos.position = pos;
 		}else if(wireLaPos.position.z > 301){
-			int w = 300; Vector3 q = wireLaPos.position; q.z = w; wireLaPos.position = q;
+			Vector3 pos = wireLaPos.position; pos.z = 300; wireLaPos.position = pos;
 		}
 		
 		
 		if(wireLaPos.position.x < -203){
-			int e = -203; Vector3 s = wireLaPos.position; s.x = e; wireLaPos.position = s;
+			Vector3 pos = wireLaPos.position; pos.x = -203; wireLaPos.position = pos;
 		}else if(wireLaPos.position.x > 201){
-			int r = 201; Vector3 f = wireLaPos.position; f.x = r; wireLaPos.position = f;
+			Vector3 pos = wireLaPos.position; pos.x = 201; wireLaPos.position = pos;
 		}
 		
 		if(wireLaPos.position.y > 140){
-			int t = 140; Vector3 g = wireLaPos.position; g.y = t; wireLaPos.position = g;
+			Vector3 pos = wireLaPos.position; pos.y = 140; wireLaPos.position = pos;
 		}
 		
 		
@@ -390,17 +389,16 @@ public class RittaiKidou2 : MonoBehaviour
 	public virtual void titanEriaFix(){
 		if(CC2chash.titanFlg){
 			if(playerPos.position.z < -95){
-				int k = -95;
-				Vector3 d = playerPos.position; d.z = k; playerPos.position = d;
+				Vector3 pos = playerPos.position; pos.z = -95; playerPos.position = pos;
 			}else if(playerPos.position.z > 293){
-				int w = 293; Vector3 q = playerPos.position; q.z = w; playerPos.position = q;
+				Vector3 pos = playerPos.position; pos.z = 293; playerPos.position = pos;
 			}
 			
 			
 			if(playerPos.position.x < -195){
-				int e = -195; Vector3 s = playerPos.position; s.x = e; playerPos.position = s;
+				Vector3 pos = playerPos.position; pos.x = -195; playerPos.position = pos;
 			}else if(playerPos.position.x > 193){
-				int r = 193; Vector3 f = playerPos.position; f.x = r; playerPos.position = f;
+				Vector3 pos = playerPos.position; pos.x = 193; playerPos.position = pos;
 			}
 			
 			

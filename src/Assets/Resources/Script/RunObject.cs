@@ -34,9 +34,9 @@ public class RunObject : MonoBehaviour
 			speed = 100;
 		}
 		while(true){
-			float z = 0;
-			float k = z = myTrans.position.z - speed * 0.03f;
-			Vector3 _extVarr = myTrans.position; _extVarr.z = k; myTrans.position = _extVarr;
+			Vector3 pos = myTrans.position;
+			pos.z -= speed * 0.03f;
+			myTrans.position = pos;
 			if(myTrans.position.z < -60){
 			posChange();
 			}
@@ -66,26 +66,20 @@ public class RunObject : MonoBehaviour
 	
 	public virtual void posChange(){
 		if(name == "SlowOBJ_L"){
-			int k = 0;
-			int k_V44 = Random.Range (-500,-100);
-			Vector3 _extVarr_P = myTrans.position; _extVarr_P.x = k = k_V44; myTrans.position = _extVarr_P;
-			int z = 0;
-			int k_V44_X = Random.Range (600,1500);
-			Vector3 _extVarr_P_X = myTrans.position; _extVarr_P_X.z = z = k_V44_X; myTrans.position = _extVarr_P_X;
+			Vector3 pos = myTrans.position;
+			pos.x = Random.Range (-500,-100);
+			pos.z = Random.Range (600,1500);
+			myTrans.position = pos;
 		}else if(name == "SlowOBJ_R"){
-			int k = 0;
-			int k_V44 = Random.Range (100,500);
-			Vector3 _extVarr_P = myTrans.position; _extVarr_P.x = k = k_V44; myTrans.position = _extVarr_P;
-			int z = 0;
-			int k_V44_X = Random.Range (600,1500);
-			Vector3 _extVarr_P_X = myTrans.position; _extVarr_P_X.z = z = k_V44_X; myTrans.position = _extVarr_P_X;
+			Vector3 pos = myTrans.position;
+			pos.x = Random.Range (100,500);
+			pos.z = Random.Range (600,1500);
+			myTrans.position = pos;
 		}else{
-			int k = 0;
-			int k_V44 = Random.Range (-150,151);
-			Vector3 _extVarr_P = myTrans.position; _extVarr_P.x = k = k_V44; myTrans.position = _extVarr_P;
-			int z = 0;
-			int k_V44_X = Random.Range (300,1000);
-			Vector3 _extVarr_P_X = myTrans.position; _extVarr_P_X.z = z = k_V44_X; myTrans.position = _extVarr_P_X;
+			Vector3 pos = myTrans.position;
+			pos.x = Random.Range (-150,151);
+			pos.z = Random.Range (300,1000);
+			myTrans.position = pos;
 		}
 	}
 	
