@@ -294,7 +294,7 @@ public class ConPlayerAttack : MonoBehaviour
 	
 	public virtual bool isAttack()
 	{
-		return CC2cash.animeState == 2 || CC2cash.animeState == 3 || CC2cash.animeState == 4 || CC2cash.animeState == 7 || CC2cash.animeState == 9 || CC2cash.animeState == 10 || CC2cash.animeState == 11 || CC2cash.animeState == 12;
+		return CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.ATTACK1 || CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.ATTACK2 || CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.ATTACK3 || CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.JUMPATTACK || CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.KICK1 || CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.KICK2 || CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.KICK3 || CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.KICK4;
 	}
 	
 	public virtual void playSe(AudioSource m_audio)

@@ -84,7 +84,7 @@ public class ConTitanWeek : MonoBehaviour {
 	}
 	
 	public virtual bool isAttack(){
-		return this.CC2cash.animeState == 2 || this.CC2cash.animeState == 3 || this.CC2cash.animeState == 4 || this.CC2cash.animeState == 7 || this.CC2cash.animeState == 9 || this.CC2cash.animeState == 10 || this.CC2cash.animeState == 11 || this.CC2cash.animeState == 12;
+		return this.CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.ATTACK1 || this.CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.ATTACK2 || this.CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.ATTACK3 || this.CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.JUMPATTACK || this.CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.KICK1 || this.CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.KICK2 || this.CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.KICK3 || this.CC2cash.animeState == (byte)ConChara2.AnimeStateEnum.KICK4;
 	}
 	
 	public virtual void playSe(AudioSource m_audio){

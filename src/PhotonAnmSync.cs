@@ -143,45 +143,45 @@ public class PhotonAnmSync : MonoBehaviour {
 	/// <param name="m_state">State.</param>
 	[RPC]
 	public void playerAnime(byte m_state){
-		if(m_state		 ==	0){
+		if(m_state == (byte)ConChara2.AnimeStateEnum.IDOL){
 			animation.CrossFade("idol");
-			CC2cash.animeState =		0;
-		}else if(m_state ==	1){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.IDOL;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.WORK){
 			animation.CrossFade("work");
-			CC2cash.animeState =		1;
-		}else if(m_state ==	2){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.WORK;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.ATTACK1){
 			animation.Play("attack");
-			CC2cash.animeState =		2;
-		}else if(m_state ==	3){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.ATTACK1;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.ATTACK2){
 			animation.Play("attack2");
-			CC2cash.animeState =		3;
-		}else if(m_state ==	4){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.ATTACK2;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.ATTACK3){
 			animation.Play("attack3");
-			CC2cash.animeState =		4;
-		}else if(m_state ==	6){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.ATTACK3;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.JUMP){
 			animation.Play("jump");
-			CC2cash.animeState =		6;
-		}else if(m_state ==	7){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.JUMP;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.JUMPATTACK){
 			animation.Play("jumpAttack");
-			CC2cash.animeState =		7;
-		}else if(m_state ==	9){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.JUMPATTACK;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.KICK1){
 			animation.Play("kick1");
-			CC2cash.animeState =		9;
-		}else if(m_state ==	10){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.KICK1;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.KICK2){
 			animation.Play("kick2");
-			CC2cash.animeState =		10;
-		}else if(m_state ==	11){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.KICK2;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.KICK3){
 			animation.Play("kick3");
-			CC2cash.animeState =		11;
-		}else if(m_state ==	12){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.KICK3;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.KICK4){
 			animation.Play("kick4");
-			CC2cash.animeState =		12;
-		}else if(m_state ==	8){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.KICK4;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.KEIREI){
 			animation.Play("keirei");
-			CC2cash.animeState =		8;
-		}else if(m_state ==	5){
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.KEIREI;
+		}else if(m_state == (byte)ConChara2.AnimeStateEnum.DOWN){
 			animation.Play("down");
-			CC2cash.animeState =		5;
+			CC2cash.animeState = (byte)ConChara2.AnimeStateEnum.DOWN;
 		}
 
 	}

@@ -98,12 +98,12 @@ public class PlayerEnemy : MonoBehaviour
 	
 	public virtual IEnumerator animeCheck(){
 		while( true ){
-			if(chara.animation.IsPlaying("wark2"))animeState = 0; 
-			else if(chara.animation.IsPlaying("asimoto"))animeState = 1;
-			else if(chara.animation.IsPlaying("down"))animeState = 2;
-			else if(chara.animation.IsPlaying("headSliding"))animeState = 3;
-			else if(chara.animation.IsPlaying("humituke"))animeState = 5;
-			else if(chara.animation.IsPlaying("maepaku"))animeState = 4;
+			if(chara.animation.IsPlaying("wark2"))animeState = (byte)EnemyAnimeState.wark2;
+			else if(chara.animation.IsPlaying("asimoto"))animeState = (byte)EnemyAnimeState.asimoto;
+			else if(chara.animation.IsPlaying("down"))animeState = (byte)EnemyAnimeState.down;
+			else if(chara.animation.IsPlaying("headSliding"))animeState = (byte)EnemyAnimeState.headSliding;
+			else if(chara.animation.IsPlaying("humituke"))animeState = (byte)EnemyAnimeState.humituke;
+			else if(chara.animation.IsPlaying("maepaku"))animeState = (byte)EnemyAnimeState.maepaku;
 			yield return new WaitForSeconds (0.05f);
 		}
 	}

@@ -58,19 +58,19 @@ public class EnemyDataSync : MonoBehaviour
 	//他から取得
 	[RPC]
 	public void enemyAnime(byte m_state){
-		if(m_state==0)animation.CrossFade("wark2");//通常待機
-		else if(m_state==1){
+		if(m_state==(byte)EnemyAnimeState.wark2)animation.CrossFade("wark2");//通常待機
+		else if(m_state==(byte)EnemyAnimeState.asimoto){
 			animation.CrossFade("asimoto");//足止め
 			animation.CrossFadeQueued("wark2");
 		}
-		else if(m_state==2)animation.CrossFade("down");//ダウン状態
-		else if(m_state==3){
+		else if(m_state==(byte)EnemyAnimeState.down)animation.CrossFade("down");//ダウン状態
+		else if(m_state==(byte)EnemyAnimeState.headSliding){
 			animation.CrossFade("headSliding");//滑り込み攻撃
 			animation.CrossFadeQueued("wark2");
-		}else if(m_state==5){
+		}else if(m_state==(byte)EnemyAnimeState.humituke){
 			animation.CrossFade("humituke");//腕つけ攻撃
 			animation.CrossFadeQueued("wark2");
-		}else if(m_state==4){
+		}else if(m_state==(byte)EnemyAnimeState.maepaku){
 			animation.CrossFade("maepaku");//挟み込み攻撃
 			animation.CrossFadeQueued("wark2");
 		}
