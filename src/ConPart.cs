@@ -69,7 +69,7 @@ public class ConPart : MonoBehaviour
 	public virtual void serachThisTitan()
 	{
 		thisTitan = gameObject;
-		while (((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))) == null)
+		while (thisTitan.GetComponent(typeof(ConTitan2)) == null)
 		{
 			thisTitan = thisTitan.transform.parent.gameObject;
 		}
@@ -95,23 +95,24 @@ public class ConPart : MonoBehaviour
 	
 	public virtual void partLife()
 	{
+		ConTitan2 titan = (ConTitan2)thisTitan.GetComponent(typeof(ConTitan2));
 		if (name == "FootL2")
 		{
-			((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).footL2 = ((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).maxPartLife;
+			titan.footL2 = titan.maxPartLife;
 			partReburn();
 		}
 		else if (name == "FootR2")
 		{
-			((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).footR2 = ((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).maxPartLife;
+			titan.footR2 = titan.maxPartLife;
 			partReburn();
 		}
 		else if (name == "ArmL2")
 		{
-			((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).armL = ((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).maxPartLife;
+			titan.armL = titan.maxPartLife;
 		}
 		else if (name == "ArmR2")
 		{
-			((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).armR = ((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).maxPartLife;
+			titan.armR = titan.maxPartLife;
 		}
 	}
 	
@@ -174,9 +175,10 @@ public class ConPart : MonoBehaviour
 	
 	public virtual void partReburn()
 	{
-		((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).speed = (int)(((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).speed + (((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).maxSpeed / 2.5f));
-		((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).rotSpeed = ((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).rotSpeed + (((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).maxRotSpeed / 2.5f);
-		((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).maxSpeed = ((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).speed;
-		((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).maxRotSpeed = ((ConTitan2)thisTitan.GetComponent(typeof(ConTitan2))).rotSpeed;
+		ConTitan2 titan = (ConTitan2)thisTitan.GetComponent(typeof(ConTitan2));
+		titan.speed = (int)(titan.speed + titan.maxSpeed / 2.5f);
+		titan.rotSpeed = titan.rotSpeed + titan.maxRotSpeed / 2.5f;
+		titan.maxSpeed = titan.speed;
+		titan.maxRotSpeed = titan.rotSpeed;
 	}
 }
