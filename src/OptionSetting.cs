@@ -270,11 +270,11 @@ public class OptionSetting : MonoBehaviour
 
 	public void changeBtColor(string m_name){
 	
-		GameObject m_third = GameObject.Find (m_name);
+		GameObject button = GameObject.Find (m_name);
 		
-		Color acolor = m_third.renderer.material.color;
+		Color acolor = button.renderer.material.color;
 		acolor.r = 0;
-		m_third.renderer.material.color = acolor;
+		button.renderer.material.color = acolor;
 		
 	
 
@@ -285,10 +285,10 @@ public class OptionSetting : MonoBehaviour
 	/// <param name="m_name">オブジェトの名前</param>
 	public void changeBtColorInit(string m_name){
 		
-		GameObject m_third = GameObject.Find (m_name);
-		Color acolor = m_third.renderer.material.color;
+		GameObject button = GameObject.Find (m_name);
+		Color acolor = button.renderer.material.color;
 		acolor.r = 0.7f;
-		m_third.renderer.material.color = acolor;
+		button.renderer.material.color = acolor;
 
 	}
 	

@@ -63,12 +63,9 @@ public class ThisDestroy : MonoBehaviour
 			}
 			else if (this.gameObject.name == "tutroal_titan")
 			{
-				Transform playerPos = null;
-				Transform myPos = null;
-				GameObject textObj = null;
-				playerPos = GameObject.FindGameObjectWithTag("Player").transform;
-				myPos = this.transform;
-				textObj = myPos.Find("Text_weakPoint").gameObject;
+				Transform playerPos = GameObject.FindGameObjectWithTag("Player").transform;
+				Transform myPos = this.transform;
+				GameObject textObj = myPos.Find("Text_weakPoint").gameObject;
 				while (true)
 				{
 					textObj.transform.LookAt(playerPos.position);
