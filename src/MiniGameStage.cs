@@ -580,14 +580,14 @@ public class MiniGameStage : MonoBehaviour {
 	}
 	
 	public virtual void pointChange(){
-		int retval= PlayerPrefs.GetInt("gameLV",2);
+		int gameLv= PlayerPrefs.GetInt("gameLV",2);
 		int point = PlayerPrefs.GetInt("point",0);
 		//gameLvを参照してポイントを減算
 		
-		if(retval == 2){
+		if(gameLv == 2){
 			point = point - (point/3);
 			PlayerPrefs.SetInt("point",point);
-		}else if(retval == 1){
+		}else if(gameLv == 1){
 			point = point - (point/4);
 			PlayerPrefs.SetInt("point",point);
 		}else{
@@ -730,12 +730,12 @@ public class MiniGameStage : MonoBehaviour {
 	
 	//難易度課で目的値を変更する
 	public virtual void gameLvCon(){
-		int retval= PlayerPrefs.GetInt("gameLV",2);//低いほど簡単
-		if(retval == 1){
+		int gameLv= PlayerPrefs.GetInt("gameLV",2);//低いほど簡単
+		if(gameLv == 1){
 			goal = 2500;
-		}else if(retval == 2){
+		}else if(gameLv == 2){
 			goal = 3500;
-		}else if(retval == 3){
+		}else if(gameLv == 3){
 			goal = 4500;
 		}
 	}

@@ -563,16 +563,16 @@ public class ConRunStage : MonoBehaviour {
 
 	/*得点変換プログラム*/
 	public void pointChange(){
-		int temp = PlayerPrefs.GetInt ("gameLV",2);
-		int temp2 = PlayerPrefs.GetInt("point",0);	
-		if(temp == 2){
-			temp2 = temp2 - (temp2/3);
-		PlayerPrefs.SetInt("point",temp2);
-		}else if(temp == 1){
-			temp2 = temp2 - (temp2/4);
-		PlayerPrefs.SetInt("point",temp2);
+		int gameLv = PlayerPrefs.GetInt ("gameLV",2);
+		int savedPoint = PlayerPrefs.GetInt("point",0);	
+		if(gameLv == 2){
+			savedPoint = savedPoint - (savedPoint/3);
+		PlayerPrefs.SetInt("point",savedPoint);
+		}else if(gameLv == 1){
+			savedPoint = savedPoint - (savedPoint/4);
+		PlayerPrefs.SetInt("point",savedPoint);
 		}else{
-			PlayerPrefs.SetInt("point",temp2/2);
+			PlayerPrefs.SetInt("point",savedPoint/2);
 		}		
 	}
 	/*時間変換用関数*/
