@@ -20,7 +20,7 @@ public class ConHoudan : MonoBehaviour
 		{
 			if (col.gameObject.name == "Ground" || col.gameObject.tag == "Enemy")
 			{
-				Instantiate((GameObject) Resources.Load("myExprotion", typeof(GameObject)), transform.position, Quaternion.identity);
+				Instantiate(Resources.Load("myExprotion", typeof(GameObject)), transform.position, Quaternion.identity);
 				playSe(se_exprotion);
 				transform.position = new Vector3(transform.position.x, transform.position.y, -1);
 				rigidbody.velocity = Vector3.zero;

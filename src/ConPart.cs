@@ -123,46 +123,46 @@ public class ConPart : MonoBehaviour
 		{
 			if (thisTitan.name == "titan_biest(Clone)" || thisTitan.name == "titan_biest")
 			{
-				myPart = (GameObject) Instantiate((GameObject) Resources.Load("titan_part/titan_biest_foot", typeof(GameObject)), transform.position, Quaternion.identity);
+				myPart = (GameObject) Instantiate(Resources.Load("titan_part/titan_biest_foot", typeof(GameObject)), transform.position, Quaternion.identity);
 			}
 			else if (thisTitan.name == "titan_woman(Clone)")
 			{
-				myPart = (GameObject) Instantiate((GameObject) Resources.Load("titan_part/titan_woman_foot", typeof(GameObject)), transform.position, Quaternion.identity);
+				myPart = (GameObject) Instantiate(Resources.Load("titan_part/titan_woman_foot", typeof(GameObject)), transform.position, Quaternion.identity);
 			}
 			else if (thisTitan.name == "titan_armor(Clone)")
 			{
-				myPart = (GameObject) Instantiate((GameObject) Resources.Load("titan_part/titan_armor_foot", typeof(GameObject)), transform.position, Quaternion.identity);
+				myPart = (GameObject) Instantiate(Resources.Load("titan_part/titan_armor_foot", typeof(GameObject)), transform.position, Quaternion.identity);
 			}
 			else if (thisTitan.name == "titan_super(Clone)")
 			{
-				myPart = (GameObject) Instantiate((GameObject) Resources.Load("titan_part/titan_super_foot", typeof(GameObject)), transform.position, Quaternion.identity);
+				myPart = (GameObject) Instantiate(Resources.Load("titan_part/titan_super_foot", typeof(GameObject)), transform.position, Quaternion.identity);
 			}
 			else
 			{
-				myPart = (GameObject) Instantiate((GameObject) Resources.Load("titan_part/titan_foot3", typeof(GameObject)), transform.position, Quaternion.identity);
+				myPart = (GameObject) Instantiate(Resources.Load("titan_part/titan_foot3", typeof(GameObject)), transform.position, Quaternion.identity);
 			}
 		}
 		else
 		{
 			if (thisTitan.name == "titan_biest(Clone)" || thisTitan.name == "titan_biest")
 			{
-				myPart = (GameObject) Instantiate((GameObject) Resources.Load("titan_part/titan_biest_arm", typeof(GameObject)), transform.position, Quaternion.identity);
+				myPart = (GameObject) Instantiate(Resources.Load("titan_part/titan_biest_arm", typeof(GameObject)), transform.position, Quaternion.identity);
 			}
 			else if (thisTitan.name == "titan_woman(Clone)")
 			{
-				myPart = (GameObject) Instantiate((GameObject) Resources.Load("titan_part/titan_woman_arm", typeof(GameObject)), transform.position, Quaternion.identity);
+				myPart = (GameObject) Instantiate(Resources.Load("titan_part/titan_woman_arm", typeof(GameObject)), transform.position, Quaternion.identity);
 			}
 			else if (thisTitan.name == "titan_armor(Clone)")
 			{
-				myPart = (GameObject) Instantiate((GameObject) Resources.Load("titan_part/titan_armor_arm", typeof(GameObject)), transform.position, Quaternion.identity);
+				myPart = (GameObject) Instantiate(Resources.Load("titan_part/titan_armor_arm", typeof(GameObject)), transform.position, Quaternion.identity);
 			}
 			else if (thisTitan.name == "titan_super(Clone)")
 			{
-				myPart = (GameObject) Instantiate((GameObject) Resources.Load("titan_part/titan_super_arm", typeof(GameObject)), transform.position, Quaternion.identity);
+				myPart = (GameObject) Instantiate(Resources.Load("titan_part/titan_super_arm", typeof(GameObject)), transform.position, Quaternion.identity);
 			}
 			else
 			{
-				myPart = (GameObject) Instantiate((GameObject) Resources.Load("titan_part/titan_arm", typeof(GameObject)), transform.position, Quaternion.identity);
+				myPart = (GameObject) Instantiate(Resources.Load("titan_part/titan_arm", typeof(GameObject)), transform.position, Quaternion.identity);
 			}
 		}
 		return myPart;

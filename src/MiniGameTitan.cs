@@ -107,16 +107,16 @@ public class MiniGameTitan : MonoBehaviour
 	{
 		if (this.animation.IsPlaying("nageR"))
 		{
-			UnityEngine.Object.Instantiate((GameObject)Resources.Load(objName(), typeof(GameObject)), handRpos.transform.position, Quaternion.identity);
+			UnityEngine.Object.Instantiate(Resources.Load(objName(), typeof(GameObject)), handRpos.transform.position, Quaternion.identity);
 		}
 		else if (this.animation.IsPlaying("nageL"))
 		{
-			UnityEngine.Object.Instantiate((GameObject)Resources.Load(objName(), typeof(GameObject)), handLpos.transform.position, Quaternion.identity);
+			UnityEngine.Object.Instantiate(Resources.Load(objName(), typeof(GameObject)), handLpos.transform.position, Quaternion.identity);
 		}
 		if (this.animation.IsPlaying("tyuudan"))
 		{
-			UnityEngine.Object.Instantiate((GameObject)Resources.Load(objName(), typeof(GameObject)), handRpos.transform.position, Quaternion.identity);
-			UnityEngine.Object.Instantiate((GameObject)Resources.Load(objName(), typeof(GameObject)), handLpos.transform.position, Quaternion.identity);
+			UnityEngine.Object.Instantiate(Resources.Load(objName(), typeof(GameObject)), handRpos.transform.position, Quaternion.identity);
+			UnityEngine.Object.Instantiate(Resources.Load(objName(), typeof(GameObject)), handLpos.transform.position, Quaternion.identity);
 		}
 	}
 

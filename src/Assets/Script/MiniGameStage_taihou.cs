@@ -179,17 +179,17 @@ public class MiniGameStage_taihou : MonoBehaviour
 		UnityEngine.Object.Destroy(bgm);
 		if (life <= 0)
 		{
-			UnityEngine.Object.Instantiate((GameObject)Resources.Load("BGM_lose", typeof(GameObject)));
+			UnityEngine.Object.Instantiate(Resources.Load("BGM_lose", typeof(GameObject)));
 		}
 		else
 		{
-			UnityEngine.Object.Instantiate((GameObject)Resources.Load("BGM_win", typeof(GameObject)));
+			UnityEngine.Object.Instantiate(Resources.Load("BGM_win", typeof(GameObject)));
 		}
 	}
 
 	public virtual void myInstantiate(string m_str)
 	{
-		UnityEngine.Object.Instantiate((GameObject)Resources.Load(m_str, typeof(GameObject)));
+		UnityEngine.Object.Instantiate(Resources.Load(m_str, typeof(GameObject)));
 	}
 
 	public virtual void pointChange()
@@ -265,7 +265,7 @@ public class MiniGameStage_taihou : MonoBehaviour
 	public virtual void stageBgmChange(string m_str)
 	{
 		UnityEngine.Object.Destroy(GameObject.Find("BGM"));
-		bgm = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load(m_str, typeof(GameObject)));
+		bgm = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(m_str, typeof(GameObject)));
 	}
 
 	public virtual void materialChange(string m_name, string m_mat, bool m_SKM)

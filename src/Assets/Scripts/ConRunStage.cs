@@ -318,9 +318,9 @@ public class ConRunStage : MonoBehaviour {
 	public void changeBgm(){
 		Object.Destroy (bgm);
 		if(life <= 0){
-			Object.Instantiate((GameObject)Resources.Load("BGM_lose"));
+			Object.Instantiate(Resources.Load("BGM_lose"));
 		}else{
-			Object.Instantiate((GameObject)Resources.Load("BGM_win"));
+			Object.Instantiate(Resources.Load("BGM_win"));
 		}
 	}
 
@@ -343,19 +343,19 @@ public class ConRunStage : MonoBehaviour {
 			GameObject.FindGameObjectWithTag("Chara").SetActiveRecursively(false);
 			GameObject chara = null;
 			if(charaState == 2){
-				chara = (GameObject)Instantiate((GameObject)Resources.Load("chara/Mikasa"));
+				chara = (GameObject)Instantiate(Resources.Load("chara/Mikasa"));
 			}else if(charaState == 3){
-				chara = (GameObject)Instantiate((GameObject)Resources.Load("chara/Almin"));
+				chara = (GameObject)Instantiate(Resources.Load("chara/Almin"));
 			}else if(charaState == 4){
-				chara = (GameObject)Instantiate((GameObject)Resources.Load("chara/Veltlt"));
+				chara = (GameObject)Instantiate(Resources.Load("chara/Veltlt"));
 			}else if(charaState == 5){
-				chara = (GameObject)Instantiate((GameObject)Resources.Load("chara/Liner"));
+				chara = (GameObject)Instantiate(Resources.Load("chara/Liner"));
 			}else if(charaState == 11){
-				chara = (GameObject)Instantiate((GameObject)Resources.Load("chara/Almin_lv2"));
+				chara = (GameObject)Instantiate(Resources.Load("chara/Almin_lv2"));
 			}else if(charaState == 12){
-				chara = (GameObject)Instantiate((GameObject)Resources.Load("chara/Eren_lv2"));
+				chara = (GameObject)Instantiate(Resources.Load("chara/Eren_lv2"));
 			}else if(charaState == 13){
-				chara = (GameObject)Instantiate((GameObject)Resources.Load("chara/Mikasa_lv2"));
+				chara = (GameObject)Instantiate(Resources.Load("chara/Mikasa_lv2"));
 			}
 
 			GameObject playerOBJ = GameObject.FindGameObjectWithTag("Player");
@@ -406,19 +406,19 @@ public class ConRunStage : MonoBehaviour {
 	/*ステージ生成*/
 	public void createStage(int m_lv){
 			if(m_lv >= 35){
-				Object.Instantiate((GameObject)Resources.Load("stage/Stage6th"));
+				Object.Instantiate(Resources.Load("stage/Stage6th"));
 			}else if(m_lv >= 28){
-				Object.Instantiate((GameObject)Resources.Load("stage/Stage5th"));
+				Object.Instantiate(Resources.Load("stage/Stage5th"));
 			}else if(m_lv >= 21){
-				Object.Instantiate((GameObject)Resources.Load("stage/Stage4th"));
+				Object.Instantiate(Resources.Load("stage/Stage4th"));
 			}else if(m_lv >= 15){
-				Object.Instantiate((GameObject)Resources.Load("stage/Stage3rd"));
+				Object.Instantiate(Resources.Load("stage/Stage3rd"));
 			}else if(m_lv >= 8){
-				Object.Instantiate((GameObject)Resources.Load("stage/Stage2nd"));
+				Object.Instantiate(Resources.Load("stage/Stage2nd"));
 			}else if(m_lv >= 0){
-				Object.Instantiate((GameObject)Resources.Load("stage/Stage1st"));
+				Object.Instantiate(Resources.Load("stage/Stage1st"));
 			}else{
-				Object.Instantiate((GameObject)Resources.Load("stage/Stage1st"));
+				Object.Instantiate(Resources.Load("stage/Stage1st"));
 		}
 	}
 
@@ -487,7 +487,7 @@ public class ConRunStage : MonoBehaviour {
 	}
 
 	public void myInstantiate(string m_str){
-		Object.Instantiate((GameObject)Resources.Load(m_str));
+		Object.Instantiate(Resources.Load(m_str));
 	}
 	/*特殊な巨人の配置*/
 	public int spEnemyOut(int m_stage, int m_current){
@@ -517,9 +517,9 @@ public class ConRunStage : MonoBehaviour {
 	/*限られたステージでアイテム配置*/
 	public void outSPitem(int m_st){
 		if(m_st == 41){
-			Object.Instantiate((GameObject)Resources.Load("Keyword/siseru/KeyWordOBJ"));
+			Object.Instantiate(Resources.Load("Keyword/siseru/KeyWordOBJ"));
 		}else if(m_st == 50){
-			Object.Instantiate((GameObject)Resources.Load("Keyword/garouno/KeyWordOBJ"));
+			Object.Instantiate(Resources.Load("Keyword/garouno/KeyWordOBJ"));
 		}
 	}
 
@@ -611,7 +611,7 @@ public class ConRunStage : MonoBehaviour {
 	public void conModeFix(){
 		int temp = PlayerPrefs.GetInt("conMode",1);
 		if(temp == 3){
-			Object.Instantiate((GameObject)Resources.Load("controller/Con_32"));
+			Object.Instantiate(Resources.Load("controller/Con_32"));
 			float YYY = GameObject.Find("WE_bt").transform.position.x -1;
 			Vector3 SSS = GameObject.Find("WE_bt").transform.position;
 			SSS.x = YYY;
@@ -625,9 +625,9 @@ public class ConRunStage : MonoBehaviour {
 			SSS.x = YYY;
 			GameObject.Find("WE_rot").transform.position = SSS;
 		}else if(temp == 2){
-			Object.Instantiate((GameObject)Resources.Load("controller/Con_trans"));
+			Object.Instantiate(Resources.Load("controller/Con_trans"));
 		}else{
-			Object.Instantiate((GameObject)Resources.Load("controller/Con_normal"));
+			Object.Instantiate(Resources.Load("controller/Con_normal"));
 		}
 	}
 	/* bgmの入れ替え*/
@@ -644,7 +644,7 @@ public class ConRunStage : MonoBehaviour {
 	}
 	public void stageBgmChange(string m_str){
 		Object.Destroy(GameObject.Find("BGM"));
-		bgm = (GameObject)Object.Instantiate((GameObject)Resources.Load(m_str));
+		bgm = (GameObject)Object.Instantiate(Resources.Load(m_str));
 	}
 	/*プレイヤーの位置調整*/
 	public void playerPosArie(){
@@ -679,7 +679,7 @@ public class ConRunStage : MonoBehaviour {
 	public void materialChange(string m_name, string m_mat,bool m_SKM){
 		SkinnedMeshRenderer temp = null;
 		GameObject temp2 = null;
-		Material tempMat = (Material)Object.Instantiate((Material)Resources.Load (m_mat));
+		Material tempMat = (Material)Object.Instantiate(Resources.Load (m_mat));
 
 		if(m_SKM){
 			temp = (SkinnedMeshRenderer)GameObject.Find (m_name).GetComponentInChildren (typeof(SkinnedMeshRenderer));

@@ -447,7 +447,7 @@ public class RittaiKidou2 : MonoBehaviour
 	public virtual void wireLmaterialChange(){
 		Material mt = null;
 		SkinnedMeshRenderer smr =(SkinnedMeshRenderer)GameObject.Find("wireL").GetComponentInChildren(typeof(SkinnedMeshRenderer));
-		mt = (Material)MonoBehaviour.Instantiate((Material)Resources.Load("wireOrange", typeof(Material)));
+		mt = (Material)MonoBehaviour.Instantiate(Resources.Load("wireOrange", typeof(Material)));
 		smr.material = mt;
 	}
 	
