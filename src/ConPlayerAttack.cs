@@ -155,7 +155,7 @@ public class ConPlayerAttack : MonoBehaviour
 	public virtual void serachConTitan(GameObject m_tmp, GameObject m_obj)
 	{
 		m_tmp = m_obj;
-		while (((ConTitan2)m_tmp.GetComponent(typeof(ConTitan2))) == null)
+		while (m_tmp.GetComponent(typeof(ConTitan2)) == null)
 		{
 			m_tmp = m_tmp.transform.parent.gameObject;
 		}
@@ -164,7 +164,7 @@ public class ConPlayerAttack : MonoBehaviour
 	
 	public virtual GameObject serachThisTitan(GameObject m_obj)
 	{
-		while (((ConTitan2)m_obj.GetComponent(typeof(ConTitan2))) == null)
+		while (m_obj.GetComponent(typeof(ConTitan2)) == null)
 		{
 			m_obj = m_obj.transform.parent.gameObject;
 		}
@@ -184,7 +184,7 @@ public class ConPlayerAttack : MonoBehaviour
 	
 	public virtual void destoryPart(GameObject m_tmp, GameObject m_obj, int m_damage)
 	{
-		if (((ConPart)m_obj.GetComponent(typeof(ConPart))) == null)
+		if (m_obj.GetComponent(typeof(ConPart)) == null)
 		{
 			if (m_obj.name == "FootL2")
 			{
